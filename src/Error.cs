@@ -125,9 +125,7 @@ namespace FendaLin.Basic
                 i = _message_.IndexOf('\r');
                 if (i != -1)
                 {
-                    // This assumes at least two characters follow '\r'; a message ending in "\r"
-                    // or "\r\n" would index past its end.
-                    if (_message_[i + 1] == '\n' && _message_[i + 2] == '[')
+                    if (i + 2 < _message_.Length && _message_[i + 1] == '\n' && _message_[i + 2] == '[')
                     {
                         // This parses a trailing location of the form "desc\r\n[file|...#line]".
                         // Only a non-zero line sets file and line text and returns early.

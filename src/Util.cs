@@ -48,7 +48,7 @@ namespace FendaLin.Basic
       if(dir != null)
       {
         if(dir.Length > 0 && dir[0] == '@')
-          dir = NativeHelpers.ReadRegistryPath(_directory_, null);
+          dir = NativeHelpers.ReadRegistryPath(dir.Substring(1), null);
         else
           if(!dir.EndsWith("\\")) dir += "\\";
       }

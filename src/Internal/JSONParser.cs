@@ -339,7 +339,7 @@ namespace FendaLin.Basic.Internal
 
     public override IEnumerable<string> GetDynamicMemberNames()
     {
-      return _type.GetProperties().Select(pi => pi.Name);
+      return typeof(Array).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Select(pi => pi.Name);
     }
 
     public override bool TryConvert(ConvertBinder binder, out object result)

@@ -17,7 +17,7 @@ namespace FendaLin.Basic.Internal
 			new Dictionary<Type, Object> {
 				{ typeof(DBNull), DBNull.Value },
 				{ typeof(Boolean), false },
-				{ typeof(Double), 0 },
+				{ typeof(Double), 0.0 },
 				{ typeof(Int32), 0 },
 				{ typeof(String), String.Empty },
 				{ typeof(Object), JsonObject.Empty },

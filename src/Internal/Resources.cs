@@ -75,7 +75,7 @@ namespace FendaLin.Basic.Internal
         /// This overload describes a property read and written through window messages. A value of
         /// 0 means no message is used.
         /// </summary>
-        public PropertySpec(PropCode code, TypeCode kind, int getmsg, int setmsg)
+        public PropertySpec(PropCode code, TypeCode kind, int getmsg = 0, int setmsg = 0)
         {
             this.Code = code;
             this.Kind = kind;
@@ -212,7 +212,7 @@ namespace FendaLin.Basic.Internal
         /// <summary>
         /// Names are kept as passed in, and the array is not copied.
         /// </summary>
-        public MethodSpec(MethCode code, TraceConstants tracekind, TypeCode result, params string[] names)
+        public MethodSpec(MethCode code, TraceConstants tracekind, TypeCode result = TypeCode.Empty, params string[] names)
         {
             this.Code = code;
             this.Trace = tracekind;
