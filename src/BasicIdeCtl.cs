@@ -166,7 +166,7 @@ namespace FendaLin.Basic
 
 				// The bridge is attached to the editor handle before Initialize, because
 				// Initialize applies the cached properties through the bridge.
-				_bridge._oq_ (_editorHandle, InDesignMode);
+				_bridge.SetHandle (_editorHandle, InDesignMode);
 
 				Initialize ();
 
@@ -230,7 +230,7 @@ namespace FendaLin.Basic
 					// in wParam.
 					case 10:
 						handled = true;
-						_bridge._ww_ (1445, wParam);
+						_bridge.SendMessage (1445, wParam);
 						break;
 
 					case NativeMethods.WM_NCHITTEST:
@@ -277,7 +277,7 @@ namespace FendaLin.Basic
 							case NativeMethods.VK_RIGHT:
 							case NativeMethods.VK_DOWN:
 								handled = true;
-								return _bridge._ww_ (msg, wParam, lParam);
+								return _bridge.SendMessage (msg, wParam, lParam);
 							}
 
 						break;
@@ -384,7 +384,7 @@ namespace FendaLin.Basic
 					return base.TranslateCharCore (ref msg, modifiers);
 					}
 
-				_bridge._ww_ (msg.message, msg.wParam, msg.lParam);
+				_bridge.SendMessage (msg.message, msg.wParam, msg.lParam);
 
 				return true;
 				}
@@ -415,7 +415,7 @@ namespace FendaLin.Basic
 
 								translated = true;
 
-								_bridge._ww_ (msg.message, msg.wParam, msg.lParam);
+								_bridge.SendMessage (msg.message, msg.wParam, msg.lParam);
 
 
 								// Tab and Shift-Tab have to be passed through with a follow up WM_CHAR.
@@ -433,7 +433,7 @@ namespace FendaLin.Basic
 									// << 29 sets bit 31.
 									lParam |= ((int) modifiers & 0x7) << 29;
 
-									_bridge._ww_ (NativeMethods.WM_CHAR, msg.wParam, new IntPtr (lParam));
+									_bridge.SendMessage (NativeMethods.WM_CHAR, msg.wParam, new IntPtr (lParam));
 									}
 
 								break;
@@ -443,7 +443,7 @@ namespace FendaLin.Basic
 							case NativeMethods.VK_RIGHT:
 							case NativeMethods.VK_DOWN:
 								translated = true;
-								_bridge._ww_ (msg.message, msg.wParam, msg.lParam);
+								_bridge.SendMessage (msg.message, msg.wParam, msg.lParam);
 								break;
 							}
 
@@ -565,7 +565,7 @@ namespace FendaLin.Basic
 					object? obj = _propertyCache![propdef.Code];
 
 					_bridge.SetProperty (propdef.Code, obj);
-					_tracer._bar_ (propdef.PropertyName, obj!, true);
+					_tracer.LogInfo (propdef.PropertyName, obj!, true);
 					}
 
 				return true;
@@ -582,11 +582,11 @@ namespace FendaLin.Basic
 					{
 					// Property writes are wrapped between two 1441 messages. The first is sent
 					// with lParam 1 and the second with no arguments, as in Initialize.
-					_bridge._ww_ (1441, IntPtr.Zero, new IntPtr (1));
+					_bridge.SendMessage (1441, IntPtr.Zero, new IntPtr (1));
 
 					csi.ObjectModelCatalog.ForEachProperty (ApplyCachedProperty, Array.Empty<object> ());
 
-					_bridge._ww_ (1441);
+					_bridge.SendMessage (1441);
 
 					// After this, PropGet and PropSet go to the bridge, because the cache no
 					// longer contains the property codes.
@@ -601,16 +601,16 @@ namespace FendaLin.Basic
 			/// </summary>
 			private void TraceEnvironment ()
 				{
-				_tracer._bar_ ("*Type", GetTheRealType ().ToString (), false);
-				_tracer._bar_ ("*Assembly", GetTheRealType ().Assembly.FullName!, false);
+				_tracer.LogInfo ("*Type", GetTheRealType ().ToString (), false);
+				_tracer.LogInfo ("*Assembly", GetTheRealType ().Assembly.FullName!, false);
 
 				// Fetches a version string from the editor for the trace log.
-				string? version = _bridge._xv_ (1368);
+				string? version = _bridge.GetString (1368);
 
-				_tracer._bar_ ("*DllVersion", version, false);
-				_tracer._bar_ ("*ThreadId", Thread.CurrentThread.ManagedThreadId, false);
-				_tracer._bar_ ("*DomainId", AppDomain.CurrentDomain.Id, false);
-				_tracer._bar_ ("*DomainName", AppDomain.CurrentDomain.FriendlyName!, false);
+				_tracer.LogInfo ("*DllVersion", version, false);
+				_tracer.LogInfo ("*ThreadId", Thread.CurrentThread.ManagedThreadId, false);
+				_tracer.LogInfo ("*DomainId", AppDomain.CurrentDomain.Id, false);
+				_tracer.LogInfo ("*DomainName", AppDomain.CurrentDomain.FriendlyName!, false);
 				}
 
 			//	Method FindLogicalChild
@@ -695,25 +695,25 @@ namespace FendaLin.Basic
 						// parameters untouched.
 						_active = true;
 
-						_bridge._fy_ ();
+						_bridge.DeferNegotiateMenus ();
 
-						_bridge._bbj_ ();
-						_bridge._ee_ (true);
-						_bridge._bay_ ();
+						_bridge.EnsureHandle ();
+						_bridge.Connect (true);
+						_bridge.UpdateFileMenu ();
 
 						// If no font has been set, the editor falls back to 10-point Courier New.
-						if (_bridge._nj_ () == null)
+						if (_bridge.GetFont () == null)
 							{
-							_bridge._nk_ (new Font ("Courier New", 10f));
+							_bridge.SetFont (new Font ("Courier New", 10f));
 							}
 
 						// Attaching to the parent window runs inside the same bracketing pair of
 						// 1441 messages used in ApplyPropertyCache.
-						_bridge._ww_ (1441, IntPtr.Zero, new IntPtr (1));
+						_bridge.SendMessage (1441, IntPtr.Zero, new IntPtr (1));
 
 						AttachToParentWindow ();
 
-						_bridge._ww_ (1441);
+						_bridge.SendMessage (1441);
 						}
 					else
 						{
@@ -748,7 +748,7 @@ namespace FendaLin.Basic
 
 				if (!InDesignMode)
 					{
-					_bridge._ee_ (true);
+					_bridge.Connect (true);
 					// The call with false does nothing; the merge itself runs when message 1513
 					// arrives.
 					NegotiateMenu (false);
@@ -787,7 +787,7 @@ namespace FendaLin.Basic
 
 				if (_bridge != null)
 					{
-					_bridge._hm_ (false);
+					_bridge.DestroyHandle (false);
 					}
 				}
 
@@ -2085,7 +2085,7 @@ namespace FendaLin.Basic
 		[System.ComponentModel.Browsable (true)]
 		[System.ComponentModel.Category ("Border")]
 		[System.ComponentModel.DefaultValue ("")]
-		[System.ComponentModel.DescriptionAttribute ("Gets or sets the caption.")]
+		[System.ComponentModel.DescriptionAttribute ("Gets or sets the blocked keywords.")]
 		public System.String BlockedKeywords
 			{
 			get
@@ -3953,7 +3953,7 @@ namespace FendaLin.Basic
 			if (_bridge is not null)
 				{
 				// The bridge is notified once, after all categories have been updated.
-				_bridge._fj_ ();
+				_bridge.ResetCaption ();
 				}
 			}
 
@@ -4470,7 +4470,7 @@ namespace FendaLin.Basic
 			// Any menu click first clears the status text. File Exit raises FileExit, and every
 			// other command goes through OverrideMenuCommand, which runs the command unless it is
 			// cancelled.
-			_bridge._xw_ (1424, "");
+			_bridge.SetString (1424, "");
 
 			var item = sender as csc.BasicIdeMenuItem;
 
@@ -4500,7 +4500,7 @@ namespace FendaLin.Basic
 			// A null sender means the menu selection ended, and the status text is cleared.
 			if (sender is null)
 				{
-				_bridge._xw_ (1424, null);
+				_bridge.SetString (1424, null);
 				return;
 				}
 
@@ -4509,7 +4509,7 @@ namespace FendaLin.Basic
 			// Items without a description leave the current status text unchanged.
 			if (!string.IsNullOrEmpty (item!.Description))
 				{
-				_bridge._xw_ (1424, item!.Description);
+				_bridge.SetString (1424, item!.Description);
 				}
 			}
 
@@ -5746,7 +5746,7 @@ namespace FendaLin.Basic
 					return;
 					}
 
-				_bridge._ww_ (1437, new IntPtr (vk));
+				_bridge.SendMessage (1437, new IntPtr (vk));
 
 				e.Handled = true;
 				}
@@ -5776,7 +5776,7 @@ namespace FendaLin.Basic
 					int x = (int) pt.X;
 					int y = (int) pt.Y;
 
-					_bridge._ww_ (1436, new IntPtr (x), new IntPtr (y));
+					_bridge.SendMessage (1436, new IntPtr (x), new IntPtr (y));
 					}
 				}
 
@@ -5830,7 +5830,7 @@ namespace FendaLin.Basic
 
 							// The bridge is told the same thing as in OnHandleDestroyed before it
 							// is disposed.
-							_bridge._hm_ (false);
+							_bridge.DestroyHandle (false);
 
 							_bridge.Dispose ();
 

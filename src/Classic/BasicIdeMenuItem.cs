@@ -257,9 +257,10 @@ namespace FendaLin.Basic.Classic
                     BasicIdeMenuItem mi = new BasicIdeMenuItem(window, basic, itmdef.mergeorder, itmdef.mii, bitmap, scale4,
                         onClick, onPopup, onSelect);
                     int intoPos = items.Count;
-                    // The new item goes in front of the first item, searching from the end, whose
-                    // merge order is higher. If there is none, it goes at the end, which keeps
-                    // menus with equal order in the sequence they were added.
+                    // The new item goes in front of the first of the items at the end whose merge
+                    // order is higher: the search moves left from the end while the order is
+                    // higher. If the last item's order is not higher, it goes at the end, which
+                    // keeps menus with equal order in the sequence they were added.
                     if (top) // MergeOrder only applies to top-level items
                         for (int i = items.Count - 1; i >= 0; i--)
                         {
@@ -267,7 +268,7 @@ namespace FendaLin.Basic.Classic
                             int mmo = 0;
                             // Items without a MergeOrder, such as separators, count as 0.
                             try { mmo = ((dynamic)existing).MergeOrder; } catch { } // some items can be Seperator
-                            if (mmo > mi.MergeOrder) { intoPos = i; break; }
+                            if (mmo > mi.MergeOrder) intoPos = i; else break;
                         }
                     items.Insert(intoPos, mi);
                     _gm_(window, basic, mi.Items, itmdef.items, bitmap, scale4, onClick, onPopup, onSelect, false);
@@ -297,9 +298,9 @@ namespace FendaLin.Basic.Classic
                         if (mi.IsEnabled) { if (mi.Icon == mi._pr_) mi.Icon = mi._pq_; }
                         else { if (mi.Icon == mi._pq_) mi.Icon = mi._pr_; }
                     }
-                    if (mi.CmdId >= CommandConstants.ActiveFileSlot1 && mi.CmdId <= CommandConstants.ActiveFileSlot9)
+                    if (mi.CmdId >= CommandConstants.FileMRU1 && mi.CmdId <= CommandConstants.FileMRU9)
                     {
-                        int n = mi.CmdId - CommandConstants.ActiveFileSlot1 + 1;
+                        int n = mi.CmdId - CommandConstants.FileMRU1 + 1;
                         mi.Visibility = n > basic.FileMRULimit ? Visibility.Collapsed : Visibility.Visible;
                         if (mi.Visibility == Visibility.Visible)
                         {
