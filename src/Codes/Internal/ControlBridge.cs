@@ -173,7 +173,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
 
   public void DestroyHandle(bool destroy) {
     if (destroy && _handle != IntPtr.Zero) {
-      NativeMethods.DestroyWindow(_handle);
+      NativeHelpers.DestroyWindow(_handle);
       _handle = IntPtr.Zero;
     }
     _connected = false;
@@ -300,7 +300,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case StatusCode.Second: rect.Top = dim; break; // top
       case StatusCode.Third: rect.Right = rect.Left + dim; break; // width
     }
-    NativeMethods.MoveWindow(_handle, rect.Left, rect.Top,
+    NativeHelpers.MoveWindow(_handle, rect.Left, rect.Top,
       rect.Right - rect.Left, rect.Bottom - rect.Top, 1);
   }
 
@@ -713,6 +713,9 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case MethCode.Disconnect:
         retval = Disconnect_();
         break;
+      case MethCode.IsInitialized:
+        retval = IsEnabled();
+        break;
       case MethCode.Evaluate:
         SetString(0x513, (string)parms[0]);
         retval = GetString(0x50d);
@@ -722,8 +725,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
         // -1 asks for an interface pointer, and 0 means no object. EvaluateVariant uses -2 with a
         // VARIANT buffer instead.
         p = SetInt(0x50d, -1);
-        if (p != IntPtr.Zero)
-          retval = Marshal.GetObjectForIUnknown(p);
+        retval = ComObject.ConvertToComObject(_loader, p, _fire);
         break;
       case MethCode.EvaluateVariant:
         SetString(0x513, (string)parms[0]);
@@ -1002,7 +1004,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
           SendMessage(0x627);
         else {
           _virtualFileSystemWrapper.VirtualFileSystem = _virtualFileSystem;
-          SendMessage(0x627, IntPtr.Zero, _virtualFileSystem, typeof(IVirtualFileSystem));
+          SendMessage(0x627, IntPtr.Zero, _virtualFileSystemWrapper, typeof(VirtualFile_));
         }
         return;
       case PropCode.Visible:
