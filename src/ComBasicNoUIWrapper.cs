@@ -408,8 +408,7 @@ namespace FendaLin.Basic
         /// <returns>True if the object was disconnected.</returns>
         public bool Disconnect()
         {
-            // This calls itself, not ZDisconnect.
-            return Disconnect();
+            return _basicNoUI_.Disconnect();
         }
 
         /// <summary>
