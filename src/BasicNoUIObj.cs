@@ -15,6 +15,7 @@ namespace FendaLin.Basic
     using System.Drawing.Imaging;
     using System.Runtime.InteropServices;
     using FendaLin.Basic.Callbacks.Internal;
+    using FendaLin.Basic.CU.Internal;
     using System.Windows.Forms;
 
     /// <summary>
@@ -1735,7 +1736,7 @@ namespace FendaLin.Basic
             {
                 object val = this.properties[propdef.Code];
                 this.compiledTarget.SetProperty(propdef.Code, val);
-                this.loader.LogProperty(propdef.PropertyName, val, true);
+                this.loader.LogInfo(propdef.PropertyName, val, true);
                 IDisposable disposeVal = val as IDisposable;
                 if (disposeVal != null)
                 {
@@ -1748,12 +1749,12 @@ namespace FendaLin.Basic
 
         private void TraceEnvironment()
         {
-            this.loader.LogProperty("*Type", this.GetTheRealType().ToString(), false);
-            this.loader.LogProperty("*Assembly", this.GetTheRealType().Assembly.FullName, false);
-            this.loader.LogProperty("*DllVersion", this.compiledTarget == null ? "(none)" : this.compiledTarget.DllVersion, false);
-            this.loader.LogProperty("*ThreadId", System.Threading.Thread.CurrentThread.ManagedThreadId, false);
-            this.loader.LogProperty("*DomainId", System.AppDomain.CurrentDomain.Id, false);
-            this.loader.LogProperty("*DomainName", System.AppDomain.CurrentDomain.FriendlyName, false);
+            this.loader.LogInfo("*Type", this.GetTheRealType().ToString(), false);
+            this.loader.LogInfo("*Assembly", this.GetTheRealType().Assembly.FullName, false);
+            this.loader.LogInfo("*DllVersion", this.compiledTarget == null ? "(none)" : this.compiledTarget.DllVersion, false);
+            this.loader.LogInfo("*ThreadId", System.Threading.Thread.CurrentThread.ManagedThreadId, false);
+            this.loader.LogInfo("*DomainId", System.AppDomain.CurrentDomain.Id, false);
+            this.loader.LogInfo("*DomainName", System.AppDomain.CurrentDomain.FriendlyName, false);
         }
 
         /// <summary>
@@ -2328,6 +2329,15 @@ namespace FendaLin.Basic
             }
         }
 
+        protected virtual void OnSpecial1Print(FendaLin.Basic.Classic.TextEventArgs e)
+        {
+            System.EventHandler<FendaLin.Basic.Classic.TextEventArgs> evt = this.eventHandlers[EventCode.Special1Print] as EventHandler<TextEventArgs>;
+            if (evt != null)
+            {
+                evt(this, e);
+            }
+        }
+
         protected virtual void OnSynchronizing(FendaLin.Basic.Classic.SynchronizingEventArgs e)
         {
             System.EventHandler<FendaLin.Basic.Classic.SynchronizingEventArgs> evt = this.eventHandlers[EventCode.Synchronizing] as EventHandler<SynchronizingEventArgs>;
@@ -2401,7 +2411,7 @@ namespace FendaLin.Basic
                             rslt = this.target.InvokeMethod(methCode, parms);
                             break;
                     }
-                    if (m.Result != FendaLin.Basic.Internal.ResultType.None && scope.Tracing)
+                    if (m.Result != TypeCode.Empty && scope.Tracing)
                     {
                         this.loader.LogResult(rslt);
                     }
@@ -2612,6 +2622,11 @@ namespace FendaLin.Basic
                                 case EventCode.ErrorLog:
                                     this.OnErrorLog(new FendaLin.Basic.Classic.ErrorLogEventArgs((int)parms[0]));
                                     break;
+                                case EventCode.GetAssemblyNames:
+                                    FendaLin.Basic.Classic.GetAssemblyNamesEventArgs g = new FendaLin.Basic.Classic.GetAssemblyNamesEventArgs();
+                                    this.OnGetAssemblyNames(g);
+                                    parms[0] = g.AssemblyNames;
+                                    break;
                                 case EventCode.GetMacroCaption:
                                     FendaLin.Basic.Classic.GetMacroCaptionEventArgs a = new FendaLin.Basic.Classic.GetMacroCaptionEventArgs((string)parms[0]);
                                     this.OnGetMacroCaption(a);
@@ -2680,6 +2695,9 @@ namespace FendaLin.Basic
                                 case EventCode.Resume:
                                     this.OnResume(new System.EventArgs());
                                     break;
+                                case EventCode.Special1Print:
+                                    this.OnSpecial1Print(new FendaLin.Basic.Classic.TextEventArgs((string)parms[0]));
+                                    break;
                                 case EventCode.Synchronizing:
                                     this.OnSynchronizing(new FendaLin.Basic.Classic.SynchronizingEventArgs((string)parms[0],
                                     (int)parms[1]));
@@ -2687,6 +2705,7 @@ namespace FendaLin.Basic
                                 case EventCode.WriteMacro:
                                     FendaLin.Basic.Classic.WriteMacroEventArgs f = new FendaLin.Basic.Classic.WriteMacroEventArgs((string)parms[0], (string)parms[1]);
                                     this.OnWriteMacro(f);
+                                    parms[2] = f.Cancel;
                                     break;
                             }
                             if (scope.Tracing)

@@ -194,8 +194,9 @@ namespace FendaLin.Basic
         public override void Send(SendOrPostCallback d, object state)
         {
             // Send blocks the caller until the item has run and rethrows its exception on the
-            // caller's thread. Every Send item shares the same event, which is never reset.
-            Push(d, state, _allItemsProcessed_).WaitAndThrowIfException();
+            // caller's thread. Each Send waits on its own event.
+            using (ManualResetEvent processed = new ManualResetEvent(false))
+                Push(d, state, processed).WaitAndThrowIfException();
         }
 
         /// <summary>

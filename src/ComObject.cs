@@ -138,7 +138,7 @@ namespace FendaLin.Basic
             return InvokeMember2(name, args);
         }
 
-        internal object? InvokeMember2(string name, object[]? args)
+        internal virtual object? InvokeMember2(string name, object[]? args)
         {
             ParameterModifier[]? paramMods = null;
             if (args != null && args.Length > 0)
@@ -214,7 +214,7 @@ namespace FendaLin.Basic
                         {
                             int j = 0;
                             foreach (object? arg in args)
-                                _loader_.LogArgument("Parm" + (++j).ToString(), arg, true);
+                                _loader_.LogValue("Parm" + (++j).ToString(), arg, true);
                         } // if (args != null)
                     }
 

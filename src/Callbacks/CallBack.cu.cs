@@ -60,7 +60,7 @@ namespace FendaLin.Basic.Callbacks
 
         void IBasicEventSink.OnDesignModeChange(bool DesignMode, ref bool Cancel) {
             // Slot 0 starts as false, so the change goes ahead unless a handler sets it to true.
-            object[] fireResult = _bkFire.Fire((DesignMode ? EventCode.ActivateDesigner : EventCode.DeactivateDesigner), false);
+            object[] fireResult = _bkFire.Fire((DesignMode ? EventCode.EnterDesignMode : EventCode.LeaveDesignMode), false);
             Cancel = (bool)fireResult[0];
         }
 
@@ -102,8 +102,8 @@ namespace FendaLin.Basic.Callbacks
         }
 
         void IBasicEventSink.OnMacroRename(ref string MacroName, ref string BaseName) {
-            object[] fireResult = _bkFire.Fire(EventCode.MapMacroName, MacroName, BaseName);
-            MacroName = (string)fireResult[0];
+            object[] fireResult = _bkFire.Fire(EventCode.MapMacroName, BaseName, MacroName);
+            MacroName = (string)fireResult[1];
         }
 
         void IBasicEventSink.OnMacroCall(ref string MacroName, ref string Param, ref IntPtr Instance) {
@@ -175,7 +175,7 @@ namespace FendaLin.Basic.Callbacks
             Cancel = string.IsNullOrEmpty(fileName);
         }
 
-        void IBasicEventSink._Help(ref string text, ref bool Handled) {
+        void IBasicEventSink.OnHelp(ref string text, ref bool Handled) {
             object[] fireResult = _bkFire.Fire(EventCode.Help, text, false);
             Handled = (bool)fireResult[1];
         }

@@ -612,7 +612,7 @@ namespace FendaLin {
                 break;
               }
             // Every qualifying property is traced, including the ones skipped above.
-            if (traceItem.Tracing) {loader._bar_(propdef.PropertyName, v, true);}
+            if (traceItem.Tracing) {loader.LogInfo(propdef.PropertyName, v, true);}
             }
           return true; // continue
           } //CopyPropertyToBridge
@@ -621,10 +621,10 @@ namespace FendaLin {
         [DescriptionAttribute("Create the main IDE window.")]
         public void CreateOverlappedWindow() {
           if (loader == null) {NativeHelpers.ThrowApplicationError("Basic Object has not been initialized.");}
-          TraceConstants tfMask = loader._baj_;
+          TraceConstants tfMask = loader.TraceFlags;
           using (new LoadingScope(loader)){ //suspend trace
           using (TraceScope traceItem = new TraceScope(loader, (tfMask & TraceConstants.Action) != 0, true)) {
-            if (traceItem.Tracing) {loader._bae_("CreateOverlappedWindow");}
+            if (traceItem.Tracing) {loader.TraceEnter("CreateOverlappedWindow");}
             // Repeat calls are a no-op once the bridge exists, so the event handlers below may
             // call this method whenever they need the window without checking first.
             if (ideBridge != null) {return;}
@@ -638,10 +638,10 @@ namespace FendaLin {
             // The bridge is built from the loader and this object, and it receives the stored
             // geometry before any other property is copied to it.
             ideBridge = new FendaLin.Basic.Codes.Internal.ControlBridge(loader, this);
-            loader._xc_(3, secret);
-            ideBridge._gp_(left, top, width, height);
-            loader._xc_(0, default(Guid)); //disable _xc_ behaviors
-            ideBridge._ww_(1441, IntPtr.Zero, new IntPtr(1));
+            loader.SetWindowIcons(3, secret);
+            ideBridge.CreateWindow(left, top, width, height);
+            loader.SetWindowIcons(0, default(Guid)); //disable SetWindowIcons behaviors
+            ideBridge.SendMessage(1441, IntPtr.Zero, new IntPtr(1));
             // This copies every stored setting to the new bridge except the ones skipped in
             // CopyPropertyToBridge. Geometry, visibility and window state are handled by this
             // method itself.
@@ -662,7 +662,7 @@ namespace FendaLin {
             WindowState wState = (WindowState)properties[PropCode.WindowState];
             // The bridge takes over compiledTarget here, while compiledTarget is still alive and
             // before it is disposed.
-            ideBridge._fo_(compiledTarget);    //rundown causes problem if obj is disposed           
+            ideBridge.Attach(compiledTarget);    //rundown causes problem if obj is disposed           
             // From this point, calls made through this object go to the bridge. The InvokeMethod
             // calls on compiledTarget below therefore act only on the old target.
             target = ideBridge; //must be set before InvokeMethod
@@ -679,19 +679,19 @@ namespace FendaLin {
             // The feature is switched off on the bridge only when it was off on the old target.
             // Otherwise the bridge keeps the feature's earlier state.
             if (!logInit){ideBridge.InvokeMethod(MethCode.AddExtension, new object[]{"$Feature DotNetAutoCleanup Off", null});}
-            if (bOpened){ideBridge._ww_(1441, new IntPtr(1), IntPtr.Zero);}
+            if (bOpened){ideBridge.SendMessage(1441, new IntPtr(1), IntPtr.Zero);}
             else { //MultiSheet must be executed before other actions
-              ideBridge._ww_(1441);
-              ideBridge._ww_(1441, IntPtr.Zero, new IntPtr(2));
-              ideBridge._ww_(1441, IntPtr.Zero, new IntPtr(3));
+              ideBridge.SendMessage(1441);
+              ideBridge.SendMessage(1441, IntPtr.Zero, new IntPtr(2));
+              ideBridge.SendMessage(1441, IntPtr.Zero, new IntPtr(3));
               // The file name and code captured before disposal are pushed to the bridge as part
               // of the open sequence. The order of these calls is kept as written.
-              ideBridge._xw_(1303, fileName); //caller may have set it wrong
-              ideBridge._xw_(1298, code); 
-              nint ptr = ideBridge._xw_(1351, fileName);
-              ideBridge._ww_(1350, IntPtr.Zero, ptr);
+              ideBridge.SetString(1303, fileName); //caller may have set it wrong
+              ideBridge.SetString(1298, code); 
+              nint ptr = ideBridge.SetString(1351, fileName);
+              ideBridge.SendMessage(1350, IntPtr.Zero, ptr);
               nint errorPtr = IntPtr.Zero;
-              ideBridge._ww_(1441, errorPtr, new IntPtr(4));//finish open
+              ideBridge.SendMessage(1441, errorPtr, new IntPtr(4));//finish open
               // Changed is restored only after the open sequence. Setting it earlier would be
               // overwritten by loading the code.
               ideBridge.SetProperty(PropCode.Changed, bChanged);
@@ -699,7 +699,7 @@ namespace FendaLin {
             }//else: must set bChanged after initialization
             // The window is shown only if the stored Visible was true, and it uses the stored
             // window state.
-            if (bVisible) {ideBridge._bcb_(wState);}
+            if (bVisible) {ideBridge.SetWindowState(wState);}
             }} //traceItem, suspend trace
           } //CreateOverlappedWindow
       /// <summary>Execute the menu command (if it is enabled).</summary>
@@ -710,7 +710,7 @@ namespace FendaLin {
           // is open. In every other case the command goes to the target as usual.
           if (cmdId == CommandConstants.ShowError && ideBridge != null && !showingError && alertError != null) {
             showingError = true;
-            ideBridge._vh_(alertError);
+            ideBridge.ReportError(alertError);
             showingError = false;
             return true;
             }
@@ -907,12 +907,6 @@ namespace FendaLin {
             handler(this, e);
             }
           } //OnShowWindow
-      /// <summary>Show a message in the Output window.</summary>
-        protected virtual void OnSpecial1Print(FendaLin.Basic.Classic.TextEventArgs e) {
-          if (eventHandlers[EventCode.Special1Print] is EventHandler<FendaLin.Basic.Classic.TextEventArgs> handler) {
-            handler(this, e);
-            }
-          } //OnSpecial1Print
       /// <summary>Show status bar text.</summary>
         protected virtual void OnStatusBar(FendaLin.Basic.Classic.StatusBarEventArgs e) {
           if (eventHandlers[EventCode.StatusBar] is EventHandler<FendaLin.Basic.Classic.StatusBarEventArgs> handler) {
@@ -945,7 +939,6 @@ namespace FendaLin {
               case EventCode.ErrorLog:
               case EventCode.GetMacroCaption:
               case EventCode.HandleError:
-              case EventCode.IdeUpdate:
               case EventCode.LeaveDesignMode:
               case EventCode.MacroBegin:
               case EventCode.MacroEnd:
@@ -966,11 +959,11 @@ namespace FendaLin {
                 // after tracing.
                 using (new FireScope(this)) { //protect events
                   var eventDef = ObjectModelCatalog.GetEventDefinition(eventCode);
-                  using (TraceScope traceItem = loader._gr_(eventDef.Trace, true)) {
+                  using (TraceScope traceItem = loader.BeginScope(eventDef.Trace, true)) {
                     try {
                       // Entry and exit are traced with the same event definition, so the exit
                       // trace shows the parms as the handlers left them.
-                      if (traceItem.Tracing) {loader._bae_(eventDef, parms);}
+                      if (traceItem.Tracing) {loader.TraceEventEnter(eventDef, parms);}
                       switch (eventCode) {
                         case EventCode.AdjustReturnType: {
                           var ev = new FendaLin.Basic.Classic.AdjustReturnTypeEventArgs((string)parms[0], (string)parms[1], (string)parms[2]);
@@ -1144,12 +1137,12 @@ namespace FendaLin {
                           parms[2] = ev.Cancel;
                           break;}
                         }
-                      if (traceItem.Tracing) {loader._baq_(eventDef, parms);}
+                      if (traceItem.Tracing) {loader.LogEventOutputs(eventDef, parms);}
                       }
                     catch (Exception e) {
                       // The exception is logged through the loader and then rethrown unchanged.
                       // Out values written before the failure stay in parms.
-                      loader._baf_(e);
+                      loader.LogException(e);
                       throw;
                       }
                     }
@@ -1172,22 +1165,22 @@ namespace FendaLin {
           if (disposing && !disposed) {
             disposed = true;
             using (new TraceScope(loader, true, true)) { //always trace
-              if (loader != null) {loader._bae_("Dispose");}
+              if (loader != null) {loader.TraceEnter("Dispose");}
               if (ideBridge != null) {
                 using (new TraceScope(loader, true, true)) { //always trace
-                  if (loader != null) {loader._bae_("*MC.Dispose");}
+                  if (loader != null) {loader.TraceEnter("*MC.Dispose");}
                   // The bridge is released before the loader reference is cleared, because its
                   // trace scope uses the loader.
-                  ideBridge._hm_(true);
+                  ideBridge.DestroyHandle(true);
                   ideBridge.Dispose();
                   ideBridge = null;
                   }
                 }
               }
-            // The pending alert error and the loader are dropped, so later ShowError requests fall
-            // through to InvokeMethod.
+            // The pending alert error is dropped, so later ShowError requests fall through to
+            // InvokeMethod. The loader is left to base.Dispose, which still needs it to shut down,
+            // disconnect, dispose the code unit and release the tracer.
             alertError = null;
-            loader = null;
             }
           base.Dispose(disposing);
           } //Dispose
