@@ -4780,6 +4780,10 @@ namespace FendaLin.Basic
 									OnDebugPrint (new csc.TextEventArgs ((string) parms[0]));
 									break;
 
+								case EventCode.DialogIdle:
+									OnDialogIdle (new System.EventArgs ());
+									break;
+
 								case EventCode.Disconnected:
 									OnDisconnected (new System.EventArgs ());
 									break;

@@ -2597,6 +2597,9 @@ namespace FendaLin.Basic
                                 case EventCode.DebugPrint:
                                     this.OnDebugPrint(new FendaLin.Basic.Classic.TextEventArgs((string)parms[0]));
                                     break;
+                                case EventCode.DialogIdle:
+                                    this.OnDialogIdle(new System.EventArgs());
+                                    break;
                                 case EventCode.Disconnected:
                                     this.OnDisconnected(new System.EventArgs());
                                     break;

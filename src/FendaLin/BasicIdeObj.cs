@@ -931,6 +931,7 @@ namespace FendaLin {
               case EventCode.DebugClear:
               case EventCode.DebugPrint:
               case EventCode.DebugTrace:
+              case EventCode.DialogIdle:
               case EventCode.Disconnected:
               case EventCode.Disconnecting:
               case EventCode.DoEvents:

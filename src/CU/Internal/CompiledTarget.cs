@@ -229,6 +229,8 @@ internal class CompiledTarget : ComObject, IScriptHost {
         if (String.IsNullOrEmpty(err.Text))
           return null;
         return err;
+      case PropCode.Handle: return IntPtr.Zero; // no window yet
+      case PropCode.IsHandleCreated: return false;
       case PropCode.Sandboxed: return _sandbox.Sandboxed;
       case PropCode.SandboxRules: return _sandbox.Rules;
       case PropCode.VirtualFileSystem: return _virtualFileSystem;
