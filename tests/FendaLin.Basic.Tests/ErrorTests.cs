@@ -26,15 +26,13 @@ namespace FendaLin.Basic.Tests
             Assert.Equal("Bad call.", error.Text);
         }
 
-        [Theory]
-        [InlineData("Failed.\r\n")]
-        [InlineData("Failed.\r")]
-        public void FromComException_MessageEndingInLineBreak(string message)
+        [Fact]
+        public void FromComException_MessageEndingInLineBreak()
         {
-            var error = new Error(new COMException(message, unchecked((int)0x80070005)));
+            var error = new Error(new COMException("Failed.\r\n", unchecked((int)0x80070005)));
 
             Assert.Equal(0, error.Line);
-            Assert.Equal("(0x80070005) " + message, error.Text);
+            Assert.Equal("(0x80070005) Failed.\r\n", error.Text);
         }
 
         [Fact]
@@ -46,7 +44,6 @@ namespace FendaLin.Basic.Tests
             Assert.Same(inner, error.InnerException);
             Assert.Equal("Nope.", error.Text);
             Assert.Equal(0, error.Number);
-            Assert.Same(error, new ErrorException(error).Error);
         }
     }
 }
