@@ -230,16 +230,30 @@ internal class CompiledTarget : ComObject, IScriptHost {
           return null;
         return err;
       case PropCode.Handle: return IntPtr.Zero; // no window yet
+      case PropCode.InEvent: return fire.EventDepth > 0 || (bool)PropGet("InEvent");
       case PropCode.IsHandleCreated: return false;
+      case PropCode.LargeIcon:
+      case PropCode.SmallIcon:
+      case PropCode.TaskbarIcon:
+        // Icons cross as handles, as in ControlBridge.
+        IntPtr h = NativeHelpers.ToIntPtr(PropGet(propCode.ToString()));
+        return h == IntPtr.Zero ? null : System.Drawing.Icon.FromHandle(h);
       case PropCode.Sandboxed: return _sandbox.Sandboxed;
       case PropCode.SandboxRules: return _sandbox.Rules;
       case PropCode.VirtualFileSystem: return _virtualFileSystem;
     }
-    return PropGet(propCode.ToString());
+    object v = PropGet(propCode.ToString());
+    // Int32 properties come back as int, whatever integer type the engine answers with.
+    return ObjectModelCatalog.GetPropertyDefinition(propCode).Kind == TypeCode.Int32 ? Convert.ToInt32(v) : v;
   }
 
   public void SetProperty(PropCode propCode, object newvalue) {
     switch (propCode) {
+      case PropCode.LargeIcon:
+      case PropCode.SmallIcon:
+      case PropCode.TaskbarIcon:
+        PropLet(propCode.ToString(), NativeHelpers.BoxIntPtr(newvalue == null ? IntPtr.Zero : ((System.Drawing.Icon)newvalue).Handle));
+        return;
       case PropCode.Sandboxed:
         _sandbox.Sandboxed = (bool)newvalue;
         AddImports("*"); // recompile autoimports
