@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using FendaLin.Basic.Callbacks;
+using FendaLin.Basic.Codes.Internal;
 using FendaLin.Basic.Internal;
 /// <summary>
 /// The engine's code unit before any window exists: BasicNoUIObj's script host. It talks to the
@@ -180,13 +181,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
           var a = (System.Reflection.Assembly)parms[0];
           added = (bool)MethPA("AddExtensionWithEvents", new object[] { "@", a });
           if (added) {
-            if (methCode != MethCode.AddScriptableReference && SandboxManager.IsScriptableAssembly(a))
-              methCode = MethCode.AddScriptableReference;
-            switch (methCode) {
-              case MethCode.AddReference: _sandbox.AddReference(a, (SandboxRules)parms[2]); break;
-              case MethCode.AddSafeReference: _sandbox.AddSafeReference(a); break;
-              case MethCode.AddScriptableReference: _sandbox.AddScriptableReference(a); break;
-            }
+            ControlBridge.RecordReference(_sandbox, methCode, parms);
             AddImports((string)parms[1]);
           }
         }

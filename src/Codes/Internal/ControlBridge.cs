@@ -74,6 +74,21 @@ internal class ControlBridge : IDisposable, IScriptHost {
   }
 
   /// <summary>
+  /// Records a reference the engine accepted (parms as for AddReference). An assembly recognised
+  /// as scriptable is always recorded as scriptable, whichever add method was called.
+  /// </summary>
+  internal static void RecordReference(SandboxManager sandbox, MethCode methCode, object[] parms) {
+    var a = (System.Reflection.Assembly)parms[0];
+    if (methCode != MethCode.AddScriptableReference && SandboxManager.IsScriptableAssembly(a))
+      methCode = MethCode.AddScriptableReference;
+    switch (methCode) {
+      case MethCode.AddReference: sandbox.AddReference(a, (SandboxRules)parms[2]); break;
+      case MethCode.AddSafeReference: sandbox.AddSafeReference(a); break;
+      case MethCode.AddScriptableReference: sandbox.AddScriptableReference(a); break;
+    }
+  }
+
+  /// <summary>
   /// The empty int array gives the variant its type before the window fills it in.
   /// </summary>
   public int[] GetBreakPoints(int uMsg) { // BreakPoints
@@ -674,15 +689,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
           SetString(0x514, "{unk}@");
           retval = SendMessage(0x500, (IntPtr)1, a) == IntPtr.Zero;
           if ((bool)retval) {
-            // An assembly recognised as scriptable is always recorded as scriptable, whichever add
-            // method was called.
-            if (methCode != MethCode.AddScriptableReference && SandboxManager.IsScriptableAssembly(a))
-              methCode = MethCode.AddScriptableReference;
-            switch (methCode) {
-              case MethCode.AddReference: _sandbox.AddReference(a, (SandboxRules)parms[2]); break;
-              case MethCode.AddSafeReference: _sandbox.AddSafeReference(a); break;
-              case MethCode.AddScriptableReference: _sandbox.AddScriptableReference(a); break;
-            }
+            RecordReference(_sandbox, methCode, parms);
             AddImports((string)parms[1]);
           }
         }
