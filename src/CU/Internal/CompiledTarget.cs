@@ -105,19 +105,9 @@ internal class CompiledTarget : ComObject, IScriptHost {
   //-------------------------------------------------------- notifications
   public void FireEvent(IFire fire, int kind) {
     switch (kind) {
-      case 0: fire.Fire(EventCode.ErrorAlert); break;
       case 5: fire.Fire(EventCode.ErrorLog, (int)PropGet("ErrorLogIndex")); break;
-      case 1: fire.Fire(EventCode.Begin); break;
-      case 2: fire.Fire(EventCode.End); break;
-      case 3: fire.Fire(EventCode.Pause); break;
-      case 4: fire.Fire(EventCode.Resume); break;
-      case 6: fire.Fire(EventCode.ModalDialog, true); break;
-      case 7: fire.Fire(EventCode.ModalDialog, false); break;
-      case 8: fire.Fire(EventCode.Pending, true); break;
       case 9: fire.Fire(EventCode.MacroBegin, GetLabel()); break;
       case 10: fire.Fire(EventCode.MacroEnd, GetLabel()); break;
-      case 11: fire.Fire(EventCode.ModalIdeDialog, true); break;
-      case 12: fire.Fire(EventCode.ModalIdeDialog, false); break;
       case 15: {
         fire.Fire(EventCode.Change);
         string caption = (string)GetProperty(PropCode.Caption);
@@ -126,18 +116,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
           fire.Fire(EventCode.CaptionChange);
         }
       } break;
-      case 16: fire.Fire(EventCode.FontChanged); break;
-      case 17: fire.Fire(EventCode.ShowWindow); break;
-      case 18: fire.Fire(EventCode.DialogIdle); break;
-      case 19: fire.Fire(EventCode.HandleError); break;
-      case 20: fire.Fire(EventCode.FileMRUChange); break;
-      case 21: fire.Fire(EventCode.DebugClear); break;
-      case 22: fire.Fire(EventCode.SelChange); break;
-      case 29: fire.Fire(EventCode.MenuCommandsEnableChanged); break;
-      default:
-        if (kind >= 32 && kind <= 41)
-          fire.Fire(EventCode.IdeUpdate, (IdeElementConstants)(kind - 32));
-        break;
+      default: ControlBridge.FireKind(fire, kind); break;
     }
   }
 

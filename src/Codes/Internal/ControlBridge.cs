@@ -569,20 +569,10 @@ internal class ControlBridge : IDisposable, IScriptHost {
   //-------------------------------------------------------- notifications
   public void FireEvent(IFire fire, int kind) { // TriggerEvent
     switch (kind) {
-      case 0: fire.Fire(EventCode.ErrorAlert); break; // notifyhandleerror
-      // Only this kind reads a value from the window to pass with the event.
+      // Only these kinds read a value from the window to pass with the event.
       case 5: fire.Fire(EventCode.ErrorLog, GetInt(0x613)); break; // notifyhandleerror with log request
-      case 1: fire.Fire(EventCode.Begin); break;
-      case 2: fire.Fire(EventCode.End); break; // exit
-      case 3: fire.Fire(EventCode.Pause); break;
-      case 4: fire.Fire(EventCode.Resume); break;
-      case 6: fire.Fire(EventCode.ModalDialog, true); break; // DialogShown
-      case 7: fire.Fire(EventCode.ModalDialog, false); break; // DialogHidden
-      case 8: fire.Fire(EventCode.Pending, true); break;
       case 9: fire.Fire(EventCode.MacroBegin, GetString(0x56b)); break; // load/run IDE macro
       case 10: fire.Fire(EventCode.MacroEnd, GetString(0x56b)); break;
-      case 11: fire.Fire(EventCode.ModalIdeDialog, true); break;
-      case 12: fire.Fire(EventCode.ModalIdeDialog, false); break; // DialogHideNew
       case 15: {
         fire.Fire(EventCode.Change);
         string caption = GetString(0x520);
@@ -593,6 +583,25 @@ internal class ControlBridge : IDisposable, IScriptHost {
           fire.Fire(EventCode.CaptionChange);
         }
       } break;
+      default: FireKind(fire, kind); break;
+    }
+  }
+
+  /// <summary>
+  /// The notification kinds that carry no value from the engine (CompiledTarget uses them too).
+  /// </summary>
+  internal static void FireKind(IFire fire, int kind) {
+    switch (kind) {
+      case 0: fire.Fire(EventCode.ErrorAlert); break; // notifyhandleerror
+      case 1: fire.Fire(EventCode.Begin); break;
+      case 2: fire.Fire(EventCode.End); break; // exit
+      case 3: fire.Fire(EventCode.Pause); break;
+      case 4: fire.Fire(EventCode.Resume); break;
+      case 6: fire.Fire(EventCode.ModalDialog, true); break; // DialogShown
+      case 7: fire.Fire(EventCode.ModalDialog, false); break; // DialogHidden
+      case 8: fire.Fire(EventCode.Pending, true); break;
+      case 11: fire.Fire(EventCode.ModalIdeDialog, true); break;
+      case 12: fire.Fire(EventCode.ModalIdeDialog, false); break; // DialogHideNew
       case 16: fire.Fire(EventCode.FontChanged); break;
       case 17: fire.Fire(EventCode.ShowWindow); break;
       case 18: fire.Fire(EventCode.DialogIdle); break; // DialogIdle
