@@ -1673,9 +1673,9 @@ namespace FendaLin.Basic
         [Description("Disconnect language extensions.")]
         public bool Disconnect()
         {
-            // A missing or detached loader counts as already disconnected, so calling this again
-            // after a successful disconnect returns true without touching the engine.
-            if (this.loader == null || this.loader.IsDetached)
+            // A missing or detached loader, or an object never initialized, counts as already
+            // disconnected, so this returns true without touching the engine.
+            if (this.loader == null || !this.initialized || this.loader.IsDetached)
             {
                 return true;
             }
