@@ -298,10 +298,9 @@ internal class BasicTracer : IDisposable
 
   public static bool CallSecure(int ifunc, string password, string data, ref string result)
   {
-    if(runSecure == null) return false;
-    
     using(new BasicTracer(null))
     {
+      if(runSecure == null) return false;
       return runSecure(ifunc, password, data, ref result) != 0;
     }
   }
