@@ -145,9 +145,9 @@ namespace FendaLin.Basic
         /// it threw, or null.</param>
         public void PostAction(Action<BasicNoUIObj> action, Action<Exception> completed = null)
         {
-            // The caller's context is captured here because completed must run back on it; sc is
-            // null when the caller has no context, and then posting completed would fail.
-            SynchronizationContext sc = SynchronizationContext.Current;
+            // The caller's context is captured here because completed must run back on it; a
+            // caller with no context gets the default one, which runs completed on the pool.
+            SynchronizationContext sc = SynchronizationContext.Current ?? new SynchronizationContext();
             Post(delegate (object? state)
             {
                 Exception error = null;
