@@ -773,11 +773,10 @@ namespace FendaLin {
           } //OnAdjustReturnType
       /// <summary>Macro/module text or caption has changed.</summary>
         protected virtual void OnCaptionChange(EventArgs e) {
-          // When caption handling is enabled, the managed window's title follows the bridge's
-          // Caption before the handlers run. This assumes ideBridge is set whenever that window
-          // exists.
+          // When caption handling is enabled, the managed window's title follows this object's
+          // Caption, read from the current target, before the handlers run.
           if (forms_.TryGetValue(ManageConstants.OnCaptionChange, out Window form)){
-            form.Title = (string)ideBridge.GetProperty(PropCode.Caption);
+            form.Title = Caption;
             }
           if (eventHandlers[EventCode.CaptionChange] is EventHandler<EventArgs> handler) {
             handler(this, e);
