@@ -29,10 +29,12 @@ namespace FendaLin.Basic.Internal
       object value = null;
       using(MemoryStream stream = _stream = new MemoryStream(array))
       {
-        ReadChar('{');
+        if(NextChar() != '{')
+          ThrowException("Expecting '{'.");
         value = ReadJsonObject();
-        if(stream.ReadByte() != -1)
-          ThrowException("Expecting end of string.");
+        while(stream.Position < stream.Length)
+          if(!" \t\n\r".Contains(ReadChar()))
+            ThrowException("Expecting end of string.");
       }
       _stream = null;
 

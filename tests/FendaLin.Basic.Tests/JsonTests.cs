@@ -8,8 +8,8 @@ namespace FendaLin.Basic.Tests
         [Fact]
         public void ParseJson_ReadsNestedValuesThroughDynamic()
         {
-            dynamic json = Util.ParseJson("{\"name\": \"abc\", \"count\": 3, \"ratio\": 2.5, \"on\": true, \"off\": false, \"none\": null, "
-                + "\"list\": [1, 2, 3], \"inner\": {\"tags\": [\"a\", \"b\"]}}");
+            dynamic json = Util.ParseJson(" \t{\"name\": \"abc\", \"count\": 3, \"ratio\": 2.5, \"on\": true, \"off\": false, \"none\": null, "
+                + "\"list\": [1, 2, 3], \"inner\": {\"tags\": [\"a\", \"b\"]}}\r\n");
 
             Assert.Equal("abc", (string)json.name);
             Assert.Equal(3, (int)json.count);
