@@ -105,7 +105,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
   //-------------------------------------------------------- notifications
   public void FireEvent(IFire fire, int kind) {
     switch (kind) {
-      case 5: fire.Fire(EventCode.ErrorLog, (int)PropGet("ErrorLogIndex")); break;
+      case 5: fire.Fire(EventCode.ErrorLog, Convert.ToInt32(PropGet("ErrorLogIndex"))); break;
       case 9: fire.Fire(EventCode.MacroBegin, GetLabel()); break;
       case 10: fire.Fire(EventCode.MacroEnd, GetLabel()); break;
       case 15: {
@@ -209,8 +209,8 @@ internal class CompiledTarget : ComObject, IScriptHost {
       case PropCode.LargeIcon:
       case PropCode.SmallIcon:
       case PropCode.TaskbarIcon:
-        // Icons cross as handles, as in ControlBridge.
-        IntPtr h = NativeHelpers.ToIntPtr(PropGet(propCode.ToString()));
+        // Icons cross as handles, as in ControlBridge: LargeIconHandle, SmallIconHandle, TaskBarIconHandle.
+        IntPtr h = NativeHelpers.ToIntPtr(PropGet(IconHandleName(propCode)));
         return h == IntPtr.Zero ? null : System.Drawing.Icon.FromHandle(h);
       case PropCode.Sandboxed: return _sandbox.Sandboxed;
       case PropCode.SandboxRules: return _sandbox.Rules;
@@ -221,12 +221,16 @@ internal class CompiledTarget : ComObject, IScriptHost {
     return ObjectModelCatalog.GetPropertyDefinition(propCode).Kind == TypeCode.Int32 ? Convert.ToInt32(v) : v;
   }
 
+  static string IconHandleName(PropCode propCode) {
+    return propCode == PropCode.TaskbarIcon ? "TaskBarIconHandle" : propCode + "Handle";
+  }
+
   public void SetProperty(PropCode propCode, object newvalue) {
     switch (propCode) {
       case PropCode.LargeIcon:
       case PropCode.SmallIcon:
       case PropCode.TaskbarIcon:
-        PropLet(propCode.ToString(), NativeHelpers.BoxIntPtr(newvalue == null ? IntPtr.Zero : ((System.Drawing.Icon)newvalue).Handle));
+        PropLet(IconHandleName(propCode), NativeHelpers.BoxIntPtr(newvalue == null ? IntPtr.Zero : ((System.Drawing.Icon)newvalue).Handle));
         return;
       case PropCode.Sandboxed:
         _sandbox.Sandboxed = (bool)newvalue;
