@@ -13,6 +13,8 @@ namespace FendaLin.Basic.Internal
   // A parser that will parse any valid JSON text without deserializing it into types.
   class JsonParser
   {
+    const string WhiteSpace = " \t\n\r";
+
     int _currentChar;
     int _pushedBackChar;
     MemoryStream _stream;
@@ -33,7 +35,7 @@ namespace FendaLin.Basic.Internal
           ThrowException("Expecting '{'.");
         value = ReadJsonObject();
         while(stream.Position < stream.Length)
-          if(!" \t\n\r".Contains(ReadChar()))
+          if(!WhiteSpace.Contains(ReadChar()))
             ThrowException("Expecting end of string.");
       }
       _stream = null;
@@ -306,7 +308,7 @@ namespace FendaLin.Basic.Internal
       char c;
       do
         c = ReadChar();
-      while(" \t\n\r".Contains(c));
+      while(WhiteSpace.Contains(c));
       return c;
     }
 
