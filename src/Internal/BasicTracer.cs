@@ -134,8 +134,8 @@ internal class BasicTracer : IDisposable
           
           if(NativeHelpers.IsRunningOnArm64())
           {
-            // On Arm64 the cache is reset and the whole search runs again, so this loop ends only
-            // when a load succeeds.
+            // On Arm64 the cache is reset to false and the whole search runs once more for the
+            // x64 library; if that fails too, the next pass takes the branch below and throws.
             NativeHelpers.ResetArm64Cache();
           }
           else
@@ -298,10 +298,17 @@ internal class BasicTracer : IDisposable
 
   public static bool CallSecure(int ifunc, string password, string data, ref string result)
   {
-    using(new BasicTracer(null))
+    // Release, not Dispose, drops the constructor's reference, so the last instance frees the
+    // library.
+    BasicTracer tracer = new BasicTracer(null);
+    try
     {
       if(runSecure == null) return false;
       return runSecure(ifunc, password, data, ref result) != 0;
+    }
+    finally
+    {
+      tracer.Release();
     }
   }
 
@@ -493,12 +500,17 @@ internal class BasicTracer : IDisposable
   
   public static void ShutdownNative()
   {
-    using(new BasicTracer(null))
+    BasicTracer tracer = new BasicTracer(null);
+    try
     {
       if(shutdown != null)
       {
         shutdown();
       }
+    }
+    finally
+    {
+      tracer.Release();
     }
   }
   
@@ -543,7 +555,7 @@ internal class BasicTracer : IDisposable
       pipeUntried = false;
       if(pipe == null && IsEnabled()) // not already open
       {
-        pipe = new NamedPipeClientStream(".", "FendaLin.Basic.Trace", PipeDirection.InOut, PipeOptions.None, TokenImpersonationLevel.Delegation);	
+        pipe = new NamedPipeClientStream(".", "FendaLin.Basic.Trace", PipeDirection.InOut, PipeOptions.None, TokenImpersonationLevel.Identification);	
         try
         {
           // A timeout of 0 throws at once when no trace server is listening; the catch then drops
@@ -610,12 +622,12 @@ internal class BasicTracer : IDisposable
   {
     System.Diagnostics.FileVersionInfo V = System.Diagnostics.FileVersionInfo.GetVersionInfo(dllPath);
     System.Version T = typeof(BasicTracer).Assembly.GetName().Version;
-    // The library's file version parts must equal this assembly's Major, Minor, MajorRevision and
-    // MinorRevision, in that order.
-    if(V.FileMajorPart != T.Major || V.FileMinorPart != T.Minor || V.FileBuildPart != T.MajorRevision || V.FilePrivatePart != T.MinorRevision)
+    // The library's file version parts must equal this assembly's Major, Minor, Build and
+    // Revision, in that order.
+    if(V.FileMajorPart != T.Major || V.FileMinorPart != T.Minor || V.FileBuildPart != T.Build || V.FilePrivatePart != T.Revision)
     {
       System.Reflection.Assembly W = typeof(BasicTracer).Assembly;
-      throw new Exception(string.Format("'{0}' v{1}.{2}.{3}.{4} loading '{5}' v{6}.{7}.{8}.{9} which is the wrong version.", W.Location, T.Major, T.Minor, T.MajorRevision, T.MinorRevision, dllPath, V.FileMajorPart, V.FileMinorPart, V.FileBuildPart, V.FilePrivatePart));
+      throw new Exception(string.Format("'{0}' v{1}.{2}.{3}.{4} loading '{5}' v{6}.{7}.{8}.{9} which is the wrong version.", W.Location, T.Major, T.Minor, T.Build, T.Revision, dllPath, V.FileMajorPart, V.FileMinorPart, V.FileBuildPart, V.FilePrivatePart));
     }
   }
 
