@@ -29,6 +29,7 @@ namespace FendaLin.Basic.Internal
         lock(this)
         {
           _result = ex;
+          _completed = true;
         }
       }
       _event.Set();
