@@ -98,11 +98,10 @@ namespace FendaLin.Basic
         protected virtual void Dispose(bool disposing)
         {
             // Kill runs on both the dispose and finalizer paths; the wait handles are disposed
-            // only when disposing, since during finalization they may already be finalized.
-            Kill();
-
+            // only when disposing, since during finalization they may already be finalized, and
+            // only once the worker has ended, since a running work item still uses them.
             // The null check makes a second Dispose call do nothing.
-            if (disposing && _receivedOrPostedCallbacks_ != null)
+            if (Kill() && disposing && _receivedOrPostedCallbacks_ != null)
             {
                 _receivedOrPostedCallbacks_.Dispose();
                 _receivedOrPostedCallbacks_ = null!;
