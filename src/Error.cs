@@ -99,12 +99,11 @@ namespace FendaLin.Basic
                     _message_ = "Unknown error.";
                 _source_ = ce2.Source;
                 _helpFile_ = ce2.HelpLink;
-                // A help link in the form file#context is split in two; a non-numeric context
-                // makes int.Parse throw.
+                // A help link in the form file#context is split in two; one whose text after '#'
+                // is not a number, such as a URL fragment, stays whole.
                 int i = _helpFile_ != null ? _helpFile_.IndexOf('#') : -1;
-                if (i != -1)
+                if (i != -1 && int.TryParse(_helpFile_.Substring(i + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out _helpContext_))
                 {
-                    _helpContext_ = int.Parse(_helpFile_.Substring(i + 1), CultureInfo.InvariantCulture);
                     _helpFile_ = _helpFile_.Substring(0, i);
                 }
                 _code_ = ce != null ? ce.ErrorCode : Marshal.GetHRForException(ce2);
@@ -122,7 +121,7 @@ namespace FendaLin.Basic
                 // number at 0.
                 if ((code & 65535) == code)
                     _number_ = (ushort)code;
-                i = _message_.IndexOf('\r');
+                i = _message_.LastIndexOf("\r\n[", StringComparison.Ordinal);
                 if (i != -1)
                 {
                     if (i + 2 < _message_.Length && _message_[i + 1] == '\n' && _message_[i + 2] == '[')
