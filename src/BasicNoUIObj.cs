@@ -1781,11 +1781,14 @@ namespace FendaLin.Basic
                     this.compiledTarget = new CompiledTarget(this.loader, this);
                 }
                 bool isIde = (this is IBasicIde);
-                // If Connect fails, the error text is kept and the loader and target are cleared.
+                // If Connect fails, the error text is kept and the loader and target are released
+                // and cleared.
                 // The object then stays uninitialized and Initialize can be tried again.
                 if (!this.compiledTarget.Connect(isIde, this.IsSecretReadable(), this.secret))
                 {
                     this.errorMessage = BasicTracer.GetErrorMessage();
+                    this.compiledTarget.Dispose();
+                    this.loader.Release();
                     this.loader = null;
                     this.compiledTarget = null;
                     return;
