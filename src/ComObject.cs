@@ -315,11 +315,10 @@ namespace FendaLin.Basic
                 {
                     if (ctx.Tracing)
                         _loader_.TraceEnter(_prefix_ + name + " [Let]");
-                    if (ctx.Tracing)
+                    if (ctx.Tracing && args != null)
                     {
                         int j = 0;
-                        // When tracing is on, args must not be null or this loop throws.
-                        foreach (object? arg in args!)
+                        foreach (object? arg in args)
                             _loader_.LogValue("Parm" + (j++).ToString(), arg, true);
                     }
 

@@ -165,6 +165,7 @@ namespace FendaLin.Basic
           }
           catch
           {
+            type = null;
           }
         }
         if(type == null)

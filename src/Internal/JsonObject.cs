@@ -94,7 +94,7 @@ namespace FendaLin.Basic.Internal
 		{
 			if (binder.Name == "")
 				return TryGetIndex(null, args, out result);
-			if (args.Length == 1 && args[0].GetType() == typeof(Boolean))
+			if (args.Length == 1 && args[0]?.GetType() == typeof(Boolean))
 			{
 				result = GetValue(binder.Name, (Boolean)args[0]);
 				return true;

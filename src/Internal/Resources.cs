@@ -655,8 +655,8 @@ namespace FendaLin.Basic.Internal
             global::System.Reflection.Assembly assembly = global::System.Reflection.Assembly.GetExecutingAssembly();
             // GetManifestResourceStream returns null for a resource name it does not know. Icon's
             // constructor then throws.
-            global::System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName);
-            return new global::System.Drawing.Icon(stream);
+            using (global::System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName))
+                return new global::System.Drawing.Icon(stream);
         }
 
         public static string GetAppDirectory()
