@@ -82,14 +82,17 @@ internal class CompiledTarget : ComObject, IScriptHost {
     if (_inDisconnect)
       return false;
     _inDisconnect = true;
-    fire.Fire(EventCode.Disconnecting);
-    bool v = (bool)MethPA("Disconnect", null);
-    if (v)
-      fire.Fire(EventCode.Disconnected);
-    GC.Collect();
-    GC.WaitForPendingFinalizers();
-    _inDisconnect = false;
-    return v;
+    try {
+      fire.Fire(EventCode.Disconnecting);
+      bool v = (bool)MethPA("Disconnect", null);
+      if (v)
+        fire.Fire(EventCode.Disconnected);
+      GC.Collect();
+      GC.WaitForPendingFinalizers();
+      return v;
+    } finally {
+      _inDisconnect = false;
+    }
   }
 
   /// <summary>

@@ -35,8 +35,8 @@ internal class ControlBridge : IDisposable, IScriptHost {
   private bool _designMode = true; // designmode (!show)
 
   public ControlBridge(BasicTracer loader, IFire fire) {
-    // Paired with RemoveMemoryPressure in Dispose. That removal runs only while _callBack is still
-    // set, so the pressure is removed at most once.
+    // Paired with RemoveMemoryPressure in Dispose, or in the finalizer when Dispose never ran.
+    // The Dispose removal runs only while _callBack is still set, so it happens at most once.
     GC.AddMemoryPressure(0x186A0); // CU instance
     _loader = loader;
     _fire = fire;
@@ -45,8 +45,8 @@ internal class ControlBridge : IDisposable, IScriptHost {
   }
 
   ~ControlBridge() {
-    // Exceptions are swallowed because a finalizer must not throw. Dispose(false) releases nothing
-    // here.
+    // Exceptions are swallowed because a finalizer must not throw. Dispose(false) only removes
+    // the memory pressure.
     try {Dispose(false);} catch {}
   }
 
@@ -202,18 +202,22 @@ internal class ControlBridge : IDisposable, IScriptHost {
     if (_inDisconnect)
       return false; // was connected, will be connected, so not disconnected
     _inDisconnect = true;
-    _fire.Fire(EventCode.Disconnecting);
-    // A zero reply counts as success. Disconnected fires only in that case, but Disconnecting
-    // always fires.
-    bool v = SendMessage(0x550, new IntPtr(2)) == IntPtr.Zero; // shutdown (noprompt)
-    if (v)
-      _fire.Fire(EventCode.Disconnected);
-    // Forces pending finalizers to run before _inDisconnect is cleared, so they still see the
-    // disconnect flag set.
-    GC.Collect();
-    GC.WaitForPendingFinalizers();
-    _inDisconnect = false;
-    return v;
+    try {
+      _fire.Fire(EventCode.Disconnecting);
+      // A zero reply counts as success. Disconnected fires only in that case, but Disconnecting
+      // always fires.
+      bool v = SendMessage(0x550, new IntPtr(2)) == IntPtr.Zero; // shutdown (noprompt)
+      if (v)
+        _fire.Fire(EventCode.Disconnected);
+      // Forces pending finalizers to run before _inDisconnect is cleared, so they still see the
+      // disconnect flag set.
+      GC.Collect();
+      GC.WaitForPendingFinalizers();
+      return v;
+    } finally {
+      // Cleared even when an event handler throws, so later calls are not refused.
+      _inDisconnect = false;
+    }
   }
 
   public Font GetFont() {
@@ -222,13 +226,13 @@ internal class ControlBridge : IDisposable, IScriptHost {
     Font font = null;
     if (b != IntPtr.Zero)
       try {
-        font = Font.FromHfont(b);
         // Rebuilds the font from family, size and style, so the returned Font does not depend on
-        // the HFONT it was read from.
-        font = new Font(
-          font.FontFamily,
-          font.SizeInPoints,
-          font.Style);
+        // the HFONT it was read from; the font read from it is disposed.
+        using (Font hfont = Font.FromHfont(b))
+          font = new Font(
+            hfont.FontFamily,
+            hfont.SizeInPoints,
+            hfont.Style);
       } catch {
         font = new Font("MS Shell Dlg 2", 10);
         // have to pick the closest matching font in case of logfont error
@@ -326,7 +330,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
   /// <summary>
   /// Only the listed messages act on a sheet. For those, a pending SelectSheet choice is sent first
   /// and then cleared, so it applies to one call only. The return value is the sheet sent, or 0 if
-  /// none was sent.
+  /// none was sent; any other message leaves the pending sheet in place and returns it.
   /// </summary>
   private int SelectDefaultSheet(int uMsg) {
     switch (uMsg) {
@@ -346,7 +350,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case 0x609:
         break;
       default:
-        return 0;
+        return _defaultSheet;
     }
     if (_defaultSheet == 0)
       return 0;
@@ -897,7 +901,8 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case PropCode.FileAccessControl: return _fileAccessControl;
       case PropCode.FileMenuVisible: return _fileMenuVisible;
       case PropCode.FileMRU:
-        // The MRU count comes from one message. Entry i is read from message 0x4f6 + i.
+        // The MRU slot count comes from the FileMRULimit message. Entry i is read from message
+        // 0x4f6 + i.
         string[] s = new string[GetInt(0x4f4)];
         for (int i = 0; i < s.Length; i++)
           s[i] = GetString(0x4f6 + i);
@@ -977,10 +982,10 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case PropCode.FileMRU:
         string[] s = (string[])newvalue;
         EnsureHandle();
-        // Entries are written from last to first. The array must hold at least as many entries as
-        // the current MRU count.
+        // Entries are written from last to first, one per MRU slot (the FileMRULimit message); a
+        // slot past the end of the array gets an empty entry.
         for (int i = GetInt(0x4f4); i >= 1; i--)
-          SetString(0x4ff, s[i - 1]);
+          SetString(0x4ff, i <= s.Length ? s[i - 1] : "");
         return;
       case PropCode.Font: SetFont((Font)newvalue); return;
       case PropCode.HelpMenuVisible: _helpMenuVisible = (bool)newvalue; return;
@@ -1062,11 +1067,11 @@ internal class ControlBridge : IDisposable, IScriptHost {
             {
                 _callBack.Dispose();
                 _callBack = null;
-                // Removed here only, so the pressure added in the constructor stays if Dispose is
-                // never called.
                 GC.RemoveMemoryPressure(0x186A0); // CU instance
             }
         }
+        else
+            GC.RemoveMemoryPressure(0x186A0); // finalized without Dispose
 
     }
 }

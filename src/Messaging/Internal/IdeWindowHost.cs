@@ -44,8 +44,7 @@ namespace FendaLin.Basic.Messaging.Internal
       //
       public IdeWindowHost(BasicLoader loader, IFire fire)
          {
-         // This pressure is removed only in Dispose(true), so an instance that is only finalized
-         // keeps it added.
+         // This pressure is removed in Dispose(true), or by the finalizer when Dispose never ran.
          GC.AddMemoryPressure(100000);
          basicLoader = loader;
          eventSink = fire;
@@ -307,24 +306,30 @@ namespace FendaLin.Basic.Messaging.Internal
             return false;
 
          disconnecting = true;
+         try
+            {
+            eventSink.Fire(EventCode.Disconnecting);
+            // The window returns zero when it agrees to be destroyed; Disconnected is fired only in
+            // that case.
+            bool destroy =
+               SendMessage(1360, new IntPtr(
+                  2)) == IntPtr.Zero;
 
-         eventSink.Fire(EventCode.Disconnecting);
-         // The window returns zero when it agrees to be destroyed; Disconnected is fired only in
-         // that case.
-         bool destroy =
-            SendMessage(1360, new IntPtr(
-               2)) == IntPtr.Zero;
-
-         if (destroy)
-            eventSink.Fire(EventCode.Disconnected);
-         //
-         // Exercise the GC and the finalizer, to lessen the odds
-         // that a leak will occur.
-         //
-         GC.Collect();
-         GC.WaitForPendingFinalizers();
-         disconnecting = false;
-         return destroy; // True ==> Destroyed
+            if (destroy)
+               eventSink.Fire(EventCode.Disconnected);
+            //
+            // Exercise the GC and the finalizer, to lessen the odds
+            // that a leak will occur.
+            //
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            return destroy; // True ==> Destroyed
+            }
+         finally
+            {
+            // Cleared even when an event handler throws, so later calls are not refused.
+            disconnecting = false;
+            }
          }
 
       // ----------------- GetFont ---------------
@@ -340,8 +345,8 @@ namespace FendaLin.Basic.Messaging.Internal
             {
             try
                {
-               rtn = Font.FromHfont(hFont);
-               rtn = new Font(rtn.FontFamily, rtn.SizeInPoints, rtn.Style);
+               using (Font read = Font.FromHfont(hFont))
+                  rtn = new Font(read.FontFamily, read.SizeInPoints, read.Style);
                }
             catch // Do nothing
                {
@@ -502,7 +507,8 @@ namespace FendaLin.Basic.Messaging.Internal
          int uMsg)
          {
          // Only these messages act on a selected sheet. Any other message leaves the pending sheet
-         // in place for a later message that does.
+         // in place for a later message that does, and returns it so that callers storing the
+         // result back keep it.
          switch (uMsg)
             {
          case 184:
@@ -521,7 +527,7 @@ namespace FendaLin.Basic.Messaging.Internal
          case 1545:
             break;
          default:
-            return 0;
+            return pendingSheet;
             }
          // The pending sheet is cleared before the select message is sent, so the select is sent
          // once per pending selection. The number returned lets GetString and ExchangeString store
@@ -1489,10 +1495,10 @@ namespace FendaLin.Basic.Messaging.Internal
          case PropCode.FileMRU:
             string[] text1 = (string[])newvalue;
             EnsureWindow();
-            // Entries are sent from the last to the first, so the first array entry is added last.
-            // The array must hold at least as many entries as the current MRU count.
+            // Entries are sent from the last to the first, so the first array entry is added last,
+            // one per MRU slot; a slot past the end of the array gets an empty entry.
             for (int i = GetInt(1268); i >= 1; i--)
-               SendString(1279, text1[i - 1]);
+               SendString(1279, i <= text1.Length ? text1[i - 1] : "");
             return;
          case PropCode.Font:
             SetFont((Font)newvalue);
@@ -1586,15 +1592,16 @@ namespace FendaLin.Basic.Messaging.Internal
 
       protected virtual void Dispose(bool disposing)
          {
-         // Only an explicit Dispose releases the callback and the pressure; the finalizer path
-         // does nothing here. Running it a second time is a no-op because the callback is set to
-         // null.
+         // Only an explicit Dispose releases the callback; the finalizer path only removes the
+         // pressure. Running it a second time is a no-op because the callback is set to null.
          if (disposing && wrapperCallback != null)
             {
             wrapperCallback.Dispose();
             wrapperCallback = null;
             GC.RemoveMemoryPressure(100000);
             }
+         else if (!disposing)
+            GC.RemoveMemoryPressure(100000); // finalized without Dispose
          }
       }
    }
