@@ -106,5 +106,8 @@ namespace FendaLin.Basic
 
         [DllImport("user32.dll")]
         public static extern bool EnableWindow(IntPtr hWnd, int bEnable);
+
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteObject(IntPtr hObject);
     }
 }

@@ -187,10 +187,12 @@ namespace FendaLin.Basic.Classic
                 // Icons sit side by side in one strip, 16 pixels wide at a scale of 4; with scale4
                 // at 6, icon 3 starts at x = 3 * 24 = 72 and is 24 pixels wide.
                 Int32Rect rect = new Int32Rect(info.bitmapid * 16 * scale4 / 4, 0, 16 * scale4 / 4, bitmap.Height);
+                IntPtr hbitmap = bitmap.GetHbitmap();
                 BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(
-                            bitmap.GetHbitmap(),
+                            hbitmap,
                             IntPtr.Zero, rect,
                             BitmapSizeOptions.FromEmptyOptions());
+                NativeMethods.DeleteObject(hbitmap); // the source holds its own copy
                 bitmapSource = _gs_(bitmapSource, color_rgb);
 
                 _pq_ = new System.Windows.Controls.Image();
