@@ -170,7 +170,9 @@ namespace FendaLin.Basic
 
 				Initialize ();
 
-				// This handler is attached once per window build, after initialization.
+				// This handler is attached after initialization, once however often the window
+				// is rebuilt.
+				GotKeyboardFocus -= OnGotKeyboardFocus;
 				GotKeyboardFocus += OnGotKeyboardFocus;
 
 				// WPF receives the intermediate host window, not the editor window.
@@ -4928,8 +4930,8 @@ namespace FendaLin.Basic
 								case EventCode.OverrideMenuCommand:
 									var ovargs = new csc.OverrideMenuCommandEventArgs ((CommandConstants) parms[0]);
 
-									// Host handlers are consulted only while the bridge is not
-									// ready. Otherwise Cancel keeps its initial value.
+									// Host handlers are consulted unless the bridge is
+									// disconnecting (IsReady). Then Cancel keeps its initial value.
 									if (!_bridge.IsReady())
 										{
 										OnOverrideMenuCommand(ovargs);

@@ -1072,8 +1072,8 @@ namespace FendaLin {
                           break;
                         case EventCode.OverrideMenuCommand: {
                           var ev = new FendaLin.Basic.Classic.OverrideMenuCommandEventArgs((CommandConstants)parms[0]);
-                          // The host handler runs only while the target is not ready. Otherwise
-                          // Cancel keeps its initial value from the event args.
+                          // The host handler runs unless the target is disconnecting (IsReady).
+                          // Then Cancel keeps its initial value from the event args.
                           if (!target.IsReady()) {OnOverrideMenuCommand(ev);}
                           parms[1] = ev.Cancel;
                           break;}
