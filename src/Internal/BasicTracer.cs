@@ -298,17 +298,10 @@ internal class BasicTracer : IDisposable
 
   public static bool CallSecure(int ifunc, string password, string data, ref string result)
   {
-    // Release, not Dispose, drops the constructor's reference, so the last instance frees the
-    // library.
-    BasicTracer tracer = new BasicTracer(null);
-    try
+    using(new BasicTracer(null))
     {
       if(runSecure == null) return false;
       return runSecure(ifunc, password, data, ref result) != 0;
-    }
-    finally
-    {
-      tracer.Release();
     }
   }
 
@@ -500,17 +493,12 @@ internal class BasicTracer : IDisposable
   
   public static void ShutdownNative()
   {
-    BasicTracer tracer = new BasicTracer(null);
-    try
+    using(new BasicTracer(null))
     {
       if(shutdown != null)
       {
         shutdown();
       }
-    }
-    finally
-    {
-      tracer.Release();
     }
   }
   
