@@ -18,9 +18,9 @@ namespace FendaLin.Basic.Classic
     /// </summary>
     public class BasicIdeMenuItem : MenuItem
     {
-        private BasicIdeCtl _em_;
-        private string _hh_;
-        private string _nd_;
+        private BasicIdeCtl _basic_;
+        private string _description_;
+        private string _fileName_;
 
         /// <summary>
         /// One parsed node of the menu definition: its fields, its merge order and its child
@@ -33,11 +33,11 @@ namespace FendaLin.Basic.Classic
             public List<BasicMenuItem> items = new List<BasicMenuItem>();
         }
 
-        private EventHandler _tp_;
-        private EventHandler _tq_; /* popup */
-        private EventHandler _tr_; /* select */
-        private System.Windows.Controls.Image _pq_; /* non-disabled */
-        private System.Windows.Controls.Image _pr_; /* disabled */
+        private EventHandler _onClick_;
+        private EventHandler _onPopup_;
+        private EventHandler _onSelect_;
+        private System.Windows.Controls.Image _enabledIcon_;
+        private System.Windows.Controls.Image _disabledIcon_;
 
         public readonly CommandConstants CmdId;
 
@@ -48,8 +48,8 @@ namespace FendaLin.Basic.Classic
         internal void SetFileName(string sFileName, string sCaption)
         {
             // sFileName is either the actual file name, or ?/* then the caption to be inserted
-            if (sFileName[0] == '?' || sFileName[0] == '*') _nd_ = sCaption;
-            else _nd_ = sFileName;
+            if (sFileName[0] == '?' || sFileName[0] == '*') _fileName_ = sCaption;
+            else _fileName_ = sFileName;
         }
 
         /// <summary>
@@ -60,8 +60,8 @@ namespace FendaLin.Basic.Classic
         {
             get
             {
-                string s = _hh_;
-                if (_nd_ != null && _nd_ != "") s += " '" + _nd_ + "'";
+                string s = _description_;
+                if (_fileName_ != null && _fileName_ != "") s += " '" + _fileName_ + "'";
                 return s;
             }
         }
@@ -73,7 +73,7 @@ namespace FendaLin.Basic.Classic
         /// of its three colour channels and takes the given alpha. Pixels that are already partly
         /// transparent keep their values. Any format other than Bgra32 is returned unchanged.
         /// </summary>
-        private static BitmapSource _gs_(BitmapSource source, byte transparent)
+        private static BitmapSource GrayOut(BitmapSource source, byte transparent)
         {
             if (source.Format != PixelFormats.Bgra32) return source;
             int bytesPerPixel = (source.Format.BitsPerPixel + 7) / 8;
@@ -109,7 +109,7 @@ namespace FendaLin.Basic.Classic
         }
 
         //try to change the color of rgb_color into transparent
-        private static BitmapSource _gs_(BitmapSource source, System.Windows.Media.Color color)
+        private static BitmapSource MakeTransparent(BitmapSource source, System.Windows.Media.Color color)
         {
             if (source.Format != PixelFormats.Bgra32) return source;
             int bytesPerPixel = (source.Format.BitsPerPixel + 7) / 8;
@@ -144,14 +144,14 @@ namespace FendaLin.Basic.Classic
             : this()
         {
             Focusable = false; // otherwise double precedence with outer Menu
-            _em_ = basic;
+            _basic_ = basic;
             MergeOrder = mergeOrder;
-            _tp_ = onClick;
-            _tq_ = onPopup;
-            _tr_ = onSelect;
+            _onClick_ = onClick;
+            _onPopup_ = onPopup;
+            _onSelect_ = onSelect;
             Header = info.text.Replace('&', '_'); // '_' denotes the access key
             CmdId = info.cmdid;
-            _hh_ = info.description;
+            _description_ = info.description;
 
             // The shortcut keeps the virtual key in its low 16 bits, with 0x20000 standing for
             // Ctrl, 0x40000 for Alt and 0x10000 for Shift.
@@ -161,18 +161,18 @@ namespace FendaLin.Basic.Classic
                 if ((info.shortcut & 131072) != 0) modifiers |= ModifierKeys.Control;
                 if ((info.shortcut & 262144) != 0) modifiers |= ModifierKeys.Alt;
                 if ((info.shortcut & 65536) != 0) modifiers |= ModifierKeys.Shift;
-                KeyGesture gestures = new KeyGesture(KeyInterop.KeyFromVirtualKey(info.shortcut & 65535), modifiers);
+                KeyGesture gesture = new KeyGesture(KeyInterop.KeyFromVirtualKey(info.shortcut & 65535), modifiers);
                 RoutedCommand command = new RoutedCommand();
-                command.InputGestures.Add(gestures);
+                command.InputGestures.Add(gesture);
                 Command = command;
-                CommandBinding binding = new CommandBinding(command, _so_, _sm_);
+                CommandBinding binding = new CommandBinding(command, OnExecuted, OnCanExecute);
                 window.CommandBindings.Add(binding);
             }
             else
             {
                 RoutedCommand command = new RoutedCommand();
                 Command = command;
-                CommandBinding binding = new CommandBinding(command, _so_, _sm_);
+                CommandBinding binding = new CommandBinding(command, OnExecuted, OnCanExecute);
                 window.CommandBindings.Add(binding);
             }
             if (info.bitmapid != -1)
@@ -193,20 +193,20 @@ namespace FendaLin.Basic.Classic
                             IntPtr.Zero, rect,
                             BitmapSizeOptions.FromEmptyOptions());
                 NativeMethods.DeleteObject(hbitmap); // the source holds its own copy
-                bitmapSource = _gs_(bitmapSource, color_rgb);
+                bitmapSource = MakeTransparent(bitmapSource, color_rgb);
 
-                _pq_ = new System.Windows.Controls.Image();
-                _pq_.BeginInit();
-                _pq_.Source = bitmapSource;
-                _pq_.EndInit();
-                Icon = _pq_;
+                _enabledIcon_ = new System.Windows.Controls.Image();
+                _enabledIcon_.BeginInit();
+                _enabledIcon_.Source = bitmapSource;
+                _enabledIcon_.EndInit();
+                Icon = _enabledIcon_;
 
-                _pr_ = new System.Windows.Controls.Image();
-                _pr_.BeginInit();
-                _pr_.Source = _gs_(bitmapSource, 128);
-                _pr_.EndInit();
+                _disabledIcon_ = new System.Windows.Controls.Image();
+                _disabledIcon_.BeginInit();
+                _disabledIcon_.Source = GrayOut(bitmapSource, 128);
+                _disabledIcon_.EndInit();
                 // The greyed icon is set only by Fixup, when the item is disabled.
-                _pr_.Opacity = 0.5;
+                _disabledIcon_.Opacity = 0.5;
             }
         }
 
@@ -219,13 +219,13 @@ namespace FendaLin.Basic.Classic
         internal static void Merge(BasicIdeCtl basic, System.Windows.Controls.Menu menu, string menudef, System.Drawing.Bitmap bitmap, int scale4, EventHandler onClick, EventHandler onPopup, EventHandler onSelect, bool fileMenuVisible, bool helpMenuVisible, bool sheetMenuVisible, bool fileExitVisible)
         {
             BasicMenuItem itmdef = new BasicMenuItem(), itmclsdef = null;
-            _gl_(itmdef, menudef, true);
+            ParseMenu(itmdef, menudef, true);
             // Window is removed before Help, so that Count - 2 still points at Window.
             if (!sheetMenuVisible) itmdef.items.RemoveAt(itmdef.items.Count - 2); // Window
             if (!helpMenuVisible) itmdef.items.RemoveAt(itmdef.items.Count - 1); // Help
             if (!fileMenuVisible) { itmdef.items.RemoveAt(0); }
             else if (!fileExitVisible) { itmclsdef = itmdef.items[0]; itmclsdef.items.RemoveAt(itmclsdef.items.Count - 2); itmclsdef.items.RemoveAt(itmclsdef.items.Count - 1); }
-            _gm_(Window.GetWindow(menu), basic, menu.Items, itmdef.items, bitmap, scale4, onClick, onPopup, onSelect, true);
+            MergeItems(Window.GetWindow(menu), basic, menu.Items, itmdef.items, bitmap, scale4, onClick, onPopup, onSelect, true);
         }
 
         /// <summary>
@@ -233,22 +233,22 @@ namespace FendaLin.Basic.Classic
         /// parsed in the same way. Only top-level entries get merge orders in steps of 10 (0, 10,
         /// 20 and so on); nested entries all stay at 0.
         /// </summary>
-        private static void _gl_(BasicMenuItem parentmi, string menudef, bool top)
+        private static void ParseMenu(BasicMenuItem parentmi, string menudef, bool top)
         {
             int nMergeOrder = 0;
             while (!String.IsNullOrEmpty(menudef))
             {
-                string mitem = _tb_(ref menudef), submenu = _mc_(ref mitem);
+                string mitem = TakeItem(ref menudef), submenu = TakeSubmenu(ref mitem);
                 BasicMenuItem itm = new BasicMenuItem();
-                itm.mii = _oa_(mitem);
+                itm.mii = ParseItem(mitem);
                 itm.mergeorder = nMergeOrder;
                 parentmi.items.Add(itm);
                 if (top) { itm.mergeorder = nMergeOrder; nMergeOrder += 10; }
-                if (!String.IsNullOrEmpty(submenu)) _gl_(itm, submenu, false);
+                if (!String.IsNullOrEmpty(submenu)) ParseMenu(itm, submenu, false);
             }
         }
 
-        private static void _gm_(Window window, BasicIdeCtl basic, ItemCollection items, List<BasicMenuItem> basicmenuitems, Bitmap bitmap, int scale4, EventHandler onClick, EventHandler onPopup, EventHandler onSelect, bool top)
+        private static void MergeItems(Window window, BasicIdeCtl basic, ItemCollection items, List<BasicMenuItem> basicmenuitems, Bitmap bitmap, int scale4, EventHandler onClick, EventHandler onPopup, EventHandler onSelect, bool top)
         {
             foreach (var itmdef in basicmenuitems)
             {
@@ -273,7 +273,7 @@ namespace FendaLin.Basic.Classic
                             if (mmo > mi.MergeOrder) intoPos = i; else break;
                         }
                     items.Insert(intoPos, mi);
-                    _gm_(window, basic, mi.Items, itmdef.items, bitmap, scale4, onClick, onPopup, onSelect, false);
+                    MergeItems(window, basic, mi.Items, itmdef.items, bitmap, scale4, onClick, onPopup, onSelect, false);
                 }
             }
         }
@@ -295,10 +295,10 @@ namespace FendaLin.Basic.Classic
                     BasicIdeMenuItem mi = objitem as BasicIdeMenuItem;
                     mi.IsEnabled = basic.IsMenuCommandEnabled(mi.CmdId);
                     mi.IsChecked = basic.IsMenuCommandChecked(mi.CmdId);
-                    if (mi._pq_ != null)
+                    if (mi._enabledIcon_ != null)
                     {
-                        if (mi.IsEnabled) { if (mi.Icon == mi._pr_) mi.Icon = mi._pq_; }
-                        else { if (mi.Icon == mi._pq_) mi.Icon = mi._pr_; }
+                        if (mi.IsEnabled) { if (mi.Icon == mi._disabledIcon_) mi.Icon = mi._enabledIcon_; }
+                        else { if (mi.Icon == mi._enabledIcon_) mi.Icon = mi._disabledIcon_; }
                     }
                     if (mi.CmdId >= CommandConstants.FileMRU1 && mi.CmdId <= CommandConstants.FileMRU9)
                     {
@@ -332,7 +332,7 @@ namespace FendaLin.Basic.Classic
 
         // Returns the MenuItem definition until matching '|' separator or end of string,
         // and returns the remaining MenuItems in menudef
-        private static string _tb_(ref string menudef)
+        private static string TakeItem(ref string menudef)
         {
             // Braces are counted so that a '|' inside a submenu does not split the top-level
             // entry. With no '|' at all, the whole rest is taken and menudef becomes empty, which
@@ -350,7 +350,7 @@ namespace FendaLin.Basic.Classic
         }
 
         // Returns the submenu from the MenuItem definition, removing it from said MenuItem definition
-        private static string _mc_(ref string menuitemdef)
+        private static string TakeSubmenu(ref string menuitemdef)
         {
             string submenu = "";
             int i0 = menuitemdef.IndexOf('{');
@@ -370,7 +370,7 @@ namespace FendaLin.Basic.Classic
         /// Numbers are parsed with the invariant culture, and a missing ':' or a missing shortcut
         /// throws.
         /// </summary>
-        private static BasicIdeMenuItemInfoStruct _oa_(string menuitemdef)
+        private static BasicIdeMenuItemInfoStruct ParseItem(string menuitemdef)
         {
             BasicIdeMenuItemInfoStruct info = new BasicIdeMenuItemInfoStruct();
             string[] parts = menuitemdef.Split(new char[] { ':' }, 2);
@@ -390,31 +390,31 @@ namespace FendaLin.Basic.Classic
             base.OnGotKeyboardFocus(e);
             // The selection handler gets this item as the sender on focus, and null when focus is
             // lost.
-            _tr_?.Invoke(this, e);
+            _onSelect_?.Invoke(this, e);
         }
 
         protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)
         {
-            _tr_?.Invoke(null, e);
+            _onSelect_?.Invoke(null, e);
             base.OnLostKeyboardFocus(e);
         }
 
         protected override void OnSubmenuOpened(RoutedEventArgs e)
         {
-            _tq_?.Invoke(this, e);
+            _onPopup_?.Invoke(this, e);
             base.OnSubmenuOpened(e);
         }
 
-        private void _sm_(object sender, CanExecuteRoutedEventArgs args)
+        private void OnCanExecute(object sender, CanExecuteRoutedEventArgs args)
         {
             // An item that has child items can always execute, so its submenu can still be opened
             // while its own command is disabled.
-            args.CanExecute = Items.Count > 0 || _em_.IsMenuCommandEnabled(CmdId);
+            args.CanExecute = Items.Count > 0 || _basic_.IsMenuCommandEnabled(CmdId);
         }
 
-        private void _so_(object sender, ExecutedRoutedEventArgs args)
+        private void OnExecuted(object sender, ExecutedRoutedEventArgs args)
         {
-            _tp_?.Invoke(this, new EventArgs());
+            _onClick_?.Invoke(this, new EventArgs());
         }
     }
 
