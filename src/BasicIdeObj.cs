@@ -571,7 +571,7 @@ namespace FendaLin {
       /// true lets the iteration go on to the next property.
       /// </summary>
       bool CopyPropertyToBridge(PropertySpec propdef, object[] parms) {
-          FendaLin.Basic.Codes.Internal.ControlBridge iform = parms[0] as FendaLin.Basic.Codes.Internal.ControlBridge;
+          FendaLin.Basic.Codes.Internal.ControlBridge bridge = parms[0] as FendaLin.Basic.Codes.Internal.ControlBridge;
           TraceScope traceItem = parms[1] as TraceScope;
           // Only properties that have a default value for this object's real type are copied.
           if (propdef.HasDefaultValue(GetTheRealType())){
@@ -601,14 +601,14 @@ namespace FendaLin {
               case PropCode.FileMRULimit:
                 // The limit is set before the list, so the list from compiledTarget is applied
                 // under the new limit.
-                iform.SetProperty(propdef.Code, v);
-                iform.SetProperty(PropCode.FileMRU, compiledTarget.GetProperty(PropCode.FileMRU));
+                bridge.SetProperty(propdef.Code, v);
+                bridge.SetProperty(PropCode.FileMRU, compiledTarget.GetProperty(PropCode.FileMRU));
                 break;
               case PropCode.Text:
               case PropCode.ToolbarVisible:
               case PropCode.VirtualFileSystem:
               default:
-                iform.SetProperty(propdef.Code, v);
+                bridge.SetProperty(propdef.Code, v);
                 break;
               }
             // Every qualifying property is traced, including the ones skipped above.
@@ -650,11 +650,11 @@ namespace FendaLin {
             // compiledTarget is disposed before they are applied to the bridge.
             bool bChanged = (bool)compiledTarget.GetProperty(PropCode.Changed);                                 
             string fileName = compiledTarget.FileName;                                               
-            // The name is inverted: bOpened is true when there is no file name (null or empty). In
+            // bNoFile is true when there is no file name (null or empty). In
             // that case no code is read and the open sequence in the else branch is skipped.
-            bool bOpened = string.IsNullOrEmpty(fileName);
+            bool bNoFile = string.IsNullOrEmpty(fileName);
             string code = null;
-            if (!bOpened){code = (string)compiledTarget.GetProperty(PropCode.Code);}
+            if (!bNoFile){code = (string)compiledTarget.GetProperty(PropCode.Code);}
             bool bFileTools = (bool)compiledTarget.GetProperty(PropCode.FileTools);
             // Visible and WindowState come from the local store because it is released a few lines
             // below. They are applied last so the window appears only after it is fully set up.
@@ -668,7 +668,7 @@ namespace FendaLin {
             target = ideBridge; //must be set before InvokeMethod
             // The result records whether the feature was on before it is switched off on the old
             // target. It decides at the next step whether the bridge must switch it off too.
-            bool logInit = (bool)compiledTarget.InvokeMethod(MethCode.AddExtension, new object[]{"$Feature DotNetAutoCleanup", null});
+            bool bAutoCleanup = (bool)compiledTarget.InvokeMethod(MethCode.AddExtension, new object[]{"$Feature DotNetAutoCleanup", null});
             compiledTarget.InvokeMethod(MethCode.AddExtension, new object[]{"$Feature DotNetAutoCleanup Off", null}); //avoid crash
             // After this line compiledTarget is null. Any later use in this method must rely on
             // the values captured above.
@@ -678,8 +678,8 @@ namespace FendaLin {
             properties = null;
             // The feature is switched off on the bridge only when it was off on the old target.
             // Otherwise the bridge keeps the feature's earlier state.
-            if (!logInit){ideBridge.InvokeMethod(MethCode.AddExtension, new object[]{"$Feature DotNetAutoCleanup Off", null});}
-            if (bOpened){ideBridge.SendMessage(1441, new IntPtr(1), IntPtr.Zero);}
+            if (!bAutoCleanup){ideBridge.InvokeMethod(MethCode.AddExtension, new object[]{"$Feature DotNetAutoCleanup Off", null});}
+            if (bNoFile){ideBridge.SendMessage(1441, new IntPtr(1), IntPtr.Zero);}
             else { //MultiSheet must be executed before other actions
               ideBridge.SendMessage(1441);
               ideBridge.SendMessage(1441, IntPtr.Zero, new IntPtr(2));
