@@ -12,7 +12,6 @@ using forms = System.Windows.Forms;
 using csi = FendaLin.Basic.Internal;
 using cs = FendaLin.Basic;
 using csc = FendaLin.Basic.Classic;
-using mbsc = System.Collections.Hashtable;
 using cstm = FendaLin.Basic.Codes.Internal;
 
 namespace FendaLin.Basic
@@ -43,7 +42,7 @@ namespace FendaLin.Basic
 			/// Holds property values while no editor window exists. When the window is built,
 			/// ApplyPropertyCache pushes them to the bridge and then empties the cache.
 			/// </summary>
-			private mbsc? _propertyCache;
+			private Hashtable? _propertyCache;
 			/// <summary>
 			/// Set only in design mode, so the editor's values are copied back into the cache when
 			/// the handle is destroyed.
@@ -56,7 +55,7 @@ namespace FendaLin.Basic
 			/// </summary>
 			private bool _active;
 			private bool _disposed;
-			private System.Collections.Hashtable _handlers = new System.Collections.Hashtable ();
+			private Hashtable _handlers = new Hashtable ();
 			private Guid _secret;
 			private IntPtr _hostHandle;
 			private IntPtr _editorHandle;
@@ -87,7 +86,7 @@ namespace FendaLin.Basic
 			/// </summary>
 			/// <param name="hwndParent"></param>
 			/// <returns></returns>
-			protected override System.Runtime.InteropServices.HandleRef BuildWindowCore (System.Runtime.InteropServices.HandleRef hwndParent)
+			protected override HandleRef BuildWindowCore (HandleRef hwndParent)
 				{
 				// The file version is checked only at run time, never inside a designer.
 				if (!InDesignMode)
@@ -336,7 +335,7 @@ namespace FendaLin.Basic
 			/// <para>Method BasicIdeCtl.DestroyWindowCore.</para>
 			/// </summary>
 			/// <param name="hwnd">The value.</param>
-			protected override void DestroyWindowCore (System.Runtime.InteropServices.HandleRef hwnd)
+			protected override void DestroyWindowCore (HandleRef hwnd)
 				{
 				// OnHandleDestroyed runs before the window is destroyed, so design-mode property
 				// values can still be read from the editor.
