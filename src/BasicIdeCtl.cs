@@ -4524,11 +4524,11 @@ namespace FendaLin.Basic
 			// category and any exception is logged and rethrown unchanged.
 			var methdef = csi.ObjectModelCatalog.GetMethodDefinition (methCode);
 
-			using (var tracer = _tracer!.BeginScope(methdef.Trace, true))
+			using (var scope = _tracer!.BeginScope(methdef.Trace, true))
 				{
 				try
 					{
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
 						_tracer.TraceMethodEnter(methdef, parms);
 						}
@@ -4546,7 +4546,7 @@ namespace FendaLin.Basic
 							break;
 
 						case MethCode.Disconnect:
-							if (tracer.Tracing)
+							if (scope.Tracing)
 								{
 								_tracer.LogValue("ComObjectCount", _tracer!.ComObjectTotal, false);
 								}
@@ -4567,7 +4567,7 @@ namespace FendaLin.Basic
 						}
 
 					// The result is logged only for methods that declare one.
-					if (methdef.Result != default && tracer.Tracing)
+					if (methdef.Result != default && scope.Tracing)
 						{
 						_tracer.LogResult(r);
 						}
@@ -4590,30 +4590,30 @@ namespace FendaLin.Basic
 			{
 			// Before the window exists, only cached properties can be read. Any other property
 			// throws.
-			var methdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
+			var propdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
 
 			if (!Created)
 				{
 				if (_propertyCache is null || !_propertyCache.ContainsKey (propCode))
 					{
-					csi.NativeHelpers.ThrowApplicationError (methdef.PropertyName + " Property get is not supported.");
+					csi.NativeHelpers.ThrowApplicationError (propdef.PropertyName + " Property get is not supported.");
 					}
 				}
 
-			using (var tracer = _tracer!.BeginScope(TraceConstants.Query, true))
+			using (var scope = _tracer!.BeginScope(TraceConstants.Query, true))
 				{
 				try
 					{
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
-						_tracer.TracePropertyEnter (methdef, false);
+						_tracer.TracePropertyEnter (propdef, false);
 						}
 
 					// A cached value wins over the editor's value. The cache holds codes only
 					// between construction, or a design-mode save, and ApplyPropertyCache.
 					object? r = _propertyCache!.ContainsKey(propCode) ? _propertyCache[propCode] : _bridge.GetProperty (propCode);
 
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
 						_tracer.LogResult (r);
 						}
@@ -4634,7 +4634,7 @@ namespace FendaLin.Basic
 
 		private void PropSet(PropCode propCode, object? newValue)
 			{
-			var methdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
+			var propdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
 
 			// Before the window exists, only cached properties can be written. Any other property
 			// throws.
@@ -4642,20 +4642,20 @@ namespace FendaLin.Basic
 				{
 				if (_propertyCache is null || !_propertyCache.ContainsKey (propCode))
 					{
-					csi.NativeHelpers.ThrowApplicationError (methdef.PropertyName + " Property set is not supported.");
+					csi.NativeHelpers.ThrowApplicationError (propdef.PropertyName + " Property set is not supported.");
 					}
 				}
 
-			using (var tracer = _tracer!.BeginScope(TraceConstants.Action, true))
+			using (var scope = _tracer!.BeginScope(TraceConstants.Action, true))
 				{
 				try
 					{
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
-						_tracer.TracePropertyEnter (methdef, true);
+						_tracer.TracePropertyEnter (propdef, true);
 						}
 
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
 						_tracer.LogValue ("newValue", newValue, true);
 						}
@@ -4729,11 +4729,11 @@ namespace FendaLin.Basic
 					var eventdef = csi.ObjectModelCatalog.GetEventDefinition(eventCode);
 
 					// A Synchronizing event whose payload is "[]" is raised without tracing.
-					using (var tracer = _tracer!.BeginScope(eventdef.Trace, eventdef.Code != EventCode.Synchronizing || (string) parms[0] != "[]"))
+					using (var scope = _tracer!.BeginScope(eventdef.Trace, eventdef.Code != EventCode.Synchronizing || (string) parms[0] != "[]"))
 						{
 						try
 							{
-							if (tracer.Tracing)
+							if (scope.Tracing)
 								{
 								_tracer.TraceEventEnter(eventdef, parms);
 								}
@@ -5026,7 +5026,7 @@ namespace FendaLin.Basic
 									break;
 								}
 
-							if (tracer.Tracing)
+							if (scope.Tracing)
 								{
 								_tracer.LogEventOutputs(eventdef, parms);
 								}
