@@ -378,9 +378,9 @@ namespace FendaLin.Basic
 				{
 				// Characters typed with no modifier, or with Shift only, go to the editor. Any
 				// other modifier lets WPF handle the character, for example as an access key.
-				const System.Windows.Input.ModifierKeys modifierKeys = System.Windows.Input.ModifierKeys.Shift;
+				const System.Windows.Input.ModifierKeys allowedModifiers = System.Windows.Input.ModifierKeys.Shift;
 
-				if ((modifiers & ~modifierKeys) != 0)
+				if ((modifiers & ~allowedModifiers) != 0)
 					{
 					return base.TranslateCharCore (ref msg, modifiers);
 					}
@@ -495,9 +495,9 @@ namespace FendaLin.Basic
 					{
 					// Cached values that own resources, such as fonts and icons, are disposed
 					// before the cache is emptied.
-					foreach (Object obj in _propertyCache.Values)
+					foreach (Object value in _propertyCache.Values)
 						{
-						IDisposable? disposable = obj as IDisposable;
+						IDisposable? disposable = value as IDisposable;
 
 						if (disposable != null)
 							{
@@ -523,11 +523,11 @@ namespace FendaLin.Basic
 				// the set that ApplyCachedProperty writes back.
 				if (propdef.HasDefaultValue (GetTheRealType ()))
 					{
-					object obj = _bridge.GetProperty (propdef.Code);
+					object value = _bridge.GetProperty (propdef.Code);
 
 					// Add throws on a code that is already present. This relies on the cache
 					// having been emptied by ApplyPropertyCache since it was last filled.
-					_propertyCache!.Add (propdef.Code, obj);
+					_propertyCache!.Add (propdef.Code, value);
 					}
 
 				// Returning true continues the enumeration over all properties.
@@ -563,10 +563,10 @@ namespace FendaLin.Basic
 					// The value is read from the cache filled in the constructor or by
 					// SavePropertyCache. A missing key yields null, which is then passed to the
 					// bridge.
-					object? obj = _propertyCache![propdef.Code];
+					object? value = _propertyCache![propdef.Code];
 
-					_bridge.SetProperty (propdef.Code, obj);
-					_tracer.LogInfo (propdef.PropertyName, obj!, true);
+					_bridge.SetProperty (propdef.Code, value);
+					_tracer.LogInfo (propdef.PropertyName, value!, true);
 					}
 
 				return true;
@@ -620,9 +620,9 @@ namespace FendaLin.Basic
 			/// <para>Method BasicIdeCtl.FindLogicalChild.</para>
 			/// </summary>
 			/// <param name="parent">The value.</param>
-			/// <param name="t">The value.</param>
+			/// <param name="type">The value.</param>
 			/// <returns></returns>
-			private object? FindLogicalChild (FrameworkElement parent, Type t)
+			private object? FindLogicalChild (FrameworkElement parent, Type type)
 				{
 				// Checks direct logical children only, and matches the exact type, not subclasses.
 				// It returns the first match or null.
@@ -630,7 +630,7 @@ namespace FendaLin.Basic
 					{
 					var childType = child.GetType ();
 
-					if (childType == t)
+					if (childType == type)
 						{
 						return child;
 						}
@@ -833,13 +833,13 @@ namespace FendaLin.Basic
 							{
 							var menu = FindLogicalChild (grid, typeof (System.Windows.Controls.Menu));
 
-							if (menu is System.Windows.Controls.Menu systemMenu)
+							if (menu is System.Windows.Controls.Menu hostMenu)
 								{
-								if (systemMenu.IsMainMenu)
+								if (hostMenu.IsMainMenu)
 									{
 									// Merges the editor's menus into the host's main menu, with
 									// the File Exit item visible.
-									MergeMenu (systemMenu, true);
+									MergeMenu (hostMenu, true);
 									}
 								}
 							}
