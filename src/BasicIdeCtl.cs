@@ -824,7 +824,7 @@ namespace FendaLin.Basic
 					var win = Window.GetWindow (this);
 
 					if ((win is not null)
-						&& ((win as FrameworkElement)!.Parent is null)
+						&& (win.Parent is null)
 						&& ((bool) _bridge.GetProperty (PropCode.NegotiateMenus)))
 						{
 						var root = FindLogicalChild (win!, typeof (System.Windows.Controls.Grid));
@@ -4333,7 +4333,7 @@ namespace FendaLin.Basic
 
 			// An ErrorException keeps its own Error. Any other exception is wrapped in a new
 			// Error.
-			cs.Error error = errorException is not null ? errorException.Error : new cs.Error (err, (System.Exception?) null);
+			cs.Error error = errorException is not null ? errorException.Error : new cs.Error (err, null);
 
 			return (bool) InvokeMethod(MethCode.ReportError, error)!;
 			}
