@@ -12,7 +12,6 @@ using forms = System.Windows.Forms;
 using csi = FendaLin.Basic.Internal;
 using cs = FendaLin.Basic;
 using csc = FendaLin.Basic.Classic;
-using mbsc = System.Collections.Hashtable;
 using cstm = FendaLin.Basic.Codes.Internal;
 
 namespace FendaLin.Basic
@@ -43,7 +42,7 @@ namespace FendaLin.Basic
 			/// Holds property values while no editor window exists. When the window is built,
 			/// ApplyPropertyCache pushes them to the bridge and then empties the cache.
 			/// </summary>
-			private mbsc? _propertyCache;
+			private Hashtable? _propertyCache;
 			/// <summary>
 			/// Set only in design mode, so the editor's values are copied back into the cache when
 			/// the handle is destroyed.
@@ -56,7 +55,7 @@ namespace FendaLin.Basic
 			/// </summary>
 			private bool _active;
 			private bool _disposed;
-			private System.Collections.Hashtable _handlers = new System.Collections.Hashtable ();
+			private Hashtable _handlers = new Hashtable ();
 			private Guid _secret;
 			private IntPtr _hostHandle;
 			private IntPtr _editorHandle;
@@ -87,7 +86,7 @@ namespace FendaLin.Basic
 			/// </summary>
 			/// <param name="hwndParent"></param>
 			/// <returns></returns>
-			protected override System.Runtime.InteropServices.HandleRef BuildWindowCore (System.Runtime.InteropServices.HandleRef hwndParent)
+			protected override HandleRef BuildWindowCore (HandleRef hwndParent)
 				{
 				// The file version is checked only at run time, never inside a designer.
 				if (!InDesignMode)
@@ -336,7 +335,7 @@ namespace FendaLin.Basic
 			/// <para>Method BasicIdeCtl.DestroyWindowCore.</para>
 			/// </summary>
 			/// <param name="hwnd">The value.</param>
-			protected override void DestroyWindowCore (System.Runtime.InteropServices.HandleRef hwnd)
+			protected override void DestroyWindowCore (HandleRef hwnd)
 				{
 				// OnHandleDestroyed runs before the window is destroyed, so design-mode property
 				// values can still be read from the editor.
@@ -379,9 +378,9 @@ namespace FendaLin.Basic
 				{
 				// Characters typed with no modifier, or with Shift only, go to the editor. Any
 				// other modifier lets WPF handle the character, for example as an access key.
-				const System.Windows.Input.ModifierKeys modifierKeys = System.Windows.Input.ModifierKeys.Shift;
+				const System.Windows.Input.ModifierKeys allowedModifiers = System.Windows.Input.ModifierKeys.Shift;
 
-				if ((modifiers & ~modifierKeys) != 0)
+				if ((modifiers & ~allowedModifiers) != 0)
 					{
 					return base.TranslateCharCore (ref msg, modifiers);
 					}
@@ -496,9 +495,9 @@ namespace FendaLin.Basic
 					{
 					// Cached values that own resources, such as fonts and icons, are disposed
 					// before the cache is emptied.
-					foreach (Object obj in _propertyCache.Values)
+					foreach (Object value in _propertyCache.Values)
 						{
-						IDisposable? disposable = obj as IDisposable;
+						IDisposable? disposable = value as IDisposable;
 
 						if (disposable != null)
 							{
@@ -524,11 +523,11 @@ namespace FendaLin.Basic
 				// the set that ApplyCachedProperty writes back.
 				if (propdef.HasDefaultValue (GetTheRealType ()))
 					{
-					object obj = _bridge.GetProperty (propdef.Code);
+					object value = _bridge.GetProperty (propdef.Code);
 
 					// Add throws on a code that is already present. This relies on the cache
 					// having been emptied by ApplyPropertyCache since it was last filled.
-					_propertyCache!.Add (propdef.Code, obj);
+					_propertyCache!.Add (propdef.Code, value);
 					}
 
 				// Returning true continues the enumeration over all properties.
@@ -564,10 +563,10 @@ namespace FendaLin.Basic
 					// The value is read from the cache filled in the constructor or by
 					// SavePropertyCache. A missing key yields null, which is then passed to the
 					// bridge.
-					object? obj = _propertyCache![propdef.Code];
+					object? value = _propertyCache![propdef.Code];
 
-					_bridge.SetProperty (propdef.Code, obj);
-					_tracer.LogInfo (propdef.PropertyName, obj!, true);
+					_bridge.SetProperty (propdef.Code, value);
+					_tracer.LogInfo (propdef.PropertyName, value!, true);
 					}
 
 				return true;
@@ -621,9 +620,9 @@ namespace FendaLin.Basic
 			/// <para>Method BasicIdeCtl.FindLogicalChild.</para>
 			/// </summary>
 			/// <param name="parent">The value.</param>
-			/// <param name="t">The value.</param>
+			/// <param name="type">The value.</param>
 			/// <returns></returns>
-			private object? FindLogicalChild (FrameworkElement parent, Type t)
+			private object? FindLogicalChild (FrameworkElement parent, Type type)
 				{
 				// Checks direct logical children only, and matches the exact type, not subclasses.
 				// It returns the first match or null.
@@ -631,7 +630,7 @@ namespace FendaLin.Basic
 					{
 					var childType = child.GetType ();
 
-					if (childType == t)
+					if (childType == type)
 						{
 						return child;
 						}
@@ -825,7 +824,7 @@ namespace FendaLin.Basic
 					var win = Window.GetWindow (this);
 
 					if ((win is not null)
-						&& ((win as FrameworkElement)!.Parent is null)
+						&& (win.Parent is null)
 						&& ((bool) _bridge.GetProperty (PropCode.NegotiateMenus)))
 						{
 						var root = FindLogicalChild (win!, typeof (System.Windows.Controls.Grid));
@@ -834,13 +833,13 @@ namespace FendaLin.Basic
 							{
 							var menu = FindLogicalChild (grid, typeof (System.Windows.Controls.Menu));
 
-							if (menu is System.Windows.Controls.Menu systemMenu)
+							if (menu is System.Windows.Controls.Menu hostMenu)
 								{
-								if (systemMenu.IsMainMenu)
+								if (hostMenu.IsMainMenu)
 									{
 									// Merges the editor's menus into the host's main menu, with
 									// the File Exit item visible.
-									MergeMenu (systemMenu, true);
+									MergeMenu (hostMenu, true);
 									}
 								}
 							}
@@ -4334,7 +4333,7 @@ namespace FendaLin.Basic
 
 			// An ErrorException keeps its own Error. Any other exception is wrapped in a new
 			// Error.
-			cs.Error error = errorException is not null ? errorException.Error : new cs.Error (err, (System.Exception?) null);
+			cs.Error error = errorException is not null ? errorException.Error : new cs.Error (err, null);
 
 			return (bool) InvokeMethod(MethCode.ReportError, error)!;
 			}
@@ -4525,11 +4524,11 @@ namespace FendaLin.Basic
 			// category and any exception is logged and rethrown unchanged.
 			var methdef = csi.ObjectModelCatalog.GetMethodDefinition (methCode);
 
-			using (var tracer = _tracer!.BeginScope(methdef.Trace, true))
+			using (var scope = _tracer!.BeginScope(methdef.Trace, true))
 				{
 				try
 					{
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
 						_tracer.TraceMethodEnter(methdef, parms);
 						}
@@ -4547,7 +4546,7 @@ namespace FendaLin.Basic
 							break;
 
 						case MethCode.Disconnect:
-							if (tracer.Tracing)
+							if (scope.Tracing)
 								{
 								_tracer.LogValue("ComObjectCount", _tracer!.ComObjectTotal, false);
 								}
@@ -4568,7 +4567,7 @@ namespace FendaLin.Basic
 						}
 
 					// The result is logged only for methods that declare one.
-					if (methdef.Result != default && tracer.Tracing)
+					if (methdef.Result != default && scope.Tracing)
 						{
 						_tracer.LogResult(r);
 						}
@@ -4591,30 +4590,30 @@ namespace FendaLin.Basic
 			{
 			// Before the window exists, only cached properties can be read. Any other property
 			// throws.
-			var methdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
+			var propdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
 
 			if (!Created)
 				{
 				if (_propertyCache is null || !_propertyCache.ContainsKey (propCode))
 					{
-					csi.NativeHelpers.ThrowApplicationError (methdef.PropertyName + " Property get is not supported.");
+					csi.NativeHelpers.ThrowApplicationError (propdef.PropertyName + " Property get is not supported.");
 					}
 				}
 
-			using (var tracer = _tracer!.BeginScope(TraceConstants.Query, true))
+			using (var scope = _tracer!.BeginScope(TraceConstants.Query, true))
 				{
 				try
 					{
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
-						_tracer.TracePropertyEnter (methdef, false);
+						_tracer.TracePropertyEnter (propdef, false);
 						}
 
 					// A cached value wins over the editor's value. The cache holds codes only
 					// between construction, or a design-mode save, and ApplyPropertyCache.
 					object? r = _propertyCache!.ContainsKey(propCode) ? _propertyCache[propCode] : _bridge.GetProperty (propCode);
 
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
 						_tracer.LogResult (r);
 						}
@@ -4635,7 +4634,7 @@ namespace FendaLin.Basic
 
 		private void PropSet(PropCode propCode, object? newValue)
 			{
-			var methdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
+			var propdef = csi.ObjectModelCatalog.GetPropertyDefinition (propCode);
 
 			// Before the window exists, only cached properties can be written. Any other property
 			// throws.
@@ -4643,20 +4642,20 @@ namespace FendaLin.Basic
 				{
 				if (_propertyCache is null || !_propertyCache.ContainsKey (propCode))
 					{
-					csi.NativeHelpers.ThrowApplicationError (methdef.PropertyName + " Property set is not supported.");
+					csi.NativeHelpers.ThrowApplicationError (propdef.PropertyName + " Property set is not supported.");
 					}
 				}
 
-			using (var tracer = _tracer!.BeginScope(TraceConstants.Action, true))
+			using (var scope = _tracer!.BeginScope(TraceConstants.Action, true))
 				{
 				try
 					{
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
-						_tracer.TracePropertyEnter (methdef, true);
+						_tracer.TracePropertyEnter (propdef, true);
 						}
 
-					if (tracer.Tracing)
+					if (scope.Tracing)
 						{
 						_tracer.LogValue ("newValue", newValue, true);
 						}
@@ -4730,11 +4729,11 @@ namespace FendaLin.Basic
 					var eventdef = csi.ObjectModelCatalog.GetEventDefinition(eventCode);
 
 					// A Synchronizing event whose payload is "[]" is raised without tracing.
-					using (var tracer = _tracer!.BeginScope(eventdef.Trace, eventdef.Code != EventCode.Synchronizing || (string) parms[0] != "[]"))
+					using (var scope = _tracer!.BeginScope(eventdef.Trace, eventdef.Code != EventCode.Synchronizing || (string) parms[0] != "[]"))
 						{
 						try
 							{
-							if (tracer.Tracing)
+							if (scope.Tracing)
 								{
 								_tracer.TraceEventEnter(eventdef, parms);
 								}
@@ -5027,7 +5026,7 @@ namespace FendaLin.Basic
 									break;
 								}
 
-							if (tracer.Tracing)
+							if (scope.Tracing)
 								{
 								_tracer.LogEventOutputs(eventdef, parms);
 								}
