@@ -40,11 +40,11 @@ internal class CompiledTarget : ComObject, IScriptHost {
     MethPA("SetCallback", new object[] { NativeHelpers.BoxIntPtr(p) });
     Marshal.Release(p);
     _sandbox.SetInstances((Hashtable)MethPA("GetInstance", null));
-    string x = (string)PropGet("DllVersion");
-    if (!String.IsNullOrEmpty(x) && x[0] == 'v')
-      x = x.Substring(1);
-    DllVersion = x;
-    Loader.ProtocolVersion = x;
+    string version = (string)PropGet("DllVersion");
+    if (!String.IsNullOrEmpty(version) && version[0] == 'v')
+      version = version.Substring(1);
+    DllVersion = version;
+    Loader.ProtocolVersion = version;
     InvokeMethod(MethCode.AddExtension, "$$Feature StoreUTF-8 True", null);
     return true;
   }
@@ -70,9 +70,9 @@ internal class CompiledTarget : ComObject, IScriptHost {
   /// <summary>
   /// "a|b" becomes "a|Imports b", as in ControlBridge.
   /// </summary>
-  private bool AddImports(string importsx) {
-    if (importsx != null)
-      MethPA("AddExtension", new object[] { importsx.Insert(importsx.IndexOf('|') + 1, "Imports "), null });
+  private bool AddImports(string imports) {
+    if (imports != null)
+      MethPA("AddExtension", new object[] { imports.Insert(imports.IndexOf('|') + 1, "Imports "), null });
     return true;
   }
 
