@@ -169,7 +169,7 @@ namespace FendaLin.Basic.MC
         {
             // One boolean becomes one of two separate events. Handlers subscribe to entering or
             // leaving design mode, not to a single changing event.
-            EventCode ec = (designMode ? EventCode.StartDesigning : EventCode.StopDesigning);
+            EventCode ec = (designMode ? EventCode.EnterDesignMode : EventCode.LeaveDesignMode);
             // The slot acts as a cancel flag and starts as false.
             object[] args = _fire.Fire(ec, false);
             // This inverts the flag. A handler that sets true returns false to the engine and
@@ -314,7 +314,7 @@ namespace FendaLin.Basic.MC
         {
             // The fire object goes to the host, which raises any events itself. The kind is passed
             // on without interpretation.
-            _host.Notify(_fire, kind);
+            _host.FireEvent(_fire, kind);
         }
 
 
