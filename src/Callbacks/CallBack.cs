@@ -39,21 +39,21 @@ namespace FendaLin.Basic.Callbacks
         void IBasicEventSink.OnTypedText(short Type, ref string Text) {
             switch ((ErrorCode)Type) {
                 case ErrorCode.First:
-                    _bkOwner.TraceEnter((string)Text);
+                    _bkOwner.TraceEnter(Text);
                     break;
                 case ErrorCode.Second:
                     _bkOwner.TraceExit();
                     break;
                 case ErrorCode.Third:
-                    _bkOwner.LogValue(null, (string)Text, false);
+                    _bkOwner.LogValue(null, Text, false);
                     break;
                 case ErrorCode.Fourth:
-                    _bkOwner.LogOutput((string)null, Text, false);
+                    _bkOwner.LogOutput(null, Text, false);
                     break;
                 case ErrorCode.Fifth:
                     // Engine output is forwarded to the logger by numeric type, and any type
                     // outside these five cases is ignored without a trace.
-                    _bkOwner.LogEscaped((string)Text);
+                    _bkOwner.LogEscaped(Text);
                     break;
             }
         }
