@@ -88,13 +88,13 @@ internal class BasicTracer : IDisposable
         // deferCount returns to zero.
         deferCount++; // buffer trace output until the library has been loaded
         startTime = System.DateTime.Now;
-        bool x32 = false;
+        bool arm64ec = false;
         
         while(true)
         {
-          string sdll = NativeHelpers.GetRuntimeDllName(x32);
+          string sdll = NativeHelpers.GetRuntimeDllName(arm64ec);
            
-          string[] lsloc = new string[]{Util.GetDllDir_(), NativeHelpers.GetAppDirectory(), NativeHelpers.GetRegisteredInstallPath( "redist\\"), NativeHelpers.GetAllInstallPath("e", x32) };
+          string[] lsloc = new string[]{Util.GetDllDir_(), NativeHelpers.GetAppDirectory(), NativeHelpers.GetRegisteredInstallPath( "redist\\"), NativeHelpers.GetAllInstallPath("e", arm64ec) };
             
           foreach(string sloc in lsloc)
           {
@@ -150,22 +150,22 @@ internal class BasicTracer : IDisposable
             {
               sloc = lsloc[1];
             }
-            StringBuilder S = new StringBuilder();
-            S.Append("Can't find " + sdll + " in ");
-            DirectoryInfo D = new DirectoryInfo(sloc);
-            S.Append(D.FullName);
-            S.Append(" which contains:");
+            StringBuilder message = new StringBuilder();
+            message.Append("Can't find " + sdll + " in ");
+            DirectoryInfo dir = new DirectoryInfo(sloc);
+            message.Append(dir.FullName);
+            message.Append(" which contains:");
 
             string spre = " ";
             // Listing the directory contents lets a wrong or misnamed library be spotted from the
             // exception text alone.
-            foreach(FileInfo F in D.GetFiles())
+            foreach(FileInfo file in dir.GetFiles())
             {
-              S.Append(spre + F.Name);
+              message.Append(spre + file.Name);
               spre = ", ";
             }
             
-          NativeHelpers.ThrowApplicationError(S.ToString());
+          NativeHelpers.ThrowApplicationError(message.ToString());
           }
         }
         
@@ -226,8 +226,8 @@ internal class BasicTracer : IDisposable
         if(lp[ 8] != IntPtr.Zero) ownerResult = (OwnerResultCallback)Marshal.GetDelegateForFunctionPointer(lp[ 8], typeof(OwnerResultCallback));
         if(lp[ 9] != IntPtr.Zero)
         {
-          string sthisRecordTypeFullName = Util.GetCurrentServiceTypeFullName_();
-          using(ComHandle U = new ComHandle(new NetLoader()))
+          string sserviceTypeFullName = Util.GetCurrentServiceTypeFullName_();
+          using(ComHandle loaderHandle = new ComHandle(new NetLoader()))
           {
             InitializeNetRuntimeCallback bstrap = (InitializeNetRuntimeCallback)Marshal.GetDelegateForFunctionPointer(lp[ 9], typeof(InitializeNetRuntimeCallback));  
             
@@ -235,9 +235,9 @@ internal class BasicTracer : IDisposable
             int net100Version = NativeHelpers.GetVersionMajor() * 100;
             if(net100Version == 400) net100Version = 480;
             
-            // Called once per library load, while U still holds the loader object; U is disposed
-            // right after the call returns.
-            bstrap(net100Version, NativeHelpers.GetProductVersionName(), sthisRecordTypeFullName, U.IntPtr);
+            // Called once per library load, while loaderHandle still holds the loader object; it is
+            // disposed right after the call returns.
+            bstrap(net100Version, NativeHelpers.GetProductVersionName(), sserviceTypeFullName, loaderHandle.IntPtr);
           }
         }
         
@@ -284,9 +284,9 @@ internal class BasicTracer : IDisposable
     {
       // The scope decides whether tracing is on; the count itself changes even when tracing is
       // off.
-      using(TraceScope _ = BeginScope(TraceConstants.Internal, true))
+      using(TraceScope scope = BeginScope(TraceConstants.Internal, true))
       {
-        if(_.Tracing)
+        if(scope.Tracing)
         {
           string sfuncname = ownertype.Name + (delta > 0 ? ".New" : ".Dispose");
           TraceEnter(sfuncname);
@@ -321,8 +321,8 @@ internal class BasicTracer : IDisposable
         }
       }
       string sdll = Path.GetFileName(dllPath);
-      string sdll2 = Path.GetFileName(typeof(BasicTracer).Assembly.Location);
-      Log(FormatLine(" ** ", "VersionControl", (sdll + " (" + value + ") is not compatible with " + sdll2 + " (" + typeof(BasicTracer).Assembly.GetName().Version + ")"), false));
+      string sassembly = Path.GetFileName(typeof(BasicTracer).Assembly.Location);
+      Log(FormatLine(" ** ", "VersionControl", (sdll + " (" + value + ") is not compatible with " + sassembly + " (" + typeof(BasicTracer).Assembly.GetName().Version + ")"), false));
       // A rejected value leaves the property null, and the mismatch is logged with both file names
       // and versions.
       protocolVersion = null;
@@ -568,9 +568,9 @@ internal class BasicTracer : IDisposable
             byte[] buffer = new byte[max];
             unsafe
             {
-              fixed(byte* count = buffer)
+              fixed(byte* pbuffer = buffer)
               {
-                writeTraceInfo(tag, data, count, max);
+                writeTraceInfo(tag, data, pbuffer, max);
               }
             }
 
@@ -608,14 +608,14 @@ internal class BasicTracer : IDisposable
 
   public void CheckFileVersion()
   {
-    System.Diagnostics.FileVersionInfo V = System.Diagnostics.FileVersionInfo.GetVersionInfo(dllPath);
-    System.Version T = typeof(BasicTracer).Assembly.GetName().Version;
+    System.Diagnostics.FileVersionInfo dllVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(dllPath);
+    System.Version version = typeof(BasicTracer).Assembly.GetName().Version;
     // The library's file version parts must equal this assembly's Major, Minor, Build and
     // Revision, in that order.
-    if(V.FileMajorPart != T.Major || V.FileMinorPart != T.Minor || V.FileBuildPart != T.Build || V.FilePrivatePart != T.Revision)
+    if(dllVersion.FileMajorPart != version.Major || dllVersion.FileMinorPart != version.Minor || dllVersion.FileBuildPart != version.Build || dllVersion.FilePrivatePart != version.Revision)
     {
-      System.Reflection.Assembly W = typeof(BasicTracer).Assembly;
-      throw new Exception(string.Format("'{0}' v{1}.{2}.{3}.{4} loading '{5}' v{6}.{7}.{8}.{9} which is the wrong version.", W.Location, T.Major, T.Minor, T.Build, T.Revision, dllPath, V.FileMajorPart, V.FileMinorPart, V.FileBuildPart, V.FilePrivatePart));
+      System.Reflection.Assembly assembly = typeof(BasicTracer).Assembly;
+      throw new Exception(string.Format("'{0}' v{1}.{2}.{3}.{4} loading '{5}' v{6}.{7}.{8}.{9} which is the wrong version.", assembly.Location, version.Major, version.Minor, version.Build, version.Revision, dllPath, dllVersion.FileMajorPart, dllVersion.FileMinorPart, dllVersion.FileBuildPart, dllVersion.FilePrivatePart));
     }
   }
 
