@@ -740,8 +740,7 @@ internal class BasicTracer : IDisposable
 
   public void LogOutput(string name, object value, bool escape) // return value OR arg out
   {
-    string s = FormatLine(" <- ", name, value, escape);
-    Log(s);
+    Log(FormatLine(" <- ", name, value, escape));
   }
 
   public void LogEventOutputs(EventSpec eventdef, object[] parms)
@@ -760,8 +759,7 @@ internal class BasicTracer : IDisposable
   
   public void LogInfo(string name, object value, bool escape)
   {
-    string s = FormatLine(" ", name, value, escape);
-    Log(s);
+    Log(FormatLine(" ", name, value, escape));
   }
 
   /// <summary>
