@@ -13,25 +13,25 @@ namespace FendaLin.Basic.Internal
   [Guid("B20ABC95-3858-1110-8F7F-0000861EF01D")]
   public interface VirtualFile_
   {
-    [DispId(1)]
+    [DispId(DispIdConstants.CaptionDispId)]
     string GetCaption(string path);
 
-    [DispId(2)]
+    [DispId(DispIdConstants.TimestampDispId)]
     DateTime GetTimestamp(string path);
 
-    [DispId(3)]
+    [DispId(DispIdConstants.CombineDispId)]
     string Combine(string basepath, string name);
 
-    [DispId(4)]
+    [DispId(DispIdConstants.ExistsDispId)]
     bool Exists(string path);
 
-    [DispId(5)]
+    [DispId(DispIdConstants.ReadDispId)]
     string Read(string path);
 
-    [DispId(6)]
+    [DispId(DispIdConstants.WriteDispId)]
     void Write(string path, string text);
 
-    [DispId(7)]
+    [DispId(DispIdConstants.DeleteDispId)]
     void Delete(string path);
   }
 

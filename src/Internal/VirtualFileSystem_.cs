@@ -11,43 +11,43 @@ namespace FendaLin.Basic.Internal
   [ComVisible(true)]
   public class VirtualFileSystem_ : VirtualFile_
   {
-    [DispId( 1)]
+    [DispId(DispIdConstants.CaptionDispId)]
     public string GetCaption(string name)
     {
       return VirtualFileSystem.GetCaption(name);
     }
 
-    [DispId( 2)]
+    [DispId(DispIdConstants.TimestampDispId)]
     public DateTime GetTimestamp(string name)
     {
       return VirtualFileSystem.GetTimeStamp(name);
     }
 
-    [DispId( 3)]
+    [DispId(DispIdConstants.CombineDispId)]
     public string Combine(string basename, string name)
     {
       return VirtualFileSystem.Combine(basename, name);
     }
 
-    [DispId( 4)]
+    [DispId(DispIdConstants.ExistsDispId)]
     public bool Exists(string name)
     {
       return VirtualFileSystem.Exists(name);
     }
 
-    [DispId( 5)]
+    [DispId(DispIdConstants.ReadDispId)]
     public string Read(string name)
     {
       return VirtualFileSystem.Read(name);
     }
 
-    [DispId( 6)]
+    [DispId(DispIdConstants.WriteDispId)]
     public void Write(string name, string text)
     {
       VirtualFileSystem.Write(name, text);
     }
 
-    [DispId( 7)]
+    [DispId(DispIdConstants.DeleteDispId)]
     public void Delete(string name)
     {
       VirtualFileSystem.Delete(name);
