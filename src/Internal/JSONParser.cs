@@ -45,7 +45,7 @@ namespace FendaLin.Basic.Internal
 
     object ReadArray()
     {
-      var elementType = (Type)null;
+      Type elementType = null;
       var values = new List<object>();
 
       var c = NextChar();
@@ -244,7 +244,7 @@ namespace FendaLin.Basic.Internal
         while(true);
       }
 
-      return values.Count > 0 ? new JsonObject(values) : (object)JsonObject.Empty;
+      return values.Count > 0 ? new JsonObject(values) : JsonObject.Empty;
     }
 
     string ReadString()
