@@ -13,7 +13,7 @@ namespace FendaLin.Basic.Internal
 		/// Typed empty defaults, so that converting a missing field to a scalar, array or sequence
 		/// yields false, 0, "" or an empty collection instead of failing.
 		/// </summary>
-		static Dictionary<Type, Object> enumerableDefaults =
+		static Dictionary<Type, Object> defaultValues =
 			new Dictionary<Type, Object> {
 				{ typeof(DBNull), DBNull.Value },
 				{ typeof(Boolean), false },
@@ -36,7 +36,7 @@ namespace FendaLin.Basic.Internal
 			};
 		internal static bool DefaultValue(Type type, out object result)
 		{
-			if (enumerableDefaults.TryGetValue(type, out result))
+			if (defaultValues.TryGetValue(type, out result))
 				return true;
 			result = null;
 			return false;
