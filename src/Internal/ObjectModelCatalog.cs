@@ -233,9 +233,9 @@ namespace FendaLin.Basic.Internal
             _properties[(int)PropCode.AlwaysSplit] = new PropertySpec(PropCode.AlwaysSplit, 16, false);
             _properties[(int)PropCode.AttributeInstancing] = new PropertySpec(PropCode.AttributeInstancing, TypeCode.Int32, 1544, 1545);
             _properties[(int)PropCode.AttributeName] = new PropertySpec(PropCode.AttributeName, TypeCode.String, 1398, 1399);
-            // Colour properties take an ActionKind step in place of a TypeCode and codes. Each
-            // colour property below uses a different step.
-            _properties[(int)PropCode.BackColor] = new PropertySpec(PropCode.BackColor, ActionKind.Step9);
+            // Colour properties take a ColorPropertyCode in place of a TypeCode and codes. Each
+            // colour property below uses a different slot.
+            _properties[(int)PropCode.BackColor] = new PropertySpec(PropCode.BackColor, ColorPropertyCode.BackColor);
             _properties[(int)PropCode.BlockedKeywords] = new PropertySpec(PropCode.BlockedKeywords, TypeCode.String, 1376, 1377);
             // Entries with only a TypeCode pass no internal getter or setter codes.
             _properties[(int)PropCode.BorderStyle] = new PropertySpec(PropCode.BorderStyle, TypeCode.Int32);
@@ -283,7 +283,7 @@ namespace FendaLin.Basic.Internal
             // In this pair the first code is larger than the second, so the order of the two codes
             // must not be normalised.
             _properties[(int)PropCode.Font] = new PropertySpec(PropCode.Font, TypeCode.Object, 49, 48);
-            _properties[(int)PropCode.ForeColor] = new PropertySpec(PropCode.ForeColor, ActionKind.Step8);
+            _properties[(int)PropCode.ForeColor] = new PropertySpec(PropCode.ForeColor, ColorPropertyCode.ForeColor);
             _properties[(int)PropCode.FullPopupMenu] = new PropertySpec(PropCode.FullPopupMenu, 16384, true);
             _properties[(int)PropCode.Handle] = new PropertySpec(PropCode.Handle, TypeCode.Object);
             _properties[(int)PropCode.HeaderLineCount] = new PropertySpec(PropCode.HeaderLineCount, TypeCode.Int32, 1396);
@@ -294,14 +294,14 @@ namespace FendaLin.Basic.Internal
             // Position and size properties take a StatusCode. Left, Top, Width and Height use
             // First, Second, Third and Fourth respectively.
             _properties[(int)PropCode.Height] = new PropertySpec(PropCode.Height, StatusCode.Fourth);
-            _properties[(int)PropCode.HighlightBreak] = new PropertySpec(PropCode.HighlightBreak, ActionKind.Step7);
-            _properties[(int)PropCode.HighlightBuiltin] = new PropertySpec(PropCode.HighlightBuiltin, ActionKind.Step3);
-            _properties[(int)PropCode.HighlightComment] = new PropertySpec(PropCode.HighlightComment, ActionKind.Step4);
-            _properties[(int)PropCode.HighlightError] = new PropertySpec(PropCode.HighlightError, ActionKind.Step5);
-            _properties[(int)PropCode.HighlightExec] = new PropertySpec(PropCode.HighlightExec, ActionKind.Step6);
-            _properties[(int)PropCode.HighlightExtension] = new PropertySpec(PropCode.HighlightExtension, ActionKind.Step2);
-            _properties[(int)PropCode.HighlightReserved] = new PropertySpec(PropCode.HighlightReserved, ActionKind.Step1);
-            _properties[(int)PropCode.HighlightString] = new PropertySpec(PropCode.HighlightString, ActionKind.Step12);
+            _properties[(int)PropCode.HighlightBreak] = new PropertySpec(PropCode.HighlightBreak, ColorPropertyCode.HighlightBreak);
+            _properties[(int)PropCode.HighlightBuiltin] = new PropertySpec(PropCode.HighlightBuiltin, ColorPropertyCode.HighlightBuiltin);
+            _properties[(int)PropCode.HighlightComment] = new PropertySpec(PropCode.HighlightComment, ColorPropertyCode.HighlightComment);
+            _properties[(int)PropCode.HighlightError] = new PropertySpec(PropCode.HighlightError, ColorPropertyCode.HighlightError);
+            _properties[(int)PropCode.HighlightExec] = new PropertySpec(PropCode.HighlightExec, ColorPropertyCode.HighlightExec);
+            _properties[(int)PropCode.HighlightExtension] = new PropertySpec(PropCode.HighlightExtension, ColorPropertyCode.HighlightExtension);
+            _properties[(int)PropCode.HighlightReserved] = new PropertySpec(PropCode.HighlightReserved, ColorPropertyCode.HighlightReserved);
+            _properties[(int)PropCode.HighlightString] = new PropertySpec(PropCode.HighlightString, ColorPropertyCode.HighlightString);
             _properties[(int)PropCode.InEvent] = new PropertySpec(PropCode.InEvent, TypeCode.Boolean, 1561);
             _properties[(int)PropCode.IsHandleCreated] = new PropertySpec(PropCode.IsHandleCreated, TypeCode.Boolean);
             _properties[(int)PropCode.LargeIcon] = new PropertySpec(PropCode.LargeIcon, TypeCode.Object, 1540, 1541);
@@ -320,8 +320,8 @@ namespace FendaLin.Basic.Internal
             _properties[(int)PropCode.Run] = new PropertySpec(PropCode.Run, TypeCode.Boolean, 1294, 1307);
             _properties[(int)PropCode.Sandboxed] = new PropertySpec(PropCode.Sandboxed, TypeCode.Boolean, 1439, 1440);
             _properties[(int)PropCode.SandboxRules] = new PropertySpec(PropCode.SandboxRules, TypeCode.Object);
-            _properties[(int)PropCode.SelBackColor] = new PropertySpec(PropCode.SelBackColor, ActionKind.Step11);
-            _properties[(int)PropCode.SelForeColor] = new PropertySpec(PropCode.SelForeColor, ActionKind.Step10);
+            _properties[(int)PropCode.SelBackColor] = new PropertySpec(PropCode.SelBackColor, ColorPropertyCode.SelBackColor);
+            _properties[(int)PropCode.SelForeColor] = new PropertySpec(PropCode.SelForeColor, ColorPropertyCode.SelForeColor);
             _properties[(int)PropCode.SelLength] = new PropertySpec(PropCode.SelLength, TypeCode.Int32, 1322, 1323);
             _properties[(int)PropCode.SelStart] = new PropertySpec(PropCode.SelStart, TypeCode.Int32, 1324, 1325);
             _properties[(int)PropCode.SelText] = new PropertySpec(PropCode.SelText, TypeCode.String, 1326, 1327);

@@ -23,7 +23,7 @@ namespace FendaLin.Basic.Internal
         public readonly TypeCode Kind;
         public readonly int Style;
         public readonly bool Invert;
-        public readonly ActionKind Color;
+        public readonly ColorPropertyCode Color;
         public readonly StatusCode RectPartValue;
         public readonly int GetMessage;
         public readonly int SetMessage;
@@ -44,12 +44,12 @@ namespace FendaLin.Basic.Internal
             this.Kind = TypeCode.Boolean;
             this.Style = style;
             this.Invert = invert;
-            this.Color = ActionKind.Step13;
+            this.Color = ColorPropertyCode.None;
             this.RectPartValue = StatusCode.Fifth;
             this.GetMessage = 0;
             this.SetMessage = 0;
         }
-        public PropertySpec(PropCode code, ActionKind color)
+        public PropertySpec(PropCode code, ColorPropertyCode color)
         {
             this.Code = code;
             this.Kind = TypeCode.Int32;
@@ -66,7 +66,7 @@ namespace FendaLin.Basic.Internal
             this.Kind = TypeCode.Int32;
             this.Style = 0;
             this.Invert = false;
-            this.Color = ActionKind.Step13;
+            this.Color = ColorPropertyCode.None;
             this.RectPartValue = rectpart;
             this.GetMessage = 0;
             this.SetMessage = 0;
@@ -81,7 +81,7 @@ namespace FendaLin.Basic.Internal
             this.Kind = kind;
             this.Style = 0;
             this.Invert = false;
-            this.Color = ActionKind.Step13;
+            this.Color = ColorPropertyCode.None;
             this.RectPartValue = StatusCode.Fifth;
             this.GetMessage = getmsg;
             this.SetMessage = setmsg;

@@ -14,7 +14,7 @@ namespace FendaLin.Basic.Tests
             Assert.Equal(TypeCode.String, code.Kind);
             Assert.Equal(1281, code.GetMessage);
             Assert.Equal(1298, code.SetMessage);
-            Assert.Equal(ActionKind.Step13, code.Color);
+            Assert.Equal(ColorPropertyCode.None, code.Color);
             Assert.Equal(StatusCode.Fifth, code.RectPartValue);
             Assert.Equal(0, code.Style);
         }
@@ -36,7 +36,7 @@ namespace FendaLin.Basic.Tests
         public void ColorStyleAndRectProperties_AreMarkedByKind()
         {
             PropertySpec back = ObjectModelCatalog.GetPropertyDefinition(PropCode.BackColor);
-            Assert.Equal(ActionKind.Step9, back.Color);
+            Assert.Equal(ColorPropertyCode.BackColor, back.Color);
             Assert.Equal(TypeCode.Int32, back.Kind);
 
             PropertySpec enabled = ObjectModelCatalog.GetPropertyDefinition(PropCode.Enabled);
@@ -46,7 +46,7 @@ namespace FendaLin.Basic.Tests
 
             PropertySpec width = ObjectModelCatalog.GetPropertyDefinition(PropCode.Width);
             Assert.Equal(StatusCode.Third, width.RectPartValue);
-            Assert.Equal(ActionKind.Step13, width.Color);
+            Assert.Equal(ColorPropertyCode.None, width.Color);
         }
 
         [Fact]

@@ -149,12 +149,12 @@ internal class ControlBridge : IDisposable, IScriptHost {
     _caption = null; // caption
   }
 
-  public Color GetColor(ActionKind color) {
+  public Color GetColor(ColorPropertyCode color) {
     // The kind value picks which color is read. The Win32 COLORREF is converted to a Color.
     return ColorTranslator.FromWin32((int)SendMessage(0x522, (IntPtr)((int)color)).ToInt64()); // GetTextColor GetBkColor
   }
 
-  public IntPtr SetColor(ActionKind color, Color c) {
+  public IntPtr SetColor(ColorPropertyCode color, Color c) {
     IntPtr lParam = (IntPtr)ColorTranslator.ToWin32(c);
     return SendMessage(0x523, (IntPtr)((int)color), lParam); // SetTextColor SetBkColor
   }
@@ -924,8 +924,8 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case PropCode.WindowState: return GetWindowState();
     }
     // Dedicated cases come first, then color, rectangle part, style bit, and finally a plain
-    // message chosen by type. Step13, Fifth and 0 mean "not this kind".
-    if (pd.Color != ActionKind.Step13)
+    // message chosen by type. None, Fifth and 0 mean "not this kind".
+    if (pd.Color != ColorPropertyCode.None)
       return GetColor(pd.Color);
     if (pd.RectPartValue != StatusCode.Fifth)
       return GetRectPart(pd.RectPartValue);
@@ -1035,7 +1035,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
         SetWindowState((System.Windows.WindowState)newvalue);
         return;
     }
-    if (pd.Color != ActionKind.Step13) {
+    if (pd.Color != ColorPropertyCode.None) {
       SetColor(pd.Color, (Color)newvalue);
       return;
     } else if (pd.RectPartValue != StatusCode.Fifth) {

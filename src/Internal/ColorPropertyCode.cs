@@ -10,24 +10,25 @@ namespace  FendaLin.Basic.Internal
 {
 
 	/// <summary>
-	/// Step1 is 0, so StepN has the value N-1 and Step13 is 12. Adding a member anywhere but the
-	/// end renumbers the rest.
+	/// The editor's colour slots; the value is the wParam of its get and set colour messages.
+	/// None (12) marks a property that is not a colour. Values run from 0 by position, so adding a
+	/// member anywhere but the end renumbers the rest.
 	/// </summary>
-	enum ActionKind
+	enum ColorPropertyCode
 	{
-		Step1 = 0,
-		Step2,
-		Step3,
-		Step4,
-		Step5,
-		Step6,
-		Step7,
-		Step8,
-		Step9,
-		Step10,
-		Step11,
-		Step12,
-		Step13,
+		HighlightReserved = 0,
+		HighlightExtension,
+		HighlightBuiltin,
+		HighlightComment,
+		HighlightError,
+		HighlightExec,
+		HighlightBreak,
+		ForeColor,
+		BackColor,
+		SelForeColor,
+		SelBackColor,
+		HighlightString,
+		None,
 	}
 
 	#region INTERFACES
