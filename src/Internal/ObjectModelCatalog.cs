@@ -291,9 +291,9 @@ namespace FendaLin.Basic.Internal
             _properties[(int)PropCode.HelpMenuVisible] = new PropertySpec(PropCode.HelpMenuVisible, TypeCode.Boolean);
             _properties[(int)PropCode.HiddenCode] = new PropertySpec(PropCode.HiddenCode, TypeCode.String, 1291, 1304);
             _properties[(int)PropCode.HideSelection] = new PropertySpec(PropCode.HideSelection, TypeCode.Boolean, 1548, 1549);
-            // Position and size properties take a StatusCode. Left, Top, Width and Height use
-            // First, Second, Third and Fourth respectively.
-            _properties[(int)PropCode.Height] = new PropertySpec(PropCode.Height, StatusCode.Fourth);
+            // Position and size properties take a RectPartCode, the part of the window rectangle
+            // they read and write.
+            _properties[(int)PropCode.Height] = new PropertySpec(PropCode.Height, RectPartCode.Height);
             _properties[(int)PropCode.HighlightBreak] = new PropertySpec(PropCode.HighlightBreak, ColorPropertyCode.HighlightBreak);
             _properties[(int)PropCode.HighlightBuiltin] = new PropertySpec(PropCode.HighlightBuiltin, ColorPropertyCode.HighlightBuiltin);
             _properties[(int)PropCode.HighlightComment] = new PropertySpec(PropCode.HighlightComment, ColorPropertyCode.HighlightComment);
@@ -305,7 +305,7 @@ namespace FendaLin.Basic.Internal
             _properties[(int)PropCode.InEvent] = new PropertySpec(PropCode.InEvent, TypeCode.Boolean, 1561);
             _properties[(int)PropCode.IsHandleCreated] = new PropertySpec(PropCode.IsHandleCreated, TypeCode.Boolean);
             _properties[(int)PropCode.LargeIcon] = new PropertySpec(PropCode.LargeIcon, TypeCode.Object, 1540, 1541);
-            _properties[(int)PropCode.Left] = new PropertySpec(PropCode.Left, StatusCode.First);
+            _properties[(int)PropCode.Left] = new PropertySpec(PropCode.Left, RectPartCode.Left);
             _properties[(int)PropCode.LineNumbers] = new PropertySpec(PropCode.LineNumbers, TypeCode.Boolean, 1568, 1569);
             _properties[(int)PropCode.Locked] = new PropertySpec(PropCode.Locked, TypeCode.Boolean, 1320, 1321);
             _properties[(int)PropCode.ModuleKind] = new PropertySpec(PropCode.ModuleKind, TypeCode.Int32, 1397);
@@ -339,10 +339,10 @@ namespace FendaLin.Basic.Internal
             _properties[(int)PropCode.TaskbarIconMode] = new PropertySpec(PropCode.TaskbarIconMode, TypeCode.Int32, 1538, 1539);
             _properties[(int)PropCode.Text] = new PropertySpec(PropCode.Text, TypeCode.String, 1406, 1407);
             _properties[(int)PropCode.ToolbarVisible] = new PropertySpec(PropCode.ToolbarVisible, 1, false);
-            _properties[(int)PropCode.Top] = new PropertySpec(PropCode.Top, StatusCode.Second);
+            _properties[(int)PropCode.Top] = new PropertySpec(PropCode.Top, RectPartCode.Top);
             _properties[(int)PropCode.VirtualFileSystem] = new PropertySpec(PropCode.VirtualFileSystem, TypeCode.Object);
             _properties[(int)PropCode.Visible] = new PropertySpec(PropCode.Visible, 268435456, false);
-            _properties[(int)PropCode.Width] = new PropertySpec(PropCode.Width, StatusCode.Third);
+            _properties[(int)PropCode.Width] = new PropertySpec(PropCode.Width, RectPartCode.Width);
             _properties[(int)PropCode.WindowState] = new PropertySpec(PropCode.WindowState, TypeCode.Int32);
         }
 

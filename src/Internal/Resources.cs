@@ -24,7 +24,7 @@ namespace FendaLin.Basic.Internal
         public readonly int Style;
         public readonly bool Invert;
         public readonly ColorPropertyCode Color;
-        public readonly StatusCode RectPartValue;
+        public readonly RectPartCode RectPartValue;
         public readonly int GetMessage;
         public readonly int SetMessage;
         public string PropertyName
@@ -45,7 +45,7 @@ namespace FendaLin.Basic.Internal
             this.Style = style;
             this.Invert = invert;
             this.Color = ColorPropertyCode.None;
-            this.RectPartValue = StatusCode.Fifth;
+            this.RectPartValue = RectPartCode.None;
             this.GetMessage = 0;
             this.SetMessage = 0;
         }
@@ -56,11 +56,11 @@ namespace FendaLin.Basic.Internal
             this.Style = 0;
             this.Invert = false;
             this.Color = color;
-            this.RectPartValue = StatusCode.Fifth;
+            this.RectPartValue = RectPartCode.None;
             this.GetMessage = 0;
             this.SetMessage = 0;
         }
-        public PropertySpec(PropCode code, StatusCode rectpart)
+        public PropertySpec(PropCode code, RectPartCode rectpart)
         {
             this.Code = code;
             this.Kind = TypeCode.Int32;
@@ -82,7 +82,7 @@ namespace FendaLin.Basic.Internal
             this.Style = 0;
             this.Invert = false;
             this.Color = ColorPropertyCode.None;
-            this.RectPartValue = StatusCode.Fifth;
+            this.RectPartValue = RectPartCode.None;
             this.GetMessage = getmsg;
             this.SetMessage = setmsg;
         }

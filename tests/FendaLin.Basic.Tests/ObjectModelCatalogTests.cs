@@ -15,7 +15,7 @@ namespace FendaLin.Basic.Tests
             Assert.Equal(1281, code.GetMessage);
             Assert.Equal(1298, code.SetMessage);
             Assert.Equal(ColorPropertyCode.None, code.Color);
-            Assert.Equal(StatusCode.Fifth, code.RectPartValue);
+            Assert.Equal(RectPartCode.None, code.RectPartValue);
             Assert.Equal(0, code.Style);
         }
 
@@ -45,7 +45,7 @@ namespace FendaLin.Basic.Tests
             Assert.Equal(TypeCode.Boolean, enabled.Kind);
 
             PropertySpec width = ObjectModelCatalog.GetPropertyDefinition(PropCode.Width);
-            Assert.Equal(StatusCode.Third, width.RectPartValue);
+            Assert.Equal(RectPartCode.Width, width.RectPartValue);
             Assert.Equal(ColorPropertyCode.None, width.Color);
         }
 

@@ -292,21 +292,21 @@ internal class ControlBridge : IDisposable, IScriptHost {
     return SendMessage(uMsg, p, new IntPtr(i));
   }
 
-  public int GetRectPart(StatusCode rectpart) {
+  public int GetRectPart(RectPartCode rectpart) {
     EnsureHandle();
     NativeMethods.RECT rect = new NativeMethods.RECT();
     NativeMethods.GetWindowRect(_handle, ref rect);
     switch (rectpart) {
       // These are screen coordinates from GetWindowRect. Any other part returns 0.
-      case StatusCode.Fourth: return rect.Bottom - rect.Top; // height
-      case StatusCode.First: return rect.Left; // left
-      case StatusCode.Second: return rect.Top; // top
-      case StatusCode.Third: return rect.Right - rect.Left; // width
+      case RectPartCode.Height: return rect.Bottom - rect.Top; // height
+      case RectPartCode.Left: return rect.Left; // left
+      case RectPartCode.Top: return rect.Top; // top
+      case RectPartCode.Width: return rect.Right - rect.Left; // width
     }
     return 0;
   }
 
-  public void SetRectPart(StatusCode rectpart, int dim) {
+  public void SetRectPart(RectPartCode rectpart, int dim) {
     EnsureHandle();
     NativeMethods.RECT rect = new NativeMethods.RECT();
     NativeMethods.GetWindowRect(_handle, ref rect);
@@ -314,10 +314,10 @@ internal class ControlBridge : IDisposable, IScriptHost {
       // Height and width are measured from the current top and left edges. Setting Left or Top
       // alone moves only that edge, so the size changes. For example, with left 100 and right 300,
       // setting left to 150 gives a width of 150.
-      case StatusCode.Fourth: rect.Bottom = rect.Top + dim; break; // height
-      case StatusCode.First: rect.Left = dim; break; // left
-      case StatusCode.Second: rect.Top = dim; break; // top
-      case StatusCode.Third: rect.Right = rect.Left + dim; break; // width
+      case RectPartCode.Height: rect.Bottom = rect.Top + dim; break; // height
+      case RectPartCode.Left: rect.Left = dim; break; // left
+      case RectPartCode.Top: rect.Top = dim; break; // top
+      case RectPartCode.Width: rect.Right = rect.Left + dim; break; // width
     }
     NativeHelpers.MoveWindow(_handle, rect.Left, rect.Top,
       rect.Right - rect.Left, rect.Bottom - rect.Top, 1);
@@ -924,10 +924,10 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case PropCode.WindowState: return GetWindowState();
     }
     // Dedicated cases come first, then color, rectangle part, style bit, and finally a plain
-    // message chosen by type. None, Fifth and 0 mean "not this kind".
+    // message chosen by type. None (colour, rectangle part) and 0 mean "not this kind".
     if (pd.Color != ColorPropertyCode.None)
       return GetColor(pd.Color);
-    if (pd.RectPartValue != StatusCode.Fifth)
+    if (pd.RectPartValue != RectPartCode.None)
       return GetRectPart(pd.RectPartValue);
     if (pd.Style != 0)
       return (GetWindowStyle() & pd.Style) != 0 ^ pd.Invert;
@@ -1038,7 +1038,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
     if (pd.Color != ColorPropertyCode.None) {
       SetColor(pd.Color, (Color)newvalue);
       return;
-    } else if (pd.RectPartValue != StatusCode.Fifth) {
+    } else if (pd.RectPartValue != RectPartCode.None) {
       SetRectPart(pd.RectPartValue, (int)newvalue);
       return;
     } else if (pd.Style != 0) {

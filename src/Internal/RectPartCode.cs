@@ -11,11 +11,11 @@ namespace  FendaLin.Basic.Internal
 	/// <summary>
 	/// Values run from 0 to 4 by position, so inserting a member renumbers every member after it.
 	/// </summary>
-	enum StatusCode
-	{ First=0,
-	Second,
-	Third,
-	Fourth,
-	Fifth,
+	enum RectPartCode
+	{ Left=0,
+	Top,
+	Width,
+	Height,
+	None,
 	}
 }
