@@ -37,20 +37,20 @@ namespace FendaLin.Basic.Callbacks
         }
 
         void IBasicEventSink.OnTypedText(short Type, ref string Text) {
-            switch ((ErrorCode)Type) {
-                case ErrorCode.First:
+            switch ((TraceTextCode)Type) {
+                case TraceTextCode.Enter:
                     _bkOwner.TraceEnter((string)Text);
                     break;
-                case ErrorCode.Second:
+                case TraceTextCode.Exit:
                     _bkOwner.TraceExit();
                     break;
-                case ErrorCode.Third:
+                case TraceTextCode.Input:
                     _bkOwner.LogValue(null, (string)Text, false);
                     break;
-                case ErrorCode.Fourth:
+                case TraceTextCode.Output:
                     _bkOwner.LogOutput((string)null, Text, false);
                     break;
-                case ErrorCode.Fifth:
+                case TraceTextCode.Escaped:
                     // Engine output is forwarded to the logger by numeric type, and any type
                     // outside these five cases is ignored without a trace.
                     _bkOwner.LogEscaped((string)Text);

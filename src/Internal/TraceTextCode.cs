@@ -11,13 +11,13 @@ namespace  FendaLin.Basic.Internal
 	/// <summary>
 	/// Values run from 0 to 5 by position, so new members belong at the end.
 	/// </summary>
-	enum ErrorCode
+	enum TraceTextCode
 	{
-First = 0,
-Second,
-Third,
-Fourth,
-Fifth,
+Enter = 0,
+Exit,
+Input,
+Output,
+Escaped,
 Sixth,
 	}
 }
