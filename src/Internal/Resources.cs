@@ -91,7 +91,7 @@ namespace FendaLin.Basic.Internal
             // The property is looked up on the given type by the enum name. If that type has no
             // such public property, no default is reported, even for the colours below.
             PropertyInfo pinfo = type.GetProperty(this.PropertyName);
-            if (pinfo != (PropertyInfo)null)
+            if (pinfo != null)
             {
                 switch (this.Code)
                 {
@@ -164,7 +164,7 @@ namespace FendaLin.Basic.Internal
         public bool HasDefaultValue(Type type)
         {
             PropertyInfo pinfo = type.GetProperty(this.PropertyName);
-            if (pinfo != (PropertyInfo)null)
+            if (pinfo != null)
             {
                 // This list must cover the colour cases in TryGetDefault. The icon codes are not
                 // listed, so for them the answer comes only from DefaultValueAttribute.
@@ -277,7 +277,7 @@ namespace FendaLin.Basic.Internal
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
         protected virtual void Dispose(bool disposing)
         {
@@ -290,7 +290,7 @@ namespace FendaLin.Basic.Internal
             this.loader.Release();
             // Clearing the field makes a second Dispose call do nothing, so the tracer is released
             // only once.
-            this.loader = (BasicTracer)null;
+            this.loader = null;
         }
     }
 
@@ -320,7 +320,7 @@ namespace FendaLin.Basic.Internal
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
         private void Dispose(bool disposing)
         {
@@ -330,7 +330,7 @@ namespace FendaLin.Basic.Internal
             // the tracer.
             this.loader.Suppress = false;
             this.loader.Release();
-            this.loader = (BasicTracer)null;
+            this.loader = null;
         }
     }
 
@@ -350,9 +350,9 @@ namespace FendaLin.Basic.Internal
         }
         public override string ToString()
         {
-            string str = string.Format((IFormatProvider)CultureInfo.InvariantCulture, "(&H{0:x})", new object[1]
+            string str = string.Format(CultureInfo.InvariantCulture, "(&H{0:x})", new object[1]
             {
-        (object) (int) this.categories
+        (int) this.categories
             });
             // Only bits 0 to 30 are scanned, so the sign bit never adds a name. Bits with no
             // single enum name are skipped. For example, 5 gives "(&H5)" followed by the names for
@@ -361,7 +361,7 @@ namespace FendaLin.Basic.Internal
             {
                 if (((int)this.categories & 1 << index) != 0)
                 {
-                    string name = Enum.GetName(typeof(TraceConstants), (object)(1 << index));
+                    string name = Enum.GetName(typeof(TraceConstants), 1 << index);
                     if (!string.IsNullOrEmpty(name))
                         str = str + " " + name;
                 }
