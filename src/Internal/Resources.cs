@@ -750,8 +750,8 @@ namespace FendaLin.Basic.Internal
         {
             // The registry key name includes the product version name, so changing GetVersionMajor
             // changes where the install directory is looked up.
-            string verisonedRegKey = @"Software\Polar Engineering\" + NativeHelpers.GetProductVersionName() + @"\InstallDirectory";
-            return ReadRegistryPath(verisonedRegKey, subdir);
+            string versionedRegKey = @"Software\Polar Engineering\" + NativeHelpers.GetProductVersionName() + @"\InstallDirectory";
+            return ReadRegistryPath(versionedRegKey, subdir);
         }
 
         public static string GetProductVersionName()
@@ -764,22 +764,22 @@ namespace FendaLin.Basic.Internal
             string s = null;
             // The path is split at the last backslash into a key path and a value name. A path
             // with no backslash gives -1 here, and Substring then throws.
-            int num = regpath.LastIndexOf('\\');
-            string name1 = regpath.Substring(0, num);
-            string name2 = regpath.Substring(num + 1);
+            int lastBackslash = regpath.LastIndexOf('\\');
+            string keyPath = regpath.Substring(0, lastBackslash);
+            string valueName = regpath.Substring(lastBackslash + 1);
             // HKCU is read first, and HKCR only when HKCU has no value. A missing value in both
             // returns "" without the subdirectory.
-            using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(name1))
+            using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath))
             {
                 if (subKey != null)
-                    s = (string)subKey.GetValue(name2);
+                    s = (string)subKey.GetValue(valueName);
             }
             if (s == null)
             {
-                using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(name1))
+                using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(keyPath))
                 {
                     if (subKey != null)
-                        s = (string)subKey.GetValue(name2);
+                        s = (string)subKey.GetValue(valueName);
                 }
                 if (s == null)
                     return "";
