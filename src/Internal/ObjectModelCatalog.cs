@@ -360,7 +360,7 @@ namespace FendaLin.Basic.Internal
         public static Hashtable BuildPropertyMap(Type type)
         {
             var t = new Hashtable();
-            // Walks the table in PropCode order. A null slot here throws NullReferenceException.
+            // Walks the table in PropCode order. An unassigned slot holds a default PropertySpec.
             foreach (var p in _properties)
             {
                 // The value is reset for every property, so one entry's default never carries into
@@ -379,7 +379,7 @@ namespace FendaLin.Basic.Internal
 
         /// <summary>
         /// Returns the stored entry directly, with no bounds check of its own. A code outside the
-        /// array throws IndexOutOfRangeException. A code with no entry returns null.
+        /// array throws IndexOutOfRangeException. A code with no entry returns a default EventSpec.
         /// </summary>
         public static EventSpec GetEventDefinition(EventCode eventCode)
         {
@@ -389,7 +389,7 @@ namespace FendaLin.Basic.Internal
 
         /// <summary>
         /// This method follows the same rules as GetEventDefinition: an out-of-range code throws,
-        /// and an unassigned code returns null.
+        /// and an unassigned code returns a default MethodSpec.
         /// </summary>
         public static MethodSpec GetMethodDefinition(MethCode methCode)
         {
