@@ -810,7 +810,7 @@ namespace FendaLin.Basic.Internal
         public static void ReleaseUnknown(IntPtr unk)
         {
             // A zero pointer is skipped, so disposing a handle made from null does nothing.
-            if (!(unk != IntPtr.Zero))
+            if (unk == IntPtr.Zero)
                 return;
             Marshal.Release(unk);
         }
