@@ -857,9 +857,9 @@ namespace FendaLin.Basic.Internal
         {
             // An int is unboxed first. Any other boxed type must be a long, or the cast below
             // throws.
-            int? num = obj as int?;
-            if (num != null)
-                return new IntPtr(num.Value);
+            int? intValue = obj as int?;
+            if (intValue != null)
+                return new IntPtr(intValue.Value);
             return new IntPtr((long)obj);
         }
 
