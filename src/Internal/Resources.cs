@@ -23,8 +23,8 @@ namespace FendaLin.Basic.Internal
         public readonly TypeCode Kind;
         public readonly int Style;
         public readonly bool Invert;
-        public readonly ActionKind Color;
-        public readonly StatusCode RectPartValue;
+        public readonly ColorPropertyCode Color;
+        public readonly RectPartCode RectPartValue;
         public readonly int GetMessage;
         public readonly int SetMessage;
         public string PropertyName
@@ -44,29 +44,29 @@ namespace FendaLin.Basic.Internal
             this.Kind = TypeCode.Boolean;
             this.Style = style;
             this.Invert = invert;
-            this.Color = ActionKind.Step13;
-            this.RectPartValue = StatusCode.Fifth;
+            this.Color = ColorPropertyCode.None;
+            this.RectPartValue = RectPartCode.None;
             this.GetMessage = 0;
             this.SetMessage = 0;
         }
-        public PropertySpec(PropCode code, ActionKind color)
+        public PropertySpec(PropCode code, ColorPropertyCode color)
         {
             this.Code = code;
             this.Kind = TypeCode.Int32;
             this.Style = 0;
             this.Invert = false;
             this.Color = color;
-            this.RectPartValue = StatusCode.Fifth;
+            this.RectPartValue = RectPartCode.None;
             this.GetMessage = 0;
             this.SetMessage = 0;
         }
-        public PropertySpec(PropCode code, StatusCode rectpart)
+        public PropertySpec(PropCode code, RectPartCode rectpart)
         {
             this.Code = code;
             this.Kind = TypeCode.Int32;
             this.Style = 0;
             this.Invert = false;
-            this.Color = ActionKind.Step13;
+            this.Color = ColorPropertyCode.None;
             this.RectPartValue = rectpart;
             this.GetMessage = 0;
             this.SetMessage = 0;
@@ -81,8 +81,8 @@ namespace FendaLin.Basic.Internal
             this.Kind = kind;
             this.Style = 0;
             this.Invert = false;
-            this.Color = ActionKind.Step13;
-            this.RectPartValue = StatusCode.Fifth;
+            this.Color = ColorPropertyCode.None;
+            this.RectPartValue = RectPartCode.None;
             this.GetMessage = getmsg;
             this.SetMessage = setmsg;
         }
@@ -91,7 +91,7 @@ namespace FendaLin.Basic.Internal
             // The property is looked up on the given type by the enum name. If that type has no
             // such public property, no default is reported, even for the colours below.
             PropertyInfo pinfo = type.GetProperty(this.PropertyName);
-            if (pinfo != (PropertyInfo)null)
+            if (pinfo != null)
             {
                 switch (this.Code)
                 {
@@ -164,7 +164,7 @@ namespace FendaLin.Basic.Internal
         public bool HasDefaultValue(Type type)
         {
             PropertyInfo pinfo = type.GetProperty(this.PropertyName);
-            if (pinfo != (PropertyInfo)null)
+            if (pinfo != null)
             {
                 // This list must cover the colour cases in TryGetDefault. The icon codes are not
                 // listed, so for them the answer comes only from DefaultValueAttribute.
@@ -277,7 +277,7 @@ namespace FendaLin.Basic.Internal
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
         protected virtual void Dispose(bool disposing)
         {
@@ -290,7 +290,7 @@ namespace FendaLin.Basic.Internal
             this.loader.Release();
             // Clearing the field makes a second Dispose call do nothing, so the tracer is released
             // only once.
-            this.loader = (BasicTracer)null;
+            this.loader = null;
         }
     }
 
@@ -320,7 +320,7 @@ namespace FendaLin.Basic.Internal
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
         private void Dispose(bool disposing)
         {
@@ -330,7 +330,7 @@ namespace FendaLin.Basic.Internal
             // the tracer.
             this.loader.Suppress = false;
             this.loader.Release();
-            this.loader = (BasicTracer)null;
+            this.loader = null;
         }
     }
 
@@ -350,9 +350,9 @@ namespace FendaLin.Basic.Internal
         }
         public override string ToString()
         {
-            string str = string.Format((IFormatProvider)CultureInfo.InvariantCulture, "(&H{0:x})", new object[1]
+            string str = string.Format(CultureInfo.InvariantCulture, "(&H{0:x})", new object[1]
             {
-        (object) (int) this.categories
+        (int) this.categories
             });
             // Only bits 0 to 30 are scanned, so the sign bit never adds a name. Bits with no
             // single enum name are skipped. For example, 5 gives "(&H5)" followed by the names for
@@ -361,7 +361,7 @@ namespace FendaLin.Basic.Internal
             {
                 if (((int)this.categories & 1 << index) != 0)
                 {
-                    string name = Enum.GetName(typeof(TraceConstants), (object)(1 << index));
+                    string name = Enum.GetName(typeof(TraceConstants), 1 << index);
                     if (!string.IsNullOrEmpty(name))
                         str = str + " " + name;
                 }
@@ -750,8 +750,8 @@ namespace FendaLin.Basic.Internal
         {
             // The registry key name includes the product version name, so changing GetVersionMajor
             // changes where the install directory is looked up.
-            string verisonedRegKey = @"Software\Polar Engineering\" + NativeHelpers.GetProductVersionName() + @"\InstallDirectory";
-            return ReadRegistryPath(verisonedRegKey, subdir);
+            string versionedRegKey = @"Software\Polar Engineering\" + NativeHelpers.GetProductVersionName() + @"\InstallDirectory";
+            return ReadRegistryPath(versionedRegKey, subdir);
         }
 
         public static string GetProductVersionName()
@@ -764,22 +764,22 @@ namespace FendaLin.Basic.Internal
             string s = null;
             // The path is split at the last backslash into a key path and a value name. A path
             // with no backslash gives -1 here, and Substring then throws.
-            int num = regpath.LastIndexOf('\\');
-            string name1 = regpath.Substring(0, num);
-            string name2 = regpath.Substring(num + 1);
+            int lastBackslash = regpath.LastIndexOf('\\');
+            string keyPath = regpath.Substring(0, lastBackslash);
+            string valueName = regpath.Substring(lastBackslash + 1);
             // HKCU is read first, and HKCR only when HKCU has no value. A missing value in both
             // returns "" without the subdirectory.
-            using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(name1))
+            using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyPath))
             {
                 if (subKey != null)
-                    s = (string)subKey.GetValue(name2);
+                    s = (string)subKey.GetValue(valueName);
             }
             if (s == null)
             {
-                using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(name1))
+                using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(keyPath))
                 {
                     if (subKey != null)
-                        s = (string)subKey.GetValue(name2);
+                        s = (string)subKey.GetValue(valueName);
                 }
                 if (s == null)
                     return "";
@@ -810,7 +810,7 @@ namespace FendaLin.Basic.Internal
         public static void ReleaseUnknown(IntPtr unk)
         {
             // A zero pointer is skipped, so disposing a handle made from null does nothing.
-            if (!(unk != IntPtr.Zero))
+            if (unk == IntPtr.Zero)
                 return;
             Marshal.Release(unk);
         }
@@ -857,9 +857,9 @@ namespace FendaLin.Basic.Internal
         {
             // An int is unboxed first. Any other boxed type must be a long, or the cast below
             // throws.
-            int? num = obj as int?;
-            if (num != null)
-                return new IntPtr(num.Value);
+            int? intValue = obj as int?;
+            if (intValue != null)
+                return new IntPtr(intValue.Value);
             return new IntPtr((long)obj);
         }
 
