@@ -63,11 +63,11 @@ internal class ControlBridge : IDisposable, IScriptHost {
   /// IndexOf gives -1, so the text goes at the start: "x" becomes "Imports x". Null sends nothing,
   /// and the result is always true.
   /// </summary>
-  private bool AddImports(string importsx) { // Imports
-    if (importsx != null) {
-      int b = importsx.IndexOf('|') + 1;
-      importsx = importsx.Insert(b, "Imports ");
-      SetString(0x514, importsx);
+  private bool AddImports(string imports) { // Imports
+    if (imports != null) {
+      int at = imports.IndexOf('|') + 1;
+      imports = imports.Insert(at, "Imports ");
+      SetString(0x514, imports);
       SendMessage(0x500);
     }
     return true;
@@ -93,15 +93,15 @@ internal class ControlBridge : IDisposable, IScriptHost {
   /// </summary>
   public int[] GetBreakPoints(int uMsg) { // BreakPoints
     SelectDefaultSheet(uMsg);
-    object x = new int[0];
-    SendMessageVariant(uMsg, IntPtr.Zero, ref x);
-    return (int[])x;
+    object points = new int[0];
+    SendMessageVariant(uMsg, IntPtr.Zero, ref points);
+    return (int[])points;
   }
 
   public void SetBreakPoints(int uMsg, int[] v) { // BreakPoints
     SelectDefaultSheet(uMsg);
-    object x = v;
-    SendMessageVariant(uMsg, IntPtr.Zero, ref x);
+    object points = v;
+    SendMessageVariant(uMsg, IntPtr.Zero, ref points);
   }
 
   public void Connect(bool setLanguage) { // connect
@@ -112,22 +112,21 @@ internal class ControlBridge : IDisposable, IScriptHost {
       SendMessage(0x5e4, IntPtr.Zero, _callBack, typeof(IBasicEventSink)); // setCU
       // 24 bytes holds a VARIANT on 64-bit, which is the largest size. VariantClear must run
       // before FreeCoTaskMem so the contents are released before the memory is freed.
-      IntPtr b = Marshal.AllocCoTaskMem(24);
-      NativeConstants.VariantInit(b);
-      SendMessage(0x5e6, IntPtr.Zero, b); // GetInstance
-      object hashtable = Marshal.GetObjectForNativeVariant(b);
-      NativeConstants.VariantClear(b);
-      Marshal.FreeCoTaskMem(b);
+      IntPtr pVar = Marshal.AllocCoTaskMem(24);
+      NativeConstants.VariantInit(pVar);
+      SendMessage(0x5e6, IntPtr.Zero, pVar); // GetInstance
+      object hashtable = Marshal.GetObjectForNativeVariant(pVar);
+      NativeConstants.VariantClear(pVar);
+      Marshal.FreeCoTaskMem(pVar);
       _sandbox.SetInstances((Hashtable)hashtable);
-      string x = GetString(0x558); // get IDE version
+      string version = GetString(0x558); // get IDE version
       // A leading 'v' is dropped, so "v8.1" becomes "8.1". An empty or null string is kept as it
       // is.
-      if (!String.IsNullOrEmpty(x) && x[0] == 'v')
-        x = x.Substring(1);
-      _loader.ProtocolVersion = x; // Globals
+      if (!String.IsNullOrEmpty(version) && version[0] == 'v')
+        version = version.Substring(1);
+      _loader.ProtocolVersion = version; // Globals
       InvokeMethod(MethCode.AddExtension, "$$Feature StoreUTF-8 True", null);
-      IntPtr e = new IntPtr(4);
-      if (setLanguage && SendMessage(0x5e8, IntPtr.Zero, e) != IntPtr.Zero)
+      if (setLanguage && SendMessage(0x5e8, IntPtr.Zero, new IntPtr(4)) != IntPtr.Zero)
         InvokeMethod(MethCode.AddExtension, "$Feature WWB.NET True", null);
     }
   }
@@ -194,7 +193,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
     _connected = false;
   }
 
-  private bool Disconnect_() {
+  private bool Disconnect() {
     // With no handle there is nothing to shut down, so this counts as disconnected.
     if (!IsEnabled()) // IsHandleCreated
       return true;
@@ -206,14 +205,14 @@ internal class ControlBridge : IDisposable, IScriptHost {
       _fire.Fire(EventCode.Disconnecting);
       // A zero reply counts as success. Disconnected fires only in that case, but Disconnecting
       // always fires.
-      bool v = SendMessage(0x550, new IntPtr(2)) == IntPtr.Zero; // shutdown (noprompt)
-      if (v)
+      bool destroyed = SendMessage(0x550, new IntPtr(2)) == IntPtr.Zero; // shutdown (noprompt)
+      if (destroyed)
         _fire.Fire(EventCode.Disconnected);
       // Forces pending finalizers to run before _inDisconnect is cleared, so they still see the
       // disconnect flag set.
       GC.Collect();
       GC.WaitForPendingFinalizers();
-      return v;
+      return destroyed;
     } finally {
       // Cleared even when an event handler throws, so later calls are not refused.
       _inDisconnect = false;
@@ -222,13 +221,13 @@ internal class ControlBridge : IDisposable, IScriptHost {
 
   public Font GetFont() {
     // Returns null when the window reports no font handle.
-    IntPtr b = SendMessage(0x31);
+    IntPtr hFont = SendMessage(0x31);
     Font font = null;
-    if (b != IntPtr.Zero)
+    if (hFont != IntPtr.Zero)
       try {
         // Rebuilds the font from family, size and style, so the returned Font does not depend on
         // the HFONT it was read from; the font read from it is disposed.
-        using (Font hfont = Font.FromHfont(b))
+        using (Font hfont = Font.FromHfont(hFont))
           font = new Font(
             hfont.FontFamily,
             hfont.SizeInPoints,
@@ -242,18 +241,18 @@ internal class ControlBridge : IDisposable, IScriptHost {
 
   public IntPtr SetFont(Font font) {
     EnsureHandle();
-    IntPtr b = IntPtr.Zero;
+    IntPtr hFont = IntPtr.Zero;
     if (font != null) {
-      b = font.ToHfont();
+      hFont = font.ToHfont();
       float sz = font.SizeInPoints;
       // The rounded point size is sent before setfont and reset to zero after it. A size of 10.6pt
       // is sent as 11. A null font sends a zero font handle and skips the size.
       SendMessage(0x5a2, IntPtr.Zero, (IntPtr)(int)Math.Round(sz));
     }
-    IntPtr v = SendMessage(0x30, b, new IntPtr(1)); // setfont
+    IntPtr result = SendMessage(0x30, hFont, new IntPtr(1)); // setfont
     SendMessage(0x5a2, IntPtr.Zero, IntPtr.Zero);
     _fire.Fire(EventCode.FontChanged);
-    return v;
+    return result;
   }
 
   public void SetHandle(IntPtr handle, bool designmode) {
@@ -354,10 +353,10 @@ internal class ControlBridge : IDisposable, IScriptHost {
     }
     if (_defaultSheet == 0)
       return 0;
-    int v = _defaultSheet;
+    int sheet = _defaultSheet;
     _defaultSheet = 0;
-    SendMessage(0x544, IntPtr.Zero, new IntPtr(v)); // set defaultsheet
-    return v;
+    SendMessage(0x544, IntPtr.Zero, new IntPtr(sheet)); // set defaultsheet
+    return sheet;
   }
 
   public IntPtr SendMessage(int uMsg) {
@@ -633,9 +632,9 @@ internal class ControlBridge : IDisposable, IScriptHost {
   }
 
   public string ResolveMacro(string fileName) { // ReadScript
-    object[] v = _fire.Fire(EventCode.ReadMacro, fileName, "", false,true);
+    object[] args = _fire.Fire(EventCode.ReadMacro, fileName, "", false,true);
     // Slot 3 is read as a cancel flag and slot 1 as the script text. A cancel returns null.
-    return (bool)v[3] ? null : (string)v[1];
+    return (bool)args[3] ? null : (string)args[1];
   }
 
   public string ApplyMacro(string fileName, string code) { // WriteScript
@@ -731,7 +730,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
         retval = Instance.ConvertToInstance(_loader, SetString(0x54d, new IntPtr(2), (string)parms[0]), _fire);
         break;
       case MethCode.Disconnect:
-        retval = Disconnect_();
+        retval = Disconnect();
         break;
       case MethCode.IsInitialized:
         retval = IsEnabled();
@@ -852,13 +851,13 @@ internal class ControlBridge : IDisposable, IScriptHost {
           retval = -1; // wwbWM_SHUTDOWN returns FALSE if macro running
         break;
       case MethCode.SymbolInfo:
-        string v = (string)parms[0];
+        string symbol = (string)parms[0];
         // The format is the name, a tab, '-' or '*' from the flag, the number, a tab, then the
         // text.
-        v += (bool)parms[3] ? "\t-" : "\t*";
-        v += ((int)parms[2]).ToString() + "\t";
-        v += (string)parms[1];
-        SetString(0x633, v);
+        symbol += (bool)parms[3] ? "\t-" : "\t*";
+        symbol += ((int)parms[2]).ToString() + "\t";
+        symbol += (string)parms[1];
+        SetString(0x633, symbol);
         retval = GetString(0x633);
         break;
       case MethCode.Synchronize:
@@ -880,9 +879,9 @@ internal class ControlBridge : IDisposable, IScriptHost {
 
   public object GetObject(int uMsg) {
     EnsureHandle();
-    object x = new object();
-    SendMessageVariant(uMsg, IntPtr.Zero, ref x);
-    return x;
+    object value = new object();
+    SendMessageVariant(uMsg, IntPtr.Zero, ref value);
+    return value;
   }
 
   //-------------------------------------------------------- Get property
@@ -953,17 +952,17 @@ internal class ControlBridge : IDisposable, IScriptHost {
         EnsureHandle();
         // Both border bits are cleared first, so only the chosen style's bit remains. None leaves
         // both cleared.
-        int c = NativeMethods.GetWindowLong(_handle, -16);
-        int d = NativeMethods.GetWindowLong(_handle, -20);
-        c &= ~0x00800000; // WS_BORDER
-        d &= ~0x00000200; // WS_EX_CLIENTEDGE
+        int style = NativeMethods.GetWindowLong(_handle, -16);
+        int exStyle = NativeMethods.GetWindowLong(_handle, -20);
+        style &= ~0x00800000; // WS_BORDER
+        exStyle &= ~0x00000200; // WS_EX_CLIENTEDGE
         switch (_borderStyle) {
-          case BorderStyle.FixedSingle: c |= 0x00800000; break; // WS_BORDER
-          case BorderStyle.Fixed3D: d |= 0x00000200; break; // WS_EX_CLIENTEDGE
+          case BorderStyle.FixedSingle: style |= 0x00800000; break; // WS_BORDER
+          case BorderStyle.Fixed3D: exStyle |= 0x00000200; break; // WS_EX_CLIENTEDGE
           default: break; // BorderStyle.None
         }
-        NativeMethods.SetWindowLong(_handle, -16, c); // WS_BORDER
-        NativeMethods.SetWindowLong(_handle, -20, d); // WS_EX_CLIENTEDGE
+        NativeMethods.SetWindowLong(_handle, -16, style); // WS_BORDER
+        NativeMethods.SetWindowLong(_handle, -20, exStyle); // WS_EX_CLIENTEDGE
         return;
       case PropCode.BreakPoints: SetBreakPoints(pd.SetMessage, (int[])newvalue); return;
       case PropCode.Enabled: EnsureHandle(); NativeMethods.EnableWindow(_handle, (bool)newvalue ? 1 : 0); return;
