@@ -49,7 +49,7 @@ namespace FendaLin.Basic.Messaging.Internal
          basicLoader = loader;
          eventSink = fire;
          wrapperCallback = new CallBack(basicLoader, this, fire);
-         sandbox._ff_.Connect(sandbox);
+         sandbox.Rules.Connect(sandbox);
          }
 
       ~IdeWindowHost()
@@ -126,7 +126,7 @@ namespace FendaLin.Basic.Messaging.Internal
                new ComVariantHandle(wrapperCallback))
                {
                SendMessage(1508, // SetWrapperPtr
-                  IntPtr.Zero, callback._nj_);
+                  IntPtr.Zero, callback.IntPtr);
                }
             //
             // Keep the sandboxed state and SandboxRules of this instance
@@ -134,13 +134,13 @@ namespace FendaLin.Basic.Messaging.Internal
             // SandboxRules.
             //
             IntPtr pVar = Marshal.AllocCoTaskMem(24);
-            NativeVariantHelper._ym_(pVar);
+            NativeVariantHelper.VariantInit(pVar);
             SendMessage(1510, // SAFEGetSandboxed
                IntPtr.Zero, pVar);
             object sandboxed = Marshal.GetObjectForNativeVariant(pVar);
-            NativeVariantHelper._yl_(pVar);
+            NativeVariantHelper.VariantClear(pVar);
             Marshal.FreeCoTaskMem(pVar);
-            sandbox._vg_((Hashtable)sandboxed);
+            sandbox.SetInstances((Hashtable)sandboxed);
             //
             // Get and save the version of the internal window, which
             // we consider the version of this instance.
@@ -151,7 +151,7 @@ namespace FendaLin.Basic.Messaging.Internal
             if (!string.IsNullOrEmpty(version)
                && version[0] == 'v')
                version = version.Substring(1);
-            basicLoader._ds_ = version;
+            basicLoader.ProtocolVersion = version;
             //
             // Tell the internal window that we use UTF-8 encoding.
             //
@@ -233,7 +233,7 @@ namespace FendaLin.Basic.Messaging.Internal
       public void SyncToCodeUnit(CodeUnit cu)
          {
          using (HandleWrapper v =
-            cu._fn_())
+            cu.GetCallbackPointer())
             {
             // The language state is read before the runtime library is toggled off and on, and is
             // then handed to the code unit. ConnectFeatures(false) does nothing if this window is
@@ -243,7 +243,7 @@ namespace FendaLin.Basic.Messaging.Internal
                IntPtr.Zero, v._nj_);
             SendMessage(1506, // RuntimeLibOn
                IntPtr.Zero, v._nj_);
-            cu._cj_(stateValue);
+            cu.Setup(stateValue);
             ConnectFeatures(false);
             }
          }
@@ -255,7 +255,7 @@ namespace FendaLin.Basic.Messaging.Internal
          {
          // A null version means ConnectFeatures has not run for this loader, so there is nothing
          // to wrap with and the value becomes null.
-         if (basicLoader._ds_ == null)
+         if (basicLoader.ProtocolVersion == null)
             {
             return null;
             }
@@ -273,7 +273,7 @@ namespace FendaLin.Basic.Messaging.Internal
       //
       public void CreateWindow(int x, int y, int cx, int cy)
          {
-         windowHandle = basicLoader._es_(x, y, cx, cy);
+         windowHandle = basicLoader.PositionWindow(x, y, cx, cy);
          designMode = false;
          }
 
@@ -283,7 +283,7 @@ namespace FendaLin.Basic.Messaging.Internal
          {
          if (destroy && windowHandle != IntPtr.Zero)
             {
-            NativeMethods._fl_(windowHandle);
+            NativeMethods.DestroyWindow(windowHandle);
             windowHandle = IntPtr.Zero;
             }
          featuresConnected = false;
@@ -446,13 +446,13 @@ namespace FendaLin.Basic.Messaging.Internal
          NativeMethods.GetWindowRect(windowHandle, ref r);
          switch (rectpart)
             {
-         case RectPartCode._lv_:
+         case RectPartCode.Height:
             return r.Bottom - r.Top;
-         case RectPartCode._ox_:
+         case RectPartCode.Left:
             return r.Left;
-         case RectPartCode._xe_:
+         case RectPartCode.Top:
             return r.Top;
-         case RectPartCode._zh_:
+         case RectPartCode.Width:
             return r.Right - r.Left;
          default:
             return 0;
@@ -466,24 +466,24 @@ namespace FendaLin.Basic.Messaging.Internal
          NativeMethods.GetWindowRect(windowHandle, ref r);
          switch (rectpart)
             {
-         case RectPartCode._lv_:
+         case RectPartCode.Height:
             // Height and width are applied relative to the current top and left; left and top move
             // the edge and change the size. An unknown part rewrites the same rectangle.
             r.Bottom = r.Top + dim;
             break;
-         case RectPartCode._ox_:
+         case RectPartCode.Left:
             r.Left = dim;
             break;
-         case RectPartCode._xe_:
+         case RectPartCode.Top:
             r.Top = dim;
             break;
-         case RectPartCode._zh_:
+         case RectPartCode.Width:
             r.Right = r.Left + dim;
             break;
          default:
             break;
             }
-         NativeMethods._qg_(windowHandle,
+         NativeMethods.MoveWindow(windowHandle,
             r.Left, r.Top, r.Right - r.Left, r.Bottom - r.Top, 1);
          }
 
@@ -495,7 +495,7 @@ namespace FendaLin.Basic.Messaging.Internal
          {
          using (ComVariantHandle v =
             new ComVariantHandle(error))
-            return SendMessage(1362, new IntPtr(1), v._nj_) != IntPtr.Zero;
+            return SendMessage(1362, new IntPtr(1), v.IntPtr) != IntPtr.Zero;
          }
 
       // ---------------------- SelectPendingSheet ---------------------
@@ -549,7 +549,7 @@ namespace FendaLin.Basic.Messaging.Internal
          {
          // Every send checks the same loader flag to choose the ANSI or Unicode message form.
          // String encoding elsewhere in this class must follow the same flag.
-         if (!BasicLoader._om_())
+         if (!BasicLoader.IsSupportedPlatform())
             return SendAnsiMessage(uMsg);
          else
             return SendUnicodeMessage(uMsg);
@@ -560,7 +560,7 @@ namespace FendaLin.Basic.Messaging.Internal
       public IntPtr SendMessage(
          int uMsg, IntPtr wParam)
          {
-         if (!BasicLoader._om_())
+         if (!BasicLoader.IsSupportedPlatform())
             return SendAnsiMessage(uMsg, wParam);
          else
             return SendUnicodeMessage(uMsg, wParam);
@@ -571,7 +571,7 @@ namespace FendaLin.Basic.Messaging.Internal
       public IntPtr SendMessage(
          int uMsg, IntPtr wParam, IntPtr lParam)
          {
-         if (!BasicLoader._om_())
+         if (!BasicLoader.IsSupportedPlatform())
             return SendAnsiMessage(uMsg, wParam, lParam);
          else
             return SendUnicodeMessage(uMsg, wParam, lParam);
@@ -649,7 +649,7 @@ namespace FendaLin.Basic.Messaging.Internal
          // and is sent again before the second call that fills the buffer. After that second call
          // it is zero again.
          pendingSheet = SelectPendingSheet(uMsg);
-         if (!BasicLoader._om_())
+         if (!BasicLoader.IsSupportedPlatform())
             {
             IntPtr retv = SendAnsiMessage(uMsg);
             Int32 int1 = retv.ToInt32();
@@ -713,7 +713,7 @@ namespace FendaLin.Basic.Messaging.Internal
          // after SendMessage below re-sends it. The exchange message itself does not select it a
          // second time.
          pendingSheet = SelectPendingSheet(uMsg);
-         if (!BasicLoader._om_())
+         if (!BasicLoader.IsSupportedPlatform())
             {
             // Avoid memory-sharing problem by making buffer always
             // longer than it actually is
@@ -781,7 +781,7 @@ namespace FendaLin.Basic.Messaging.Internal
          // and lParam is zero.
          if (s == null || s.Length == 0)
             return SendMessage(uMsg, wParam);
-         else if (!BasicLoader._om_())
+         else if (!BasicLoader.IsSupportedPlatform())
             {
             // The terminator is appended before encoding, so the native side gets a
             // null-terminated buffer. The buffer stays pinned only for the length of the send.
@@ -838,7 +838,7 @@ namespace FendaLin.Basic.Messaging.Internal
       public void EnsureWindow()
          {
          if (!HasWindow())
-            ErrorRaiser._wt_(
+            ErrorRaiser.ThrowApplicationError(
                "Basic IDE's internal window has not been created.");
          }
 
@@ -1067,7 +1067,7 @@ namespace FendaLin.Basic.Messaging.Internal
             break;
          default:
             if (disconnecting)
-               ErrorRaiser._wt_(
+               ErrorRaiser.ThrowApplicationError(
                   "Operation not allowed during Disconnect.");
             break;
             }
@@ -1081,28 +1081,28 @@ namespace FendaLin.Basic.Messaging.Internal
             {
             // Plain extensions call this sandbox method before sending; the object variants below
             // do not call it.
-            sandbox._km_();
+            sandbox.RefreshExtensions();
             SendString(1300, (string)parms[0]);
             using (ComVariantHandle callback = new ComVariantHandle(parms[1]))
-               rtn = SendMessage(1280, IntPtr.Zero, callback._nj_) == IntPtr.Zero;
+               rtn = SendMessage(1280, IntPtr.Zero, callback.IntPtr) == IntPtr.Zero;
             }
             break;
          case MethCode.AddExtensionObject:
             SendString(1300, (string)parms[0]);
             object obj3 = WrapValue(parms[1]);
             using (ComVariantHandle callback = new ComVariantHandle(obj3))
-               rtn = SendMessage(1280, IntPtr.Zero, callback._nj_) == IntPtr.Zero;
+               rtn = SendMessage(1280, IntPtr.Zero, callback.IntPtr) == IntPtr.Zero;
             break;
          case MethCode.AddExtensionObjectWithEvents:
             SendString(1300, (string)parms[0]);
             object obj4 = WrapValue(parms[1]);
             using (ComVariantHandle callback = new ComVariantHandle(obj4))
-               rtn = SendMessage(1280, new IntPtr(1), callback._nj_) == IntPtr.Zero;
+               rtn = SendMessage(1280, new IntPtr(1), callback.IntPtr) == IntPtr.Zero;
             break;
          case MethCode.AddExtensionWithEvents:
             SendString(1300, (string)parms[0]);
             using (ComVariantHandle callback = new ComVariantHandle(parms[1]))
-               rtn = SendMessage(1280, new IntPtr(1), callback._nj_) == IntPtr.Zero;
+               rtn = SendMessage(1280, new IntPtr(1), callback.IntPtr) == IntPtr.Zero;
             break;
          case MethCode.AddImports:
             rtn = AddImports((string)parms[0]);
@@ -1120,13 +1120,13 @@ namespace FendaLin.Basic.Messaging.Internal
                //
                SendString(1300, "#");
                using (ComVariantHandle callBack1 = new ComVariantHandle(arg0))
-                  rtn = SendMessage(1280, new IntPtr(1), callBack1._nj_) == IntPtr.Zero;
+                  rtn = SendMessage(1280, new IntPtr(1), callBack1.IntPtr) == IntPtr.Zero;
                if ((bool)rtn)
                   {
                   // An assembly the sandbox marks as scriptable is recorded as scriptable even if
                   // it was added as a plain or safe reference.
                   if (methCode != MethCode.AddScriptableReference
-                     && SandboxManager._ub_(arg0))
+                     && SandboxManager.IsScriptableAssembly(arg0))
                      methCode = MethCode.AddScriptableReference;
                   //
                   // Keep track of the references individually for SandboxRules.
@@ -1136,13 +1136,13 @@ namespace FendaLin.Basic.Messaging.Internal
                   case MethCode.AddReference:
                      // Only AddReference reads parms[2], and it must be SandboxRules or null,
                      // otherwise the cast throws.
-                     sandbox._bm_(arg0, (SandboxRules)parms[2]);
+                     sandbox.AddReference(arg0, (SandboxRules)parms[2]);
                      break;
                   case MethCode.AddSafeReference:
-                     sandbox._bn_(arg0);
+                     sandbox.AddSafeReference(arg0);
                      break;
                   case MethCode.AddScriptableReference:
-                     sandbox._bo_(arg0);
+                     sandbox.AddScriptableReference(arg0);
                      break;
                      }
                   //
@@ -1167,7 +1167,7 @@ namespace FendaLin.Basic.Messaging.Internal
             using (ComVariantHandle callback = new ComVariantHandle(parms[1]))
                {
                IntPtr hWnd = IntPtr.Zero;
-               IntPtr wParam = callback._nj_;
+               IntPtr wParam = callback.IntPtr;
                // A zero callback pointer is replaced by 1, so that wParam is never zero.
                if (wParam == IntPtr.Zero)
                   wParam = new IntPtr(1);
@@ -1194,10 +1194,10 @@ namespace FendaLin.Basic.Messaging.Internal
          case MethCode.EvaluateVariant:
             SendString(1299, (string)parms[0]);
             IntPtr pVar = Marshal.AllocCoTaskMem(24);
-            NativeVariantHelper._ym_(pVar);
+            NativeVariantHelper.VariantInit(pVar);
             SendIntMessage(1293, pVar, -2); // GetSymValue
             rtn = Marshal.GetObjectForNativeVariant(pVar);
-            NativeVariantHelper._yl_(pVar);
+            NativeVariantHelper.VariantClear(pVar);
             Marshal.FreeCoTaskMem(pVar);
             break;
          case MethCode.ExecuteMenuCommand:
@@ -1267,12 +1267,12 @@ namespace FendaLin.Basic.Messaging.Internal
          case MethCode.Query:
             SendString(1562, (string)parms[0]);
             IntPtr hVar = Marshal.AllocCoTaskMem(24);
-            NativeVariantHelper._ym_(hVar);
+            NativeVariantHelper.VariantInit(hVar);
             // The VARIANT is initialised, filled from parms[1], sent with the query, then cleared
             // and freed in that order.
             Marshal.GetNativeVariantForObject(parms[1], hVar);
             rtn = Result.ConvertToResult(basicLoader, SendMessage(1563, new IntPtr(1), hVar), eventSink);
-            NativeVariantHelper._yl_(hVar);
+            NativeVariantHelper.VariantClear(hVar);
             Marshal.FreeCoTaskMem(hVar);
             break;
          case MethCode.RemoveExtensions: // Remove specified, or remove all
@@ -1280,8 +1280,8 @@ namespace FendaLin.Basic.Messaging.Internal
             // An empty string removes all references.
             //
             if (string.IsNullOrEmpty((string)parms[0]))
-               sandbox._ss_();
-            sandbox._km_();
+               sandbox.ClearExtensions();
+            sandbox.RefreshExtensions();
             SendString(1300, (string)parms[0]); // Sheet
             rtn = SendMessage(1352) == IntPtr.Zero; // RemoveExtensions
             break;
@@ -1338,7 +1338,7 @@ namespace FendaLin.Basic.Messaging.Internal
             break;
          case MethCode.Trace:
             if (HasWindow())
-               SendIntMessage(1367, ((TraceData)parms[0])._dj_);
+               SendIntMessage(1367, ((TraceData)parms[0]).CategoryValue);
             break;
          case MethCode.UnloadModule:
             rtn = SendString(1346, (string)parms[0]) == IntPtr.Zero;
@@ -1361,8 +1361,8 @@ namespace FendaLin.Basic.Messaging.Internal
       //
       public object GetProperty(PropCode propCode)
          {
-         PropertyDescriptor x = PropertyRegistry._rt_(propCode);
-         int messid = x._ld_;
+         PropertyDescriptor pd = PropertyRegistry.GetPropertyDefinition(propCode);
+         int messid = pd.GetMessage;
          switch (propCode)
             {
          case PropCode.BorderStyle:
@@ -1403,9 +1403,9 @@ namespace FendaLin.Basic.Messaging.Internal
          case PropCode.Run:
             return SendFlagMessage(messid);
          case PropCode.Sandboxed:
-            return sandbox._te_;
+            return sandbox.Sandboxed;
          case PropCode.SandboxRules:
-            return sandbox._ff_;
+            return sandbox.Rules;
          case PropCode.LargeIcon:
          case PropCode.SmallIcon:
          case PropCode.TaskbarIcon:
@@ -1420,15 +1420,15 @@ namespace FendaLin.Basic.Messaging.Internal
             // Properties that are not named above are handled by the descriptor: colour first,
             // then the rectangle part, the style bit (inverted when the flag is set), and then the
             // typed message. Anything left raises an error.
-            if (x._du_ != ColorPropertyCode._qq_)
-               return GetColor(x._du_);
-            else if (x._sm_ != RectPartCode._qq_)
-               return GetWindowRectPart(x._sm_);
-            else if (x._vj_ != 0)
-               return (((GetWindowStyle() & x._vj_) != 0) ^ x._nl_) ? true : false;
+            if (pd.Color != ColorPropertyCode.None)
+               return GetColor(pd.Color);
+            else if (pd.RectPartValue != RectPartCode.None)
+               return GetWindowRectPart(pd.RectPartValue);
+            else if (pd.Style != 0)
+               return ((GetWindowStyle() & pd.Style) != 0) ^ pd.Invert;
             else if (messid != 0)
                {
-               switch (x.Kind)
+               switch (pd.Kind)
                   {
                case TypeCode.Boolean:
                   return SendFlagMessage(messid);
@@ -1444,7 +1444,7 @@ namespace FendaLin.Basic.Messaging.Internal
             // Include "property" in the caption to make it clear that
             // this is an error in FendaLin Basic.
             //
-            ErrorRaiser._wt_(x._qj_ + " Property get is not supported.");
+            ErrorRaiser.ThrowApplicationError(pd.PropertyName + " Property get is not supported.");
             return null;
             }
          }
@@ -1454,8 +1454,8 @@ namespace FendaLin.Basic.Messaging.Internal
       public void SetProperty(PropCode propCode, object newvalue)
          {
          if (disconnecting)
-            ErrorRaiser._wt_("Operation not allowed during Disconnect.");
-         PropertyDescriptor x = PropertyRegistry._rt_(propCode);
+            ErrorRaiser.ThrowApplicationError("Operation not allowed during Disconnect.");
+         PropertyDescriptor pd = PropertyRegistry.GetPropertyDefinition(propCode);
          switch (propCode)
             {
          case PropCode.BorderStyle:
@@ -1482,7 +1482,7 @@ namespace FendaLin.Basic.Messaging.Internal
             return;
             }
          case PropCode.BreakPoints:
-            SetBreakPoints(x._uv_, (int[])newvalue);
+            SetBreakPoints(pd.SetMessage, (int[])newvalue);
             return;
          case PropCode.Enabled:
             EnsureWindow();
@@ -1516,22 +1516,22 @@ namespace FendaLin.Basic.Messaging.Internal
                }
             break;
          case PropCode.Sandboxed:
-            sandbox._te_ = (bool)newvalue;
+            sandbox.Sandboxed = (bool)newvalue;
             // Changing Sandboxed also falls through to the generic handling after the switch.
             AddImports("*");
             break;
          case PropCode.SandboxRules:
             // Null is replaced by empty rules, so the rules object is never null. It is
             // reconnected to the sandbox every time it changes.
-            sandbox._ff_ = (SandboxRules)newvalue ?? new SandboxRules();
-            sandbox._ff_.Connect(sandbox); // Allow SandboxRules to talk to SandboxHandler
-            sandbox._km_();
+            sandbox.Rules = (SandboxRules)newvalue ?? new SandboxRules();
+            sandbox.Rules.Connect(sandbox); // Allow SandboxRules to talk to SandboxHandler
+            sandbox.RefreshExtensions();
             AddImports("*");
             return;
          case PropCode.LargeIcon:
          case PropCode.SmallIcon:
          case PropCode.TaskbarIcon:
-            SetIcon(x._uv_, (Icon)newvalue);
+            SetIcon(pd.SetMessage, (Icon)newvalue);
             return;
          case PropCode.VirtualFileSystem:
             // The old file system is detached from the wrapper before the new one is set. Null
@@ -1545,7 +1545,7 @@ namespace FendaLin.Basic.Messaging.Internal
                {
                virtualFileSystemWrapper.VirtualFileSystem = virtualFileSystem;
                using (ComVariantHandle callBack = new ComVariantHandle(virtualFileSystemWrapper))
-                  SendMessage(1575, IntPtr.Zero, callBack._nj_);
+                  SendMessage(1575, IntPtr.Zero, callBack.IntPtr);
                }
             return;
          case PropCode.Visible:
@@ -1557,30 +1557,30 @@ namespace FendaLin.Basic.Messaging.Internal
          default:
             break;
             }
-         if (x._du_ != ColorPropertyCode._qq_)
-            SetColor(x._du_, (Color)newvalue);
-         else if (x._sm_ != RectPartCode._qq_)
-            SetWindowRectPart(x._sm_, (int)newvalue);
-         else if (x._vj_ != 0)
-            SetWindowStyleBit(x._vj_, (bool)newvalue ^ x._nl_);
+         if (pd.Color != ColorPropertyCode.None)
+            SetColor(pd.Color, (Color)newvalue);
+         else if (pd.RectPartValue != RectPartCode.None)
+            SetWindowRectPart(pd.RectPartValue, (int)newvalue);
+         else if (pd.Style != 0)
+            SetWindowStyleBit(pd.Style, (bool)newvalue ^ pd.Invert);
          else
             {
-            if (x._uv_ != 0)
+            if (pd.SetMessage != 0)
                {
-               switch (x.Kind)
+               switch (pd.Kind)
                   {
                case TypeCode.Boolean:
-                  SendBoolMessage(x._uv_, (bool)newvalue);
+                  SendBoolMessage(pd.SetMessage, (bool)newvalue);
                   return;
                case TypeCode.Int32:
-                  SendIntMessage(x._uv_, (int)newvalue);
+                  SendIntMessage(pd.SetMessage, (int)newvalue);
                   return;
                case TypeCode.String:
-                  SendString(x._uv_, (string)newvalue);
+                  SendString(pd.SetMessage, (string)newvalue);
                   return;
                   }
                }
-            ErrorRaiser._wt_(x._qj_ + " Property set is not supported.");
+            ErrorRaiser.ThrowApplicationError(pd.PropertyName + " Property set is not supported.");
             }
          }
 
