@@ -97,8 +97,7 @@ namespace FendaLin.Basic.Messaging.Internal
          EnsureWindow();
          // The empty array sets the expected type of the VARIANT; the window replaces it, and the
          // result must be an int array.
-         int[] rtn = new int[0];
-         object obj = rtn;
+         object obj = new int[0];
          SendVariantMessage(uMsg, IntPtr.Zero, ref obj);
          return (int[])obj;
          }
@@ -199,17 +198,14 @@ namespace FendaLin.Basic.Messaging.Internal
          {
          IntPtr crefx = SendMessage(1314, // GetUserColor
             new IntPtr((int)color));
-         Color rtn = new Color();
-         rtn = ColorTranslator.FromWin32(crefx.ToInt32());
-         return rtn;
+         return ColorTranslator.FromWin32(crefx.ToInt32());
          }
 
       // ----------------------- SetColor -----------------------
       //
       public IntPtr SetColor(ColorPropertyCode color, Color c)
          {
-         IntPtr crefx = IntPtr.Zero;
-         crefx = new IntPtr(ColorTranslator.ToWin32(c));
+         IntPtr crefx = new IntPtr(ColorTranslator.ToWin32(c));
          return SendMessage(1315, // SetUserColor
             new IntPtr((int)color), crefx);
          }
@@ -361,10 +357,10 @@ namespace FendaLin.Basic.Messaging.Internal
       public IntPtr SetFont(Font font)
          {
          EnsureWindow();
-         IntPtr i3 = IntPtr.Zero;
+         IntPtr hFont = IntPtr.Zero;
          if (font != null)
             {
-            i3 = font.ToHfont();
+            hFont = font.ToHfont();
             float sizePts = font.SizeInPoints;
             // The size multiplier is set to the rounded point size while WM_SETFONT runs, then
             // reset to 0. A null font sends a zero handle with no multiplier.
@@ -372,7 +368,7 @@ namespace FendaLin.Basic.Messaging.Internal
                IntPtr.Zero, new IntPtr((int)Math.Round((double)sizePts)));
             }
          IntPtr rtn = SendMessage(48, // WM_SETFONT
-            i3, new IntPtr(1));
+            hFont, new IntPtr(1));
          SendMessage(1442, // SetTextSizeMult
             IntPtr.Zero, IntPtr.Zero);
          eventSink.Fire(EventCode.FontChanged);
@@ -393,10 +389,10 @@ namespace FendaLin.Basic.Messaging.Internal
       //
       public Icon GetIcon(int uMsg)
          {
-         IntPtr hIconx = SendMessage(uMsg);
+         IntPtr hIcon = SendMessage(uMsg);
          Icon rtn = null;
-         if (hIconx != IntPtr.Zero)
-            rtn = Icon.FromHandle(hIconx);
+         if (hIcon != IntPtr.Zero)
+            rtn = Icon.FromHandle(hIcon);
          return rtn;
          }
 
@@ -405,12 +401,12 @@ namespace FendaLin.Basic.Messaging.Internal
       public IntPtr SetIcon(
          int uMsg, Icon icon)
          {
-         IntPtr hIconx = IntPtr.Zero;
+         IntPtr hIcon = IntPtr.Zero;
          if (icon != null)
-            hIconx = icon.Handle;
+            hIcon = icon.Handle;
          // In design mode the icon message gets wParam 1, and otherwise 0.
          IntPtr WParam = designMode ? new IntPtr(1): IntPtr.Zero;
-         return SendMessage(uMsg, WParam, hIconx);
+         return SendMessage(uMsg, WParam, hIcon);
          }
 
       // ------------- GetInt ----------
@@ -420,7 +416,7 @@ namespace FendaLin.Basic.Messaging.Internal
       public int GetInt(int uMsg)
          {
          SelectPendingSheet(uMsg);
-         return ((IntPtr)SendMessage(uMsg)).ToInt32();
+         return SendMessage(uMsg).ToInt32();
          }
 
       // ------------ SendIntMessage ------------
@@ -652,11 +648,11 @@ namespace FendaLin.Basic.Messaging.Internal
          if (!BasicLoader.IsSupportedPlatform())
             {
             IntPtr retv = SendAnsiMessage(uMsg);
-            Int32 int1 = retv.ToInt32();
+            Int32 length = retv.ToInt32();
             // The first call returned the text length without a terminator; the buffer adds one
             // byte for it, and the length passed as wParam includes it. Example: a length of 5
             // gives a 6-byte buffer and the first 5 bytes become the string.
-            byte[] text = new byte[int1 + 1];
+            byte[] text = new byte[length + 1];
             unsafe
                {
                fixed (byte* textPtr = text)
@@ -667,21 +663,21 @@ namespace FendaLin.Basic.Messaging.Internal
                   // of the text).
                   //
                   SelectPendingSheet(uMsg);
-                  SendAnsiMessage(uMsg, new IntPtr(int1 + 1), new IntPtr(textPtr));
+                  SendAnsiMessage(uMsg, new IntPtr(length + 1), new IntPtr(textPtr));
                   //
                   // Convert returned bytes to an unencoded string.
                   //
-                  return Encoding.Default.GetString(text, 0, int1);
+                  return Encoding.Default.GetString(text, 0, length);
                   }
                }
             }
          else
             {
             IntPtr retv = SendUnicodeMessage(uMsg);
-            Int32 int1 = retv.ToInt32();
+            Int32 length = retv.ToInt32();
             // Same two-step read for UTF-16: a length of 5 characters gives (5 + 1) * 2 = 12
             // bytes, and only the first 10 are decoded.
-            byte[] text = new byte[(int1 + 1) * 2];
+            byte[] text = new byte[(length + 1) * 2];
             unsafe
                {
                fixed (byte* textPtr = text)
@@ -692,11 +688,11 @@ namespace FendaLin.Basic.Messaging.Internal
                   // of the text).
                   //
                   SelectPendingSheet(uMsg);
-                  SendUnicodeMessage(uMsg, new IntPtr(int1 + 1), new IntPtr(textPtr));
+                  SendUnicodeMessage(uMsg, new IntPtr(length + 1), new IntPtr(textPtr));
                   //
                   // Convert returned bytes to a Unicode string.
                   //
-                  return Encoding.Unicode.GetString(text, 0, int1 * 2);
+                  return Encoding.Unicode.GetString(text, 0, length * 2);
                   }
                }
             }
@@ -718,17 +714,17 @@ namespace FendaLin.Basic.Messaging.Internal
             // Avoid memory-sharing problem by making buffer always
             // longer than it actually is
             s = s + "\0" + (new string(' ', 256));
-            Int32 int1 = s.Length;
+            Int32 length = s.Length;
             byte[] buffer = Encoding.Default.GetBytes(s);
             unsafe
                {
                fixed (byte* bPtr =  buffer)
                   {
-                  SendAnsiMessage(uMsg, new IntPtr(int1), new IntPtr(bPtr));
+                  SendAnsiMessage(uMsg, new IntPtr(length), new IntPtr(bPtr));
                   // 
                   // Convert unencoded string to a .NET string.
                   //
-                  s = Encoding.Default.GetString(buffer, 0, int1);
+                  s = Encoding.Default.GetString(buffer, 0, length);
                   // The reply is cut at the first terminator. If the window wrote none, the
                   // terminator appended above is still there, so IndexOf never returns -1.
                   return s.Substring(0, s.IndexOf('\0'));
@@ -740,18 +736,18 @@ namespace FendaLin.Basic.Messaging.Internal
             // Avoid memory-sharing problem by making buffer always
             // longer than it actually is
             s = s + "\0" + (new string(' ', 256));
-            Int32 int1 = s.Length;
+            Int32 length = s.Length;
             byte[] buffer = Encoding.Unicode.GetBytes(s);
             unsafe
                {
                fixed (byte* bPtr = buffer)
                   {
-                  SendUnicodeMessage(uMsg, new IntPtr(int1), new IntPtr(bPtr));
+                  SendUnicodeMessage(uMsg, new IntPtr(length), new IntPtr(bPtr));
                   // 
                   // Convert Unicode string to a .NET string.
                   //
-                  s = Encoding.Unicode.GetString(buffer, 0, int1 * 2);
-                  // Here int1 counts characters, so the decoded byte range is int1 * 2, which
+                  s = Encoding.Unicode.GetString(buffer, 0, length * 2);
+                  // Here length counts characters, so the decoded byte range is length * 2, which
                   // matches the UTF-16 buffer size.
                   return s.Substring(0, s.IndexOf('\0'));
                   }
@@ -768,9 +764,9 @@ namespace FendaLin.Basic.Messaging.Internal
          {
          // FileNew gets wParam 1 only when the window is not in design mode; every other message,
          // and FileNew in design mode, gets 0.
-         int num1 = (int)((uMsg == 1304 // FileNew
-            && !designMode) ? 1 : 0);
-         return SendString(uMsg, new IntPtr(num1), s);
+         int wParam = (uMsg == 1304 // FileNew
+            && !designMode) ? 1 : 0;
+         return SendString(uMsg, new IntPtr(wParam), s);
          }
 
       public IntPtr SendString(
@@ -829,8 +825,8 @@ namespace FendaLin.Basic.Messaging.Internal
          EnsureWindow();
          // 0 means no menu negotiation, 2 means negotiation with the File menu shown, and 1 means
          // negotiation with it hidden.
-         int z = !negotiateMenus ? 0: fileMenuVisible ? 2: 1;
-         SendMessage(1426, IntPtr.Zero, new IntPtr(z));
+         int action = !negotiateMenus ? 0: fileMenuVisible ? 2: 1;
+         SendMessage(1426, IntPtr.Zero, new IntPtr(action));
          }
 
       // ---------------------- EnsureWindow ---------------------
@@ -1089,14 +1085,14 @@ namespace FendaLin.Basic.Messaging.Internal
             break;
          case MethCode.AddExtensionObject:
             SendString(1300, (string)parms[0]);
-            object obj3 = WrapValue(parms[1]);
-            using (ComVariantHandle callback = new ComVariantHandle(obj3))
+            object wrappedObject = WrapValue(parms[1]);
+            using (ComVariantHandle callback = new ComVariantHandle(wrappedObject))
                rtn = SendMessage(1280, IntPtr.Zero, callback.IntPtr) == IntPtr.Zero;
             break;
          case MethCode.AddExtensionObjectWithEvents:
             SendString(1300, (string)parms[0]);
-            object obj4 = WrapValue(parms[1]);
-            using (ComVariantHandle callback = new ComVariantHandle(obj4))
+            object wrappedEventObject = WrapValue(parms[1]);
+            using (ComVariantHandle callback = new ComVariantHandle(wrappedEventObject))
                rtn = SendMessage(1280, new IntPtr(1), callback.IntPtr) == IntPtr.Zero;
             break;
          case MethCode.AddExtensionWithEvents:
@@ -1112,21 +1108,21 @@ namespace FendaLin.Basic.Messaging.Internal
          case MethCode.AddScriptableReference:
             {
             rtn = false;
-            Assembly arg0 = parms[0] as Assembly;
-            if (arg0 != null)
+            Assembly assembly = parms[0] as Assembly;
+            if (assembly != null)
                {
                //
                // Set the context.
                //
                SendString(1300, "#");
-               using (ComVariantHandle callBack1 = new ComVariantHandle(arg0))
-                  rtn = SendMessage(1280, new IntPtr(1), callBack1.IntPtr) == IntPtr.Zero;
+               using (ComVariantHandle callback = new ComVariantHandle(assembly))
+                  rtn = SendMessage(1280, new IntPtr(1), callback.IntPtr) == IntPtr.Zero;
                if ((bool)rtn)
                   {
                   // An assembly the sandbox marks as scriptable is recorded as scriptable even if
                   // it was added as a plain or safe reference.
                   if (methCode != MethCode.AddScriptableReference
-                     && SandboxManager.IsScriptableAssembly(arg0))
+                     && SandboxManager.IsScriptableAssembly(assembly))
                      methCode = MethCode.AddScriptableReference;
                   //
                   // Keep track of the references individually for SandboxRules.
@@ -1136,13 +1132,13 @@ namespace FendaLin.Basic.Messaging.Internal
                   case MethCode.AddReference:
                      // Only AddReference reads parms[2], and it must be SandboxRules or null,
                      // otherwise the cast throws.
-                     sandbox.AddReference(arg0, (SandboxRules)parms[2]);
+                     sandbox.AddReference(assembly, (SandboxRules)parms[2]);
                      break;
                   case MethCode.AddSafeReference:
-                     sandbox.AddSafeReference(arg0);
+                     sandbox.AddSafeReference(assembly);
                      break;
                   case MethCode.AddScriptableReference:
-                     sandbox.AddScriptableReference(arg0);
+                     sandbox.AddScriptableReference(assembly);
                      break;
                      }
                   //
@@ -1166,13 +1162,13 @@ namespace FendaLin.Basic.Messaging.Internal
          case MethCode.CreateHandlers:
             using (ComVariantHandle callback = new ComVariantHandle(parms[1]))
                {
-               IntPtr hWnd = IntPtr.Zero;
+               IntPtr pHandlers = IntPtr.Zero;
                IntPtr wParam = callback.IntPtr;
                // A zero callback pointer is replaced by 1, so that wParam is never zero.
                if (wParam == IntPtr.Zero)
                   wParam = new IntPtr(1);
-               hWnd = SendString(1354, wParam, (string)parms[0]);
-               rtn = Handlers.Convert(basicLoader, hWnd, eventSink);
+               pHandlers = SendString(1354, wParam, (string)parms[0]);
+               rtn = Handlers.Convert(basicLoader, pHandlers, eventSink);
                }
             break;
          case MethCode.CreateInstance:
@@ -1209,15 +1205,15 @@ namespace FendaLin.Basic.Messaging.Internal
             SendString(1356, (string)parms[0]);
             break;
          case MethCode.FindSheet:
-            rtn = ((IntPtr)SendString(1351, (string)parms[0])).ToInt32();
+            rtn = SendString(1351, (string)parms[0]).ToInt32();
             break;
          case MethCode.IndexFromLine:
-            rtn = ((IntPtr)SendIntMessage(1400,
-               (int)parms[0])).ToInt32();
+            rtn = SendIntMessage(1400,
+               (int)parms[0]).ToInt32();
             break;
          case MethCode.IndexFromPoint:
-            rtn = ((IntPtr)SendIntMessage(1571,
-               (int)parms[0] | (int)parms[1] << 16)).ToInt32();
+            rtn = SendIntMessage(1571,
+               (int)parms[0] | (int)parms[1] << 16).ToInt32();
             break;
          case MethCode.IsMenuCommandChecked:
             rtn = SendMessage(1365, new IntPtr((int)parms[0])) != IntPtr.Zero;
@@ -1229,8 +1225,8 @@ namespace FendaLin.Basic.Messaging.Internal
             rtn = SendString(1353, (string)parms[0]) == IntPtr.Zero;
             break;
          case MethCode.LineFromIndex:
-            rtn = ((IntPtr)SendIntMessage(1401,
-               (int)parms[0])).ToInt32();
+            rtn = SendIntMessage(1401,
+               (int)parms[0]).ToInt32();
             break;
          case MethCode.LoadModule:
             rtn = SendString(1345, (string)parms[0]) == IntPtr.Zero;
@@ -1299,10 +1295,10 @@ namespace FendaLin.Basic.Messaging.Internal
             int nsheets = GetInt(1347); // GetSheetCount
             // Sheet numbers are 1-based; a number outside 1..sheet count turns into 0, which
             // clears any pending selection and returns false.
-            int rtnx = (int)parms[0];
-            if (rtnx < 1 || rtnx > nsheets)
-               rtnx = 0;
-            pendingSheet = rtnx;
+            int sheet = (int)parms[0];
+            if (sheet < 1 || sheet > nsheets)
+               sheet = 0;
+            pendingSheet = sheet;
             rtn = pendingSheet != 0;
             }
             break;
@@ -1435,7 +1431,7 @@ namespace FendaLin.Basic.Messaging.Internal
                case TypeCode.Int32:
                   return GetInt(messid);
                case TypeCode.String:
-                  return (string)GetString(messid);
+                  return GetString(messid);
                case TypeCode.Object:
                   return GetObjectValue(messid);
                   }
@@ -1493,12 +1489,12 @@ namespace FendaLin.Basic.Messaging.Internal
             UpdateFileMenu();
             return;
          case PropCode.FileMRU:
-            string[] text1 = (string[])newvalue;
+            string[] entries = (string[])newvalue;
             EnsureWindow();
             // Entries are sent from the last to the first, so the first array entry is added last,
             // one per MRU slot; a slot past the end of the array gets an empty entry.
             for (int i = GetInt(1268); i >= 1; i--)
-               SendString(1279, i <= text1.Length ? text1[i - 1] : "");
+               SendString(1279, i <= entries.Length ? entries[i - 1] : "");
             return;
          case PropCode.Font:
             SetFont((Font)newvalue);
