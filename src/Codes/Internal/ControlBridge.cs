@@ -78,13 +78,13 @@ internal class ControlBridge : IDisposable, IScriptHost {
   /// as scriptable is always recorded as scriptable, whichever add method was called.
   /// </summary>
   internal static void RecordReference(SandboxManager sandbox, MethCode methCode, object[] parms) {
-    var a = (System.Reflection.Assembly)parms[0];
-    if (methCode != MethCode.AddScriptableReference && SandboxManager.IsScriptableAssembly(a))
+    var assembly = (System.Reflection.Assembly)parms[0];
+    if (methCode != MethCode.AddScriptableReference && SandboxManager.IsScriptableAssembly(assembly))
       methCode = MethCode.AddScriptableReference;
     switch (methCode) {
-      case MethCode.AddReference: sandbox.AddReference(a, (SandboxRules)parms[2]); break;
-      case MethCode.AddSafeReference: sandbox.AddSafeReference(a); break;
-      case MethCode.AddScriptableReference: sandbox.AddScriptableReference(a); break;
+      case MethCode.AddReference: sandbox.AddReference(assembly, (SandboxRules)parms[2]); break;
+      case MethCode.AddSafeReference: sandbox.AddSafeReference(assembly); break;
+      case MethCode.AddScriptableReference: sandbox.AddScriptableReference(assembly); break;
     }
   }
 
@@ -697,9 +697,9 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case MethCode.AddScriptableReference:
         retval = false;
         if (parms[0] is System.Reflection.Assembly) {
-          var a = (System.Reflection.Assembly)parms[0];
+          var assembly = (System.Reflection.Assembly)parms[0];
           SetString(0x514, "{unk}@");
-          retval = SendMessage(0x500, (IntPtr)1, a) == IntPtr.Zero;
+          retval = SendMessage(0x500, (IntPtr)1, assembly) == IntPtr.Zero;
           if ((bool)retval) {
             RecordReference(_sandbox, methCode, parms);
             AddImports((string)parms[1]);
