@@ -7,8 +7,8 @@ namespace FendaLin.Basic.Messaging.Internal
     internal class BasicConstants
     {
         /// <summary>
-        /// The flags from here through Flag8000 are single bits, so they can be combined with | and
-        /// tested with &amp;.
+        /// The flags from here through Flag8000 are single bits, apart from Flag0280, so they can be
+        /// combined with | and tested with &amp;.
         /// </summary>
         public const int Flag0001 = 0x0001;
         public const int Flag0002 = 0x0002;
