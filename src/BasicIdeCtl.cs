@@ -4930,8 +4930,8 @@ namespace FendaLin.Basic
 									var ovargs = new csc.OverrideMenuCommandEventArgs ((CommandConstants) parms[0]);
 
 									// Host handlers are consulted unless the bridge is
-									// disconnecting (IsReady). Then Cancel keeps its initial value.
-									if (!_bridge.IsReady())
+									// disconnecting. Then Cancel keeps its initial value.
+									if (!_bridge.IsDisconnecting())
 										{
 										OnOverrideMenuCommand(ovargs);
 										}

@@ -1072,9 +1072,9 @@ namespace FendaLin {
                           break;
                         case EventCode.OverrideMenuCommand: {
                           var ev = new FendaLin.Basic.Classic.OverrideMenuCommandEventArgs((CommandConstants)parms[0]);
-                          // The host handler runs unless the target is disconnecting (IsReady).
+                          // The host handler runs unless the target is disconnecting.
                           // Then Cancel keeps its initial value from the event args.
-                          if (!target.IsReady()) {OnOverrideMenuCommand(ev);}
+                          if (!target.IsDisconnecting()) {OnOverrideMenuCommand(ev);}
                           parms[1] = ev.Cancel;
                           break;}
                         case EventCode.OverrideModalWindowOwner: {

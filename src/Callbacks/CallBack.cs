@@ -191,9 +191,9 @@ namespace FendaLin.Basic.Callbacks
         }
 
         void IBasicEventSink.OnCommand(short cmdId, ref bool Handled) {
-            // While the target reports ready, the command is not offered to the host and Handled
+            // While the target is disconnecting, the command is not offered to the host and Handled
             // keeps the value the engine passed in.
-            if (_bkTarget.IsReady()) {
+            if (_bkTarget.IsDisconnecting()) {
                 return;
             }
 

@@ -22,8 +22,8 @@ namespace  FendaLin.Basic.Internal
 		string ResolveMacro(string macro);
 		string ApplyMacro(string macro, string code);
 		string GetLabel();
-		bool IsReady();
-		bool IsEnabled();
+		bool IsDisconnecting();
+		bool IsConnected();
 
 		/// <summary>
 		/// A call with no trailing arguments passes parms as an empty array, not null.

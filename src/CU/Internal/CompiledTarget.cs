@@ -77,7 +77,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
   }
 
   private bool Disconnect_() {
-    if (!IsEnabled())
+    if (!IsConnected())
       return true;
     if (_inDisconnect)
       return false;
@@ -140,11 +140,11 @@ internal class CompiledTarget : ComObject, IScriptHost {
     return (string)MethPA("GetCurrentScript", null);
   }
 
-  public bool IsReady() {
+  public bool IsDisconnecting() {
     return _inDisconnect;
   }
 
-  public bool IsEnabled() {
+  public bool IsConnected() {
     return _codeUnit != null;
   }
 
@@ -179,7 +179,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
       case MethCode.EvaluateObject:
         return ComObject.ConvertToComObject(Loader, TakePointer(MethPA("EvaluateObject", parms)), fire);
       case MethCode.IsInitialized:
-        return IsEnabled();
+        return IsConnected();
       case MethCode.ModuleInstance:
         return Module.ConvertToModule(Loader, TakePointer(MethPA("ModuleInstance", parms)), fire);
       case MethCode.Query:
@@ -191,7 +191,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
         break;
       case MethCode.Shutdown:
         // -1 means the engine refused while an event handler was running.
-        int v = IsEnabled() && !_inDisconnect ? Convert.ToInt32(MethPA("Shutdown", null)) : 0;
+        int v = IsConnected() && !_inDisconnect ? Convert.ToInt32(MethPA("Shutdown", null)) : 0;
         return v == 0 && fire.EventDepth > 0 ? -1 : v;
       case MethCode.Trace:
         return MethPA("Trace", new object[] { ((TraceCategories)parms[0]).CategoryValue });

@@ -195,7 +195,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
 
   private bool Disconnect() {
     // With no handle there is nothing to shut down, so this counts as disconnected.
-    if (!IsEnabled()) // IsHandleCreated
+    if (!IsConnected()) // IsHandleCreated
       return true;
     // A nested call during Disconnect reports failure instead of starting a second shutdown.
     if (_inDisconnect)
@@ -528,7 +528,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
   }
 
   public void EnsureHandle() {
-    if (!IsEnabled()) // IsHandleCreated
+    if (!IsConnected()) // IsHandleCreated
       NativeHelpers.ThrowApplicationError("Basic IDE's internal window has not been created.");
   }
 
@@ -646,11 +646,11 @@ internal class ControlBridge : IDisposable, IScriptHost {
     return GetString(0x5a4);
   }
 
-  public bool IsReady() {
+  public bool IsDisconnecting() {
     return _inDisconnect; // bInDisconnect
   }
 
-  public bool IsEnabled() {
+  public bool IsConnected() {
     return _handle != IntPtr.Zero; // handle
   }
 
@@ -733,7 +733,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
         retval = Disconnect();
         break;
       case MethCode.IsInitialized:
-        retval = IsEnabled();
+        retval = IsConnected();
         break;
       case MethCode.Evaluate:
         SetString(0x513, (string)parms[0]);
@@ -846,7 +846,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case MethCode.Shutdown:
         // Returns 0 when there is no handle or a disconnect is running. -1 means the window
         // refused while an event handler was running.
-        retval = IsEnabled() && !_inDisconnect ? GetInt(0x550) : 0;
+        retval = IsConnected() && !_inDisconnect ? GetInt(0x550) : 0;
         if ((int)retval == 0 && _fire.EventDepth > 0)
           retval = -1; // wwbWM_SHUTDOWN returns FALSE if macro running
         break;
@@ -867,7 +867,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
         retval = GetBool(0x51e);
         break;
       case MethCode.Trace:
-        if (IsEnabled())
+        if (IsConnected())
           SetInt(0x557, ((TraceCategories)parms[0]).CategoryValue);
         break;
       case MethCode.UnloadModule:
@@ -909,7 +909,7 @@ internal class ControlBridge : IDisposable, IScriptHost {
       case PropCode.Font: return GetFont();
       case PropCode.Handle: return _handle;
       case PropCode.HelpMenuVisible: return _helpMenuVisible;
-      case PropCode.InEvent: return _fire.EventDepth > 0 || (IsEnabled() && GetBool(uMsg));
+      case PropCode.InEvent: return _fire.EventDepth > 0 || (IsConnected() && GetBool(uMsg));
       case PropCode.IsHandleCreated: return _handle != IntPtr.Zero;
       case PropCode.NegotiateMenus: return _negotiateMenus;
       case PropCode.Run: return GetBool(uMsg);
