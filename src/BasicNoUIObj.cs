@@ -2616,11 +2616,11 @@ namespace FendaLin.Basic
                                     this.OnEnd(new System.EventArgs());
                                     break;
                                 case EventCode.EnterDesignMode:
-                                    FendaLin.Basic.Classic.DesignModeEventArgs ev = new FendaLin.Basic.Classic.DesignModeEventArgs();
-                                    this.OnEnterDesignMode(ev);
+                                    FendaLin.Basic.Classic.DesignModeEventArgs enterArgs = new FendaLin.Basic.Classic.DesignModeEventArgs();
+                                    this.OnEnterDesignMode(enterArgs);
                                     // Results are written back into parms, because the engine
                                     // reads the event's outputs from the returned array.
-                                    parms[0] = ev.Cancel;
+                                    parms[0] = enterArgs.Cancel;
                                     break;
                                 case EventCode.ErrorAlert:
                                     this.OnErrorAlert(new System.EventArgs());
@@ -2629,22 +2629,22 @@ namespace FendaLin.Basic
                                     this.OnErrorLog(new FendaLin.Basic.Classic.ErrorLogEventArgs((int)parms[0]));
                                     break;
                                 case EventCode.GetAssemblyNames:
-                                    FendaLin.Basic.Classic.GetAssemblyNamesEventArgs g = new FendaLin.Basic.Classic.GetAssemblyNamesEventArgs();
-                                    this.OnGetAssemblyNames(g);
-                                    parms[0] = g.AssemblyNames;
+                                    FendaLin.Basic.Classic.GetAssemblyNamesEventArgs namesArgs = new FendaLin.Basic.Classic.GetAssemblyNamesEventArgs();
+                                    this.OnGetAssemblyNames(namesArgs);
+                                    parms[0] = namesArgs.AssemblyNames;
                                     break;
                                 case EventCode.GetMacroCaption:
-                                    FendaLin.Basic.Classic.GetMacroCaptionEventArgs a = new FendaLin.Basic.Classic.GetMacroCaptionEventArgs((string)parms[0]);
-                                    this.OnGetMacroCaption(a);
-                                    parms[0] = a.Caption;
+                                    FendaLin.Basic.Classic.GetMacroCaptionEventArgs captionArgs = new FendaLin.Basic.Classic.GetMacroCaptionEventArgs((string)parms[0]);
+                                    this.OnGetMacroCaption(captionArgs);
+                                    parms[0] = captionArgs.Caption;
                                     break;
                                 case EventCode.HandleError:
                                     this.OnHandleError(new System.EventArgs());
                                     break;
                                 case EventCode.LeaveDesignMode:
-                                    FendaLin.Basic.Classic.DesignModeEventArgs ev1 = new FendaLin.Basic.Classic.DesignModeEventArgs();
-                                    this.OnLeaveDesignMode(ev1);
-                                    parms[0] = ev1.Cancel;
+                                    FendaLin.Basic.Classic.DesignModeEventArgs leaveArgs = new FendaLin.Basic.Classic.DesignModeEventArgs();
+                                    this.OnLeaveDesignMode(leaveArgs);
+                                    parms[0] = leaveArgs.Cancel;
                                     break;
                                 case EventCode.MacroBegin:
                                     this.OnMacroBegin(new FendaLin.Basic.Classic.MacroEventArgs((string)parms[0]));
@@ -2653,33 +2653,33 @@ namespace FendaLin.Basic
                                     this.OnMacroEnd(new FendaLin.Basic.Classic.MacroEventArgs((string)parms[0]));
                                     break;
                                 case EventCode.MapMacroName:
-                                    FendaLin.Basic.Classic.MapMacroNameEventArgs b = new FendaLin.Basic.Classic.MapMacroNameEventArgs((string)parms[0], (string)parms[1]);
-                                    this.OnMapMacroName(b);
-                                    parms[1] = b.FileName;
+                                    FendaLin.Basic.Classic.MapMacroNameEventArgs mapArgs = new FendaLin.Basic.Classic.MapMacroNameEventArgs((string)parms[0], (string)parms[1]);
+                                    this.OnMapMacroName(mapArgs);
+                                    parms[1] = mapArgs.FileName;
                                     break;
                                 case EventCode.ModalDialog:
                                     this.OnModalDialog(new FendaLin.Basic.Classic.ModalDialogEventArgs((bool)parms[0]));
                                     break;
                                 case EventCode.NewInstance:
-                                    FendaLin.Basic.Classic.NewInstanceEventArgs c = new FendaLin.Basic.Classic.NewInstanceEventArgs((string)parms[0], (string)parms[1]);
-                                    this.OnNewInstance(c);
-                                    if (c.Obj != null)
+                                    FendaLin.Basic.Classic.NewInstanceEventArgs instanceArgs = new FendaLin.Basic.Classic.NewInstanceEventArgs((string)parms[0], (string)parms[1]);
+                                    this.OnNewInstance(instanceArgs);
+                                    if (instanceArgs.Obj != null)
                                     {
                                         // The engine receives a COM IUnknown pointer for the
                                         // instance the handler supplied.
                                         // Marshal.GetIUnknownForObject adds a reference to it.
-                                        parms[2] = Marshal.GetIUnknownForObject(c.Obj);
+                                        parms[2] = Marshal.GetIUnknownForObject(instanceArgs.Obj);
                                     }
                                     break;
                                 case EventCode.OverrideModalWindowOwner:
-                                    FendaLin.Basic.Classic.OverrideModalWindowOwnerEventArgs ev2 = new FendaLin.Basic.Classic.OverrideModalWindowOwnerEventArgs((IntPtr)parms[0]);
-                                    this.OnOverrideModalWindowOwner(ev2);
-                                    parms[0] = ev2.OwnerHandle;
+                                    FendaLin.Basic.Classic.OverrideModalWindowOwnerEventArgs ownerArgs = new FendaLin.Basic.Classic.OverrideModalWindowOwnerEventArgs((IntPtr)parms[0]);
+                                    this.OnOverrideModalWindowOwner(ownerArgs);
+                                    parms[0] = ownerArgs.OwnerHandle;
                                     break;
                                 case EventCode.ParseProperties:
-                                    FendaLin.Basic.Classic.ParsePropertiesEventArgs d = new FendaLin.Basic.Classic.ParsePropertiesEventArgs((string)parms[0], (string)parms[1]);
-                                    this.OnParseProperties(d);
-                                    parms[2] = d.Cancel;
+                                    FendaLin.Basic.Classic.ParsePropertiesEventArgs parseArgs = new FendaLin.Basic.Classic.ParsePropertiesEventArgs((string)parms[0], (string)parms[1]);
+                                    this.OnParseProperties(parseArgs);
+                                    parms[2] = parseArgs.Cancel;
                                     break;
                                 case EventCode.Pause:
                                     this.OnPause(new System.EventArgs());
@@ -2688,11 +2688,11 @@ namespace FendaLin.Basic
                                     this.OnPending(new System.EventArgs());
                                     break;
                                 case EventCode.ReadMacro:
-                                    FendaLin.Basic.Classic.ReadMacroEventArgs e = new FendaLin.Basic.Classic.ReadMacroEventArgs((string)parms[0]);
-                                    this.OnReadMacro(e);
-                                    parms[1] = e.Code;
-                                    parms[2] = e.Changed;
-                                    parms[3] = e.Cancel;
+                                    FendaLin.Basic.Classic.ReadMacroEventArgs readArgs = new FendaLin.Basic.Classic.ReadMacroEventArgs((string)parms[0]);
+                                    this.OnReadMacro(readArgs);
+                                    parms[1] = readArgs.Code;
+                                    parms[2] = readArgs.Changed;
+                                    parms[3] = readArgs.Cancel;
                                     break;
                                 case EventCode.ReceivedAppSyncMessage:
                                     this.OnReceivedAppSyncMessage(new FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs((string)parms[0],
@@ -2709,9 +2709,9 @@ namespace FendaLin.Basic
                                     (int)parms[1]));
                                     break;
                                 case EventCode.WriteMacro:
-                                    FendaLin.Basic.Classic.WriteMacroEventArgs f = new FendaLin.Basic.Classic.WriteMacroEventArgs((string)parms[0], (string)parms[1]);
-                                    this.OnWriteMacro(f);
-                                    parms[2] = f.Cancel;
+                                    FendaLin.Basic.Classic.WriteMacroEventArgs writeArgs = new FendaLin.Basic.Classic.WriteMacroEventArgs((string)parms[0], (string)parms[1]);
+                                    this.OnWriteMacro(writeArgs);
+                                    parms[2] = writeArgs.Cancel;
                                     break;
                             }
                             if (scope.Tracing)
