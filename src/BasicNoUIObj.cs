@@ -2753,10 +2753,8 @@ namespace FendaLin.Basic
                         this.Disconnect();
                     }
                     this.ManageWindow(null, ManageConstants.None);
-                    // Event codes are walked as the integers 0 to 51. An event code added beyond
-                    // that range would be skipped here, but it is still dropped when eventHandlers
-                    // is cleared below.
-                    for (int e = 0; e < 52; ++e)
+                    // Event codes are walked as the integers below EventCode.Max, the count of codes.
+                    for (int e = 0; e < (int)EventCode.Max; ++e)
                     {
                         EventCode ev = (EventCode)e;
                         System.Delegate da = (System.Delegate)this.eventHandlers[ev];
