@@ -1508,9 +1508,9 @@ namespace FendaLin.Basic
             {
                 return;
             }
-            // The loop visits single bits from 1 up to 4096, which is bit 12. A category bit above
-            // 4096 would be masked in but never handled.
-            for (int mask = 1; mask <= 4096; mask = mask << 1)
+            // The loop visits single bits from 1 up to OnShowWindow, the highest category. A category
+            // bit above it would be masked in but never handled.
+            for (int mask = 1; mask <= (int)ManageConstants.OnShowWindow; mask = mask << 1)
             {
                 if ((category & (ManageConstants)mask) != 0)
                 {
