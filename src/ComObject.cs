@@ -89,7 +89,7 @@ namespace FendaLin.Basic
         /// last exception. Any other exception returns normally so the caller's bare throw keeps
         /// its stack.
         /// </summary>
-        private void Error3(Exception e)
+        private void ThrowTranslatedException(Exception e)
         {
             bool wasTargetInvocationException = e is TargetInvocationException && e.InnerException != null;
             if (wasTargetInvocationException)
@@ -225,9 +225,9 @@ namespace FendaLin.Basic
                     }
                     catch (Exception e)
                     {
-                        Error3(e);
-                        // This rethrow runs only when Error3 returned, meaning the exception was
-                        // not translated.
+                        ThrowTranslatedException(e);
+                        // This rethrow runs only when ThrowTranslatedException returned, meaning the
+                        // exception was not translated.
                         throw;
                     }
 
@@ -268,7 +268,7 @@ namespace FendaLin.Basic
                     }
                     catch (Exception e)
                     {
-                        Error3(e);
+                        ThrowTranslatedException(e);
                         throw;
                     }
 
@@ -328,7 +328,7 @@ namespace FendaLin.Basic
                     }
                     catch (Exception e)
                     {
-                        Error3(e);
+                        ThrowTranslatedException(e);
                         throw;
                     }
                 }
@@ -346,8 +346,8 @@ namespace FendaLin.Basic
         /// <param name="err">The error object.</param>
         public bool ReportError(Exception err)
         {
-            // An exception thrown by Error3 is reported wrapped with its recorded error details;
-            // any other exception is reported as it is.
+            // An exception thrown by ThrowTranslatedException is reported wrapped with its recorded
+            // error details; any other exception is reported as it is.
             return fire.ReportError(_error_ != null && _error_.InnerException == err ? new ErrorException(_error_, err) : err);
         }
 
