@@ -135,10 +135,10 @@ namespace FendaLin.Basic
 
         internal object? CallMethod(string name, params object[]? args)
         {
-            return InvokeMember2(name, args);
+            return InvokeMember(name, args);
         }
 
-        internal virtual object? InvokeMember2(string name, object[]? args)
+        internal virtual object? InvokeMember(string name, object[]? args)
         {
             ParameterModifier[]? paramMods = null;
             if (args != null && args.Length > 0)
@@ -221,7 +221,7 @@ namespace FendaLin.Basic
                     object? ret = null;
                     try
                     {
-                        ret = InvokeMember2(name, args);
+                        ret = InvokeMember(name, args);
                     }
                     catch (Exception e)
                     {

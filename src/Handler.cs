@@ -39,7 +39,7 @@ namespace FendaLin.Basic
         /// Call and Evaluate go through the engine's caller and evaluator interfaces, chosen by the
         /// number of arguments; beyond nine the arguments go as one array.
         /// </summary>
-        internal override object? InvokeMember2(string name, object[]? args)
+        internal override object? InvokeMember(string name, object[]? args)
         {
             object[] a = args ?? new object[0];
             object o = Object;
@@ -86,7 +86,7 @@ namespace FendaLin.Basic
                         return ret;
                 }
             }
-            return base.InvokeMember2(name, args);
+            return base.InvokeMember(name, args);
         }
     }
 }
