@@ -12,7 +12,7 @@ namespace FendaLin.Basic
     public class ComObject : IDisposable
     {
         private BasicTracer? _loader_;
-        private IntPtr _pD_;
+        private IntPtr _pDisp_;
         private object? _object_;
         private string _prefix_;
         internal readonly IFire fire;
@@ -27,7 +27,7 @@ namespace FendaLin.Basic
         {
             _loader_ = loader;
             _loader_.AddRef();
-            _pD_ = pDisp;
+            _pDisp_ = pDisp;
             _prefix_ = prefix;
             this.fire = fire;
             _lastexception_ = lastexception;
@@ -58,7 +58,7 @@ namespace FendaLin.Basic
             // The old reference is released before the new pointer is stored, so the wrapper
             // always owns exactly one reference.
             NativeHelpers.ReleaseUnknown(ReleasePointer());
-            _pD_ = pDisp;
+            _pDisp_ = pDisp;
         }
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace FendaLin.Basic
         /// </summary>
         internal IntPtr ReleasePointer()
         {
-            IntPtr ret = _pD_;
-            _pD_ = IntPtr.Zero;
+            IntPtr ret = _pDisp_;
+            _pDisp_ = IntPtr.Zero;
             if (_object_ != null)
             {
                 Marshal.FinalReleaseComObject(_object_);
@@ -81,7 +81,7 @@ namespace FendaLin.Basic
         /// <summary>
         /// Gets the value of COM object.
         /// </summary>
-        public object Object { get { return _object_ ??= Marshal.GetObjectForIUnknown(_pD_); } }
+        public object Object { get { return _object_ ??= Marshal.GetObjectForIUnknown(_pDisp_); } }
 
         /// <summary>
         /// Errors that mean script termination are turned into TerminatedException.
@@ -371,10 +371,10 @@ namespace FendaLin.Basic
                 // so an undisposed wrapper leaks its COM reference.
                 if (_loader_ != null)
                 {
-                    if (_pD_ != IntPtr.Zero)
+                    if (_pDisp_ != IntPtr.Zero)
                     {
-                        Marshal.Release(_pD_);
-                        _pD_ = IntPtr.Zero;
+                        Marshal.Release(_pDisp_);
+                        _pDisp_ = IntPtr.Zero;
                     }
 
                     if (_object_ != null)
