@@ -19,19 +19,19 @@ namespace FendaLin.Basic
             _basicNoUI_ = basicNoUI;
             // The wrapper drops its engine reference when the engine disconnects; afterwards every
             // member that uses the engine will throw.
-            _basicNoUI_.Disconnected += basicNui_Disconnected;
+            _basicNoUI_.Disconnected += basicNoUI_Disconnected;
         }
 
-        private void basicNui_Disconnected(object? sender, EventArgs e)
+        private void basicNoUI_Disconnected(object? sender, EventArgs e)
         {
-            ZDisconnect();
+            DetachEngine();
         }
 
-        private void ZDisconnect()
+        private void DetachEngine()
         {
             if (_basicNoUI_ != null)
             {
-                _basicNoUI_.Disconnected -= basicNui_Disconnected;
+                _basicNoUI_.Disconnected -= basicNoUI_Disconnected;
                 _basicNoUI_ = null;
             }
         }
@@ -601,7 +601,7 @@ namespace FendaLin.Basic
         {
             // Dispose only unhooks the engine event; the engine itself is not shut down or
             // disposed here.
-            ZDisconnect();
+            DetachEngine();
         }
 
     } // public class ComBasicNoUIWrapper : IComBasicNoUI, IDisposable
