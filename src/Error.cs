@@ -71,34 +71,34 @@ namespace FendaLin.Basic
             _innerException_ = innerException ?? e;
 
             COMException? ce = null;
-            Exception? ce2 = null;
+            Exception? detailed = null;
             // The walk stops at the first COMException, or at a message holding the "\r\n["
             // location marker, whichever comes first in the inner chain.
-            for (Exception? e2 = e; e2 != null; e2 = e2.InnerException)
+            for (Exception? current = e; current != null; current = current.InnerException)
             {
-                ce = e2 as COMException;
+                ce = current as COMException;
                 if (ce != null)
                 {
-                    ce2 = e2;
+                    detailed = current;
                     break;
                 }
 
-                if (e2.Message.Contains("\r\n["))
+                if (current.Message.Contains("\r\n["))
                 {
-                    ce2 = e2;
+                    detailed = current;
                     break;
                 }
             }
 
             _description_ = e.Message;
             _message_ = e.Message;
-            if (ce2 != null)
+            if (detailed != null)
             {
-                _message_ = ce2.Message;
+                _message_ = detailed.Message;
                 if (_message_ == null)
                     _message_ = "Unknown error.";
-                _source_ = ce2.Source;
-                _helpFile_ = ce2.HelpLink;
+                _source_ = detailed.Source;
+                _helpFile_ = detailed.HelpLink;
                 // A help link in the form file#context is split in two; one whose text after '#'
                 // is not a number, such as a URL fragment, stays whole.
                 int i = _helpFile_ != null ? _helpFile_.IndexOf('#') : -1;
@@ -106,7 +106,7 @@ namespace FendaLin.Basic
                 {
                     _helpFile_ = _helpFile_.Substring(0, i);
                 }
-                _code_ = ce != null ? ce.ErrorCode : Marshal.GetHRForException(ce2);
+                _code_ = ce != null ? ce.ErrorCode : Marshal.GetHRForException(detailed);
                 int code = _code_;
                 int customErrorBit = (code >> 16) & 0xffff;
                 switch (customErrorBit)
@@ -167,7 +167,7 @@ namespace FendaLin.Basic
                 sb.Append(") ");
                 sb.Append(_message_);
                 _description_ = sb.ToString();
-            } // if (ce2 != null)
+            } // if (detailed != null)
         }
 
         /// <summary>
