@@ -227,7 +227,7 @@ namespace FendaLin.Basic
         /// Gets the COM interface pointer of the original exception that caused the last error.
         /// </summary>
         /// <returns>A COM interface pointer.</returns>
-        public IntPtr InnerException2 { get { return NativeHelpers.GetInterfacePointer((object?)_innerException_); } }
+        public IntPtr InnerException2 { get { return NativeHelpers.GetInterfacePointer(_innerException_); } }
 
         /// <summary>
         /// Returns a <see cref="string"/> that represents the current error.
