@@ -2380,16 +2380,16 @@ namespace FendaLin.Basic
                 }
                 NativeHelpers.ThrowApplicationError(msg);
             }
-            MethodSpec m = ObjectModelCatalog.GetMethodDefinition(methCode);
+            MethodSpec methdef = ObjectModelCatalog.GetMethodDefinition(methCode);
             // A Synchronize call whose message is "[]" is not traced, which keeps empty heartbeat
             // traffic out of the trace log. This assumes parms[0] is a string for that method.
-            using (TraceScope scope = this.loader.BeginScope(m.Trace, m.Code != MethCode.Synchronize || (string)parms[0] != "[]"))
+            using (TraceScope scope = this.loader.BeginScope(methdef.Trace, methdef.Code != MethCode.Synchronize || (string)parms[0] != "[]"))
             {
                 try
                 {
                     if (scope.Tracing)
                     {
-                        this.loader.TraceMethodEnter(m, parms);
+                        this.loader.TraceMethodEnter(methdef, parms);
                     }
                     object rslt = null;
                     switch (methCode)
@@ -2414,7 +2414,7 @@ namespace FendaLin.Basic
                             rslt = this.target.InvokeMethod(methCode, parms);
                             break;
                     }
-                    if (m.Result != TypeCode.Empty && scope.Tracing)
+                    if (methdef.Result != TypeCode.Empty && scope.Tracing)
                     {
                         this.loader.LogResult(rslt);
                     }
@@ -2439,12 +2439,12 @@ namespace FendaLin.Basic
             {
                 this.loader = new BasicTracer(this);
             }
-            PropertySpec m = ObjectModelCatalog.GetPropertyDefinition(propCode);
+            PropertySpec propdef = ObjectModelCatalog.GetPropertyDefinition(propCode);
             if (this.target == null)
             {
                 if (this.properties == null || (!this.properties.ContainsKey(propCode)))
                 {
-                    NativeHelpers.ThrowApplicationError(m.PropertyName + " Property get is not supported.");
+                    NativeHelpers.ThrowApplicationError(propdef.PropertyName + " Property get is not supported.");
                 }
             }
             using (TraceScope scope = this.loader.BeginScope(TraceConstants.Query, true))
@@ -2453,7 +2453,7 @@ namespace FendaLin.Basic
                 {
                     if (scope.Tracing)
                     {
-                        this.loader.TracePropertyEnter(m, false);
+                        this.loader.TracePropertyEnter(propdef, false);
                     }
                     object rslt  = this.properties != null && this.properties.ContainsKey(propCode) ? this.properties[propCode] : this.target.GetProperty(propCode);
                     if (scope.Tracing)
@@ -2483,13 +2483,13 @@ namespace FendaLin.Basic
                 this.loader = new BasicTracer(this);
             }
 
-            PropertySpec m  = ObjectModelCatalog.GetPropertyDefinition(propCode);
+            PropertySpec propdef = ObjectModelCatalog.GetPropertyDefinition(propCode);
 
             if (this.target == null)
             {
                 if (this.properties == null || (!this.properties.ContainsKey(propCode)))
                 {
-                    NativeHelpers.ThrowApplicationError(m.PropertyName + " Property set is not supported.");
+                    NativeHelpers.ThrowApplicationError(propdef.PropertyName + " Property set is not supported.");
                 }
             }
             
@@ -2499,7 +2499,7 @@ namespace FendaLin.Basic
                 {
                     if (scope.Tracing)
                     {
-                        this.loader.TracePropertyEnter(m, true);
+                        this.loader.TracePropertyEnter(propdef, true);
                     }
 
                     if (scope.Tracing)
@@ -2580,14 +2580,14 @@ namespace FendaLin.Basic
                         this.OnDebugTrace(ev);
                         return null;
                     }
-                    EventSpec md = ObjectModelCatalog.GetEventDefinition(eventCode);
-                    using (TraceScope scope = this.loader.BeginScope(md.Trace, true))
+                    EventSpec eventdef = ObjectModelCatalog.GetEventDefinition(eventCode);
+                    using (TraceScope scope = this.loader.BeginScope(eventdef.Trace, true))
                     {
                         try
                         {
                             if (scope.Tracing)
                             {
-                                this.loader.TraceEventEnter(md, parms);
+                                this.loader.TraceEventEnter(eventdef, parms);
                             }
                             switch (eventCode)
                             {
@@ -2716,7 +2716,7 @@ namespace FendaLin.Basic
                             }
                             if (scope.Tracing)
                             {
-                                this.loader.LogEventOutputs(md, parms);
+                                this.loader.LogEventOutputs(eventdef, parms);
                             }
                             return parms;
                         }
