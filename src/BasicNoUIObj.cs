@@ -2068,7 +2068,7 @@ namespace FendaLin.Basic
 
         protected virtual void OnBegin(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.Begin] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.Begin] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2078,25 +2078,25 @@ namespace FendaLin.Basic
 
         protected virtual void OnDebugClear(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.DebugClear] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.DebugClear] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnDebugPrint(FendaLin.Basic.Classic.TextEventArgs e)
+        protected virtual void OnDebugPrint(TextEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.TextEventArgs> evt = this.eventHandlers[EventCode.DebugPrint] as EventHandler<TextEventArgs>;
+            EventHandler<TextEventArgs> evt = this.eventHandlers[EventCode.DebugPrint] as EventHandler<TextEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnDebugTrace(FendaLin.Basic.Classic.TextEventArgs e)
+        protected virtual void OnDebugTrace(TextEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.TextEventArgs> evt = this.eventHandlers[EventCode.DebugTrace] as EventHandler<TextEventArgs>;
+            EventHandler<TextEventArgs> evt = this.eventHandlers[EventCode.DebugTrace] as EventHandler<TextEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2105,7 +2105,7 @@ namespace FendaLin.Basic
 
         protected virtual void OnDialogIdle(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.DialogIdle] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.DialogIdle] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2114,7 +2114,7 @@ namespace FendaLin.Basic
 
         protected virtual void OnDisconnected(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.Disconnected] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.Disconnected] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2123,7 +2123,7 @@ namespace FendaLin.Basic
 
         protected virtual void OnDisconnecting(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.Disconnecting] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.Disconnecting] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2132,7 +2132,7 @@ namespace FendaLin.Basic
 
         protected virtual void OnDoEvents(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.DoEvents] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.DoEvents] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2147,16 +2147,16 @@ namespace FendaLin.Basic
 
         protected virtual void OnEnd(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.End] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.End] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnEnterDesignMode(FendaLin.Basic.Classic.DesignModeEventArgs e)
+        protected virtual void OnEnterDesignMode(DesignModeEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs> evt = this.eventHandlers[EventCode.EnterDesignMode] as EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs>;
+            EventHandler<DesignModeEventArgs> evt = this.eventHandlers[EventCode.EnterDesignMode] as EventHandler<DesignModeEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2165,34 +2165,34 @@ namespace FendaLin.Basic
 
         protected virtual void OnErrorAlert(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.ErrorAlert] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.ErrorAlert] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnErrorLog(FendaLin.Basic.Classic.ErrorLogEventArgs e)
+        protected virtual void OnErrorLog(ErrorLogEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.ErrorLogEventArgs> evt = this.eventHandlers[EventCode.ErrorLog] as EventHandler<ErrorLogEventArgs>;
+            EventHandler<ErrorLogEventArgs> evt = this.eventHandlers[EventCode.ErrorLog] as EventHandler<ErrorLogEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnGetAssemblyNames(FendaLin.Basic.Classic.GetAssemblyNamesEventArgs e)
+        protected virtual void OnGetAssemblyNames(GetAssemblyNamesEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.GetAssemblyNamesEventArgs> evt = this.eventHandlers[EventCode.GetAssemblyNames] as EventHandler<GetAssemblyNamesEventArgs>;
+            EventHandler<GetAssemblyNamesEventArgs> evt = this.eventHandlers[EventCode.GetAssemblyNames] as EventHandler<GetAssemblyNamesEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnGetMacroCaption(FendaLin.Basic.Classic.GetMacroCaptionEventArgs e)
+        protected virtual void OnGetMacroCaption(GetMacroCaptionEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.GetMacroCaptionEventArgs> evt = this.eventHandlers[EventCode.GetMacroCaption] as EventHandler<GetMacroCaptionEventArgs>;
+            EventHandler<GetMacroCaptionEventArgs> evt = this.eventHandlers[EventCode.GetMacroCaption] as EventHandler<GetMacroCaptionEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2201,68 +2201,68 @@ namespace FendaLin.Basic
 
         protected virtual void OnHandleError(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.HandleError] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.HandleError] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnLeaveDesignMode(FendaLin.Basic.Classic.DesignModeEventArgs e)
+        protected virtual void OnLeaveDesignMode(DesignModeEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs> evt = this.eventHandlers[EventCode.LeaveDesignMode] as EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs>;
+            EventHandler<DesignModeEventArgs> evt = this.eventHandlers[EventCode.LeaveDesignMode] as EventHandler<DesignModeEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnMacroBegin(FendaLin.Basic.Classic.MacroEventArgs e)
+        protected virtual void OnMacroBegin(MacroEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.MacroEventArgs> evt = this.eventHandlers[EventCode.MacroBegin] as EventHandler<MacroEventArgs>;
+            EventHandler<MacroEventArgs> evt = this.eventHandlers[EventCode.MacroBegin] as EventHandler<MacroEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnMacroEnd(FendaLin.Basic.Classic.MacroEventArgs e)
+        protected virtual void OnMacroEnd(MacroEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.MacroEventArgs> evt = this.eventHandlers[EventCode.MacroEnd] as EventHandler<MacroEventArgs>;
+            EventHandler<MacroEventArgs> evt = this.eventHandlers[EventCode.MacroEnd] as EventHandler<MacroEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnMapMacroName(FendaLin.Basic.Classic.MapMacroNameEventArgs e)
+        protected virtual void OnMapMacroName(MapMacroNameEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.MapMacroNameEventArgs> evt = this.eventHandlers[EventCode.MapMacroName] as EventHandler<MapMacroNameEventArgs>;
+            EventHandler<MapMacroNameEventArgs> evt = this.eventHandlers[EventCode.MapMacroName] as EventHandler<MapMacroNameEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnModalDialog(FendaLin.Basic.Classic.ModalDialogEventArgs e)
+        protected virtual void OnModalDialog(ModalDialogEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.ModalDialogEventArgs> evt = this.eventHandlers[EventCode.ModalDialog] as EventHandler<ModalDialogEventArgs>;
+            EventHandler<ModalDialogEventArgs> evt = this.eventHandlers[EventCode.ModalDialog] as EventHandler<ModalDialogEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnNewInstance(FendaLin.Basic.Classic.NewInstanceEventArgs e)
+        protected virtual void OnNewInstance(NewInstanceEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.NewInstanceEventArgs> evt = this.eventHandlers[EventCode.NewInstance] as EventHandler<NewInstanceEventArgs>;
+            EventHandler<NewInstanceEventArgs> evt = this.eventHandlers[EventCode.NewInstance] as EventHandler<NewInstanceEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnOverrideModalWindowOwner(FendaLin.Basic.Classic.OverrideModalWindowOwnerEventArgs e)
+        protected virtual void OnOverrideModalWindowOwner(OverrideModalWindowOwnerEventArgs e)
         {
             Window window = null;
             // A window attached for OnOverrideModalWindowOwner sets the owner handle first, and
@@ -2271,16 +2271,16 @@ namespace FendaLin.Basic
             {
                 e.OwnerHandle = new WindowInteropHelper(window).Handle;
             }
-            System.EventHandler<FendaLin.Basic.Classic.OverrideModalWindowOwnerEventArgs> evt = this.eventHandlers[EventCode.OverrideModalWindowOwner] as EventHandler<OverrideModalWindowOwnerEventArgs>;
+            EventHandler<OverrideModalWindowOwnerEventArgs> evt = this.eventHandlers[EventCode.OverrideModalWindowOwner] as EventHandler<OverrideModalWindowOwnerEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnParseProperties(FendaLin.Basic.Classic.ParsePropertiesEventArgs e)
+        protected virtual void OnParseProperties(ParsePropertiesEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.ParsePropertiesEventArgs> evt = this.eventHandlers[EventCode.ParseProperties] as EventHandler<ParsePropertiesEventArgs>;
+            EventHandler<ParsePropertiesEventArgs> evt = this.eventHandlers[EventCode.ParseProperties] as EventHandler<ParsePropertiesEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2289,7 +2289,7 @@ namespace FendaLin.Basic
 
         protected virtual void OnPause(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.Pause] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.Pause] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2298,25 +2298,25 @@ namespace FendaLin.Basic
 
         protected virtual void OnPending(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.Pending] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.Pending] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnReadMacro(FendaLin.Basic.Classic.ReadMacroEventArgs e)
+        protected virtual void OnReadMacro(ReadMacroEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.ReadMacroEventArgs> evt = this.eventHandlers[EventCode.ReadMacro] as EventHandler<ReadMacroEventArgs>;
+            EventHandler<ReadMacroEventArgs> evt = this.eventHandlers[EventCode.ReadMacro] as EventHandler<ReadMacroEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnReceivedAppSyncMessage(FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs e)
+        protected virtual void OnReceivedAppSyncMessage(ReceivedAppSyncMessageEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs> evt = this.eventHandlers[EventCode.ReceivedAppSyncMessage] as EventHandler<ReceivedAppSyncMessageEventArgs>;
+            EventHandler<ReceivedAppSyncMessageEventArgs> evt = this.eventHandlers[EventCode.ReceivedAppSyncMessage] as EventHandler<ReceivedAppSyncMessageEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
@@ -2325,34 +2325,34 @@ namespace FendaLin.Basic
 
         protected virtual void OnResume(System.EventArgs e)
         {
-            System.EventHandler<System.EventArgs> evt = this.eventHandlers[EventCode.Resume] as EventHandler<System.EventArgs>;
+            EventHandler<EventArgs> evt = this.eventHandlers[EventCode.Resume] as EventHandler<EventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnSpecial1Print(FendaLin.Basic.Classic.TextEventArgs e)
+        protected virtual void OnSpecial1Print(TextEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.TextEventArgs> evt = this.eventHandlers[EventCode.Special1Print] as EventHandler<TextEventArgs>;
+            EventHandler<TextEventArgs> evt = this.eventHandlers[EventCode.Special1Print] as EventHandler<TextEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnSynchronizing(FendaLin.Basic.Classic.SynchronizingEventArgs e)
+        protected virtual void OnSynchronizing(SynchronizingEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.SynchronizingEventArgs> evt = this.eventHandlers[EventCode.Synchronizing] as EventHandler<SynchronizingEventArgs>;
+            EventHandler<SynchronizingEventArgs> evt = this.eventHandlers[EventCode.Synchronizing] as EventHandler<SynchronizingEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
             }
         }
 
-        protected virtual void OnWriteMacro(FendaLin.Basic.Classic.WriteMacroEventArgs e)
+        protected virtual void OnWriteMacro(WriteMacroEventArgs e)
         {
-            System.EventHandler<FendaLin.Basic.Classic.WriteMacroEventArgs> evt = this.eventHandlers[EventCode.WriteMacro] as EventHandler<WriteMacroEventArgs>;
+            EventHandler<WriteMacroEventArgs> evt = this.eventHandlers[EventCode.WriteMacro] as EventHandler<WriteMacroEventArgs>;
             if (evt != null)
             {
                 evt(this, e);
