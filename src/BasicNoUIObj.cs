@@ -407,18 +407,18 @@ namespace FendaLin.Basic
         /// </summary>
         [Category("Design")]
         [Description("Leave design mode.")]
-        public event System.EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs> LeaveDesignMode
+        public event System.EventHandler<DesignModeEventArgs> LeaveDesignMode
         {
             add
             {
-                eventHandlers[EventCode.LeaveDesignMode] = (EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs>)System.Delegate.Combine((EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs>)eventHandlers[EventCode.LeaveDesignMode], value);
+                eventHandlers[EventCode.LeaveDesignMode] = (EventHandler<DesignModeEventArgs>)System.Delegate.Combine((EventHandler<DesignModeEventArgs>)eventHandlers[EventCode.LeaveDesignMode], value);
             }
 
             remove
             {
                 if (eventHandlers != null)
                 {
-                    eventHandlers[EventCode.LeaveDesignMode] = (EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs>)System.Delegate.Remove((EventHandler<FendaLin.Basic.Classic.DesignModeEventArgs>)eventHandlers[EventCode.LeaveDesignMode], value);
+                    eventHandlers[EventCode.LeaveDesignMode] = (EventHandler<DesignModeEventArgs>)System.Delegate.Remove((EventHandler<DesignModeEventArgs>)eventHandlers[EventCode.LeaveDesignMode], value);
                 }
             }
         }
@@ -680,18 +680,18 @@ namespace FendaLin.Basic
         /// </summary>
         [Category("Exec")]
         [Description("The remote Basic Control/Object receives an app synchronizing message.")]
-        public event System.EventHandler<FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs> ReceivedAppSyncMessage
+        public event System.EventHandler<ReceivedAppSyncMessageEventArgs> ReceivedAppSyncMessage
         {
             add
             {
-                eventHandlers[EventCode.ReceivedAppSyncMessage] = (EventHandler<FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs>)System.Delegate.Combine((EventHandler<FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs>)eventHandlers[EventCode.ReceivedAppSyncMessage], value);
+                eventHandlers[EventCode.ReceivedAppSyncMessage] = (EventHandler<ReceivedAppSyncMessageEventArgs>)System.Delegate.Combine((EventHandler<ReceivedAppSyncMessageEventArgs>)eventHandlers[EventCode.ReceivedAppSyncMessage], value);
             }
 
             remove
             {
                 if (eventHandlers != null)
                 {
-                    eventHandlers[EventCode.ReceivedAppSyncMessage] = (EventHandler<FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs>)System.Delegate.Remove((EventHandler<FendaLin.Basic.Classic.ReceivedAppSyncMessageEventArgs>)eventHandlers[EventCode.ReceivedAppSyncMessage], value);
+                    eventHandlers[EventCode.ReceivedAppSyncMessage] = (EventHandler<ReceivedAppSyncMessageEventArgs>)System.Delegate.Remove((EventHandler<ReceivedAppSyncMessageEventArgs>)eventHandlers[EventCode.ReceivedAppSyncMessage], value);
                 }
             }
         }
