@@ -1794,7 +1794,7 @@ namespace FendaLin.Basic
                     return;
                 }
                 this.target = this.compiledTarget;
-                TraceConstants tc = this.loader.TraceFlags;
+                TraceConstants traceFlags = this.loader.TraceFlags;
                 // Tracing is switched off while stored properties are pushed to the engine. The
                 // caller's trace flags are restored afterwards.
                 this.Trace(TraceConstants.None);
@@ -1807,7 +1807,7 @@ namespace FendaLin.Basic
                     // sets go to the engine.
                     ObjectModelCatalog.ForEachProperty(new ObjectModelCatalog.ForEach(this.ApplyProperty), new object[0]);
                 }
-                this.Trace(tc);
+                this.Trace(traceFlags);
                 // The thread that initialized the object is recorded as the owner. Synchronize and
                 // SendAppSyncMessage compare against it to choose the traced path or the direct
                 // path.
