@@ -32,7 +32,7 @@ namespace FendaLin.Basic
                     // The engine object is created on the worker thread so that it belongs to that
                     // thread; the local copy lets the finally block dispose it even if the field
                     // changes.
-                    BasicNoUIObj b = _basicNoUIObj_ = new BasicNoUIObj();
+                    BasicNoUIObj basicNoUIObj = _basicNoUIObj_ = new BasicNoUIObj();
 
                     try
                     {
@@ -59,7 +59,7 @@ namespace FendaLin.Basic
                     }
                     finally
                     {
-                        b?.Dispose();
+                        basicNoUIObj?.Dispose();
                     }
                 });
 
