@@ -12,7 +12,7 @@ namespace FendaLin.Basic
     public class ComObject : IDisposable
     {
         private BasicTracer? _loader_;
-        private IntPtr _pD_;
+        private IntPtr _pDisp_;
         private object? _object_;
         private string _prefix_;
         internal readonly IFire fire;
@@ -27,7 +27,7 @@ namespace FendaLin.Basic
         {
             _loader_ = loader;
             _loader_.AddRef();
-            _pD_ = pDisp;
+            _pDisp_ = pDisp;
             _prefix_ = prefix;
             this.fire = fire;
             _lastexception_ = lastexception;
@@ -58,7 +58,7 @@ namespace FendaLin.Basic
             // The old reference is released before the new pointer is stored, so the wrapper
             // always owns exactly one reference.
             NativeHelpers.ReleaseUnknown(ReleasePointer());
-            _pD_ = pDisp;
+            _pDisp_ = pDisp;
         }
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace FendaLin.Basic
         /// </summary>
         internal IntPtr ReleasePointer()
         {
-            IntPtr ret = _pD_;
-            _pD_ = IntPtr.Zero;
+            IntPtr ret = _pDisp_;
+            _pDisp_ = IntPtr.Zero;
             if (_object_ != null)
             {
                 Marshal.FinalReleaseComObject(_object_);
@@ -81,7 +81,7 @@ namespace FendaLin.Basic
         /// <summary>
         /// Gets the value of COM object.
         /// </summary>
-        public object Object { get { return _object_ ??= Marshal.GetObjectForIUnknown(_pD_); } }
+        public object Object { get { return _object_ ??= Marshal.GetObjectForIUnknown(_pDisp_); } }
 
         /// <summary>
         /// Errors that mean script termination are turned into TerminatedException.
@@ -89,7 +89,7 @@ namespace FendaLin.Basic
         /// last exception. Any other exception returns normally so the caller's bare throw keeps
         /// its stack.
         /// </summary>
-        private void Error3(Exception e)
+        private void ThrowTranslatedException(Exception e)
         {
             bool wasTargetInvocationException = e is TargetInvocationException && e.InnerException != null;
             if (wasTargetInvocationException)
@@ -135,10 +135,10 @@ namespace FendaLin.Basic
 
         internal object? CallMethod(string name, params object[]? args)
         {
-            return InvokeMember2(name, args);
+            return InvokeMember(name, args);
         }
 
-        internal virtual object? InvokeMember2(string name, object[]? args)
+        internal virtual object? InvokeMember(string name, object[]? args)
         {
             ParameterModifier[]? paramMods = null;
             if (args != null && args.Length > 0)
@@ -221,13 +221,13 @@ namespace FendaLin.Basic
                     object? ret = null;
                     try
                     {
-                        ret = InvokeMember2(name, args);
+                        ret = InvokeMember(name, args);
                     }
                     catch (Exception e)
                     {
-                        Error3(e);
-                        // This rethrow runs only when Error3 returned, meaning the exception was
-                        // not translated.
+                        ThrowTranslatedException(e);
+                        // This rethrow runs only when ThrowTranslatedException returned, meaning the
+                        // exception was not translated.
                         throw;
                     }
 
@@ -268,7 +268,7 @@ namespace FendaLin.Basic
                     }
                     catch (Exception e)
                     {
-                        Error3(e);
+                        ThrowTranslatedException(e);
                         throw;
                     }
 
@@ -328,7 +328,7 @@ namespace FendaLin.Basic
                     }
                     catch (Exception e)
                     {
-                        Error3(e);
+                        ThrowTranslatedException(e);
                         throw;
                     }
                 }
@@ -346,8 +346,8 @@ namespace FendaLin.Basic
         /// <param name="err">The error object.</param>
         public bool ReportError(Exception err)
         {
-            // An exception thrown by Error3 is reported wrapped with its recorded error details;
-            // any other exception is reported as it is.
+            // An exception thrown by ThrowTranslatedException is reported wrapped with its recorded
+            // error details; any other exception is reported as it is.
             return fire.ReportError(_error_ != null && _error_.InnerException == err ? new ErrorException(_error_, err) : err);
         }
 
@@ -371,10 +371,10 @@ namespace FendaLin.Basic
                 // so an undisposed wrapper leaks its COM reference.
                 if (_loader_ != null)
                 {
-                    if (_pD_ != IntPtr.Zero)
+                    if (_pDisp_ != IntPtr.Zero)
                     {
-                        Marshal.Release(_pD_);
-                        _pD_ = IntPtr.Zero;
+                        Marshal.Release(_pDisp_);
+                        _pDisp_ = IntPtr.Zero;
                     }
 
                     if (_object_ != null)
