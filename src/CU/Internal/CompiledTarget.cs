@@ -76,7 +76,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
     return true;
   }
 
-  private bool Disconnect_() {
+  private bool Disconnect() {
     if (!IsConnected())
       return true;
     if (_inDisconnect)
@@ -84,12 +84,12 @@ internal class CompiledTarget : ComObject, IScriptHost {
     _inDisconnect = true;
     try {
       fire.Fire(EventCode.Disconnecting);
-      bool v = (bool)MethPA("Disconnect", null);
-      if (v)
+      bool disconnected = (bool)MethPA("Disconnect", null);
+      if (disconnected)
         fire.Fire(EventCode.Disconnected);
       GC.Collect();
       GC.WaitForPendingFinalizers();
-      return v;
+      return disconnected;
     } finally {
       _inDisconnect = false;
     }
@@ -175,7 +175,7 @@ internal class CompiledTarget : ComObject, IScriptHost {
       case MethCode.CreateInstance:
         return Instance.ConvertToInstance(Loader, TakePointer(MethPA("CreateInstance", parms)), fire);
       case MethCode.Disconnect:
-        return Disconnect_();
+        return Disconnect();
       case MethCode.EvaluateObject:
         return ComObject.ConvertToComObject(Loader, TakePointer(MethPA("EvaluateObject", parms)), fire);
       case MethCode.IsInitialized:
